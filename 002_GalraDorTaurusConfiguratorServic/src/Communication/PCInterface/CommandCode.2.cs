@@ -1,0 +1,56 @@
+namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface
+{
+	/// <summary>
+	/// One byte per command. Values run 0 to 45 without gaps, so the next free code is 46. Changing
+	/// an existing value changes the byte that name maps to.
+	/// </summary>
+	public enum CommandCode : byte
+	{
+		TestConnection = 0,
+		StartProcedure = 1,
+		AbortProcedure = 2,
+		GetProcedureState = 3,
+		NextProcedureStep = 4,
+		EndProcedureStep = 5,
+		WriteProcedureData = 6,
+		ReadProcedureData = 7,
+		ClearTable = 8,
+		WriteTableRow = 9,
+		ReadTableRow = 10,
+		Reset = 11,
+		SynchronizeRTC = 12,
+		ReadIdentificationData = 13,
+		EnterConfigurationState = 14,
+		EnterOperatingState = 15,
+		EnterTestingState = 16,
+		EnterSurveyState = 17,
+		GetSurveyStateData = 18,
+		Dongle_TaurusFieldCommands = 19,
+		Dongle_TaurusSurveyCommands = 20,
+		Dongle_ProductionCommands = 21,
+		ReadVirtualTableRow = 22,
+		ReadEventPointers = 23,
+        ReadEvent = 24,
+        PushEvent = 25,
+		OpenSession = 26,
+		CloseSession = 27,
+		FlashUpdateTerminated = 28,
+		SendToOneChild = 29,
+		LoadTempTable = 30,
+		StoreTempTable = 31,
+		ClearTempTable = 32,
+		ReadTempTableRow = 33,
+		WriteTempTableRow = 34,
+		WriteStoreTableRow = 35,
+		EnterMaintenanceMode = 36,
+		LeaveMaintenanceMode = 37,
+		ReadLastModificationData = 38,
+		ReadIPCMessageLogPointers = 39,
+		ReadIPCMessage = 40,
+		EnterAnalysisMode = 41,
+		ExitAnalysisMode = 42,
+		SendBackPropagatedCommand = 43,
+		GetBackPropagatedAnswer = 44,
+		ReadIdentificationData_Redundancy = 45,
+	}
+}

@@ -1,0 +1,92 @@
+using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
+using System;
+using System.Diagnostics;
+
+namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
+{
+	/// <summary>
+	/// Helpers for <see cref="FirmwareBug"/> logic.
+	/// </summary>
+	internal static class FirmwareBugHelper
+	{
+		/// <summary>
+		/// Answers whether the device described by the identification data is affected by the given
+		/// firmware bug; bugs without a case here are always reported as absent.
+		/// </summary>
+		public static bool HasBug(this IdentificationData identificationData, FirmwareBug bug)
+		{
+            switch (bug)
+            {
+                case FirmwareBug.ProcedureBeingCancelled_SynchronizationTiming:
+                    return HasBug_202004xx_SynchronizationTiming(identificationData);
+                  
+                default:
+                    return false;
+            }
+		}
+
+        /// <summary>
+        /// Only network devices can be affected. The version threshold depends on the operational
+        /// subtype, and subtypes without a case are reported as unaffected.
+        /// </summary>
+        private static bool HasBug_202004xx_SynchronizationTiming(IdentificationData identificationData)
+        {
+            bool hasBug = false;
+
+            if (DeviceIdentifierHelper.IsNetworkDevice(identificationData.Identifier))
+            {
+                var deviceSubtype = (DeviceSubtype_NetworkDevice) DeviceIdentifierHelper.GetDeviceSubtype_Operational(identificationData.Identifier);
+                switch (deviceSubtype)
+                {
+                    case DeviceSubtype_NetworkDevice.OmniGX:
+                    case DeviceSubtype_NetworkDevice.Phoenix:
+                        // Affected below application firmware 0.21.15, so 0.21.14 is affected and
+                        // 0.21.15 is not.
+                        hasBug = identificationData.AppMCUFirmwareVersion < new Version(0, 21, 15);
+                        break;
+                    
+                    case DeviceSubtype_NetworkDevice.OmniX:
+                        hasBug = identificationData.AppMCUFirmwareVersion < new Version(0, 21, 15);
+                        break;
+
+                    case DeviceSubtype_NetworkDevice.Taurus:
+                    case DeviceSubtype_NetworkDevice.Centurion:
+                    case DeviceSubtype_NetworkDevice.ExitRange:
+                        // This assertion expects that an application firmware at or above 0.21.13
+                        // never comes with a low-level firmware at or above 5.41.1.
+                        Debug.Assert(     identificationData.AppMCUFirmwareVersion < new Version(0, 21, 13)
+                                      || !identificationData.LLMCUFirmwareVersion.HasValue
+                                      ||  identificationData.LLMCUFirmwareVersion.Value < new Version(5, 41, 1));
+
+                        // For these subtypes the threshold is 0.21.13, which is lower than for the
+                        // Omni family above.
+                        hasBug = identificationData.AppMCUFirmwareVersion < new Version(0, 21, 13);
+                        break;
+
+                    case DeviceSubtype_NetworkDevice.Undefined:
+                        break;
+
+                    case DeviceSubtype_NetworkDevice.OmniX_T5:
+                    case DeviceSubtype_NetworkDevice.OmniX_Digit:
+                    case DeviceSubtype_NetworkDevice.OmniX_T5Pro:
+                    case DeviceSubtype_NetworkDevice.OmniX_LProx:
+                        // Because && binds tighter than ||, this reads as "(not 0.21.14 and no
+                        // low-level version) or low-level >= 5.41.1". When a low-level version is
+                        // missing but the application version is 0.21.14, it reads .Value on an
+                        // empty nullable.
+                        Debug.Assert(     identificationData.AppMCUFirmwareVersion != new Version(0, 21, 14)
+                                      && !identificationData.LLMCUFirmwareVersion.HasValue
+                                      ||  identificationData.LLMCUFirmwareVersion.Value >= new Version(5, 41, 1));
+
+                        // Only the exact release 0.21.14 is affected; both older and newer
+                        // versions are not.
+                        hasBug = identificationData.AppMCUFirmwareVersion == new Version(0, 21, 14);
+                        break;
+                }
+            }
+                
+            return hasBug;
+        }
+    }
+}

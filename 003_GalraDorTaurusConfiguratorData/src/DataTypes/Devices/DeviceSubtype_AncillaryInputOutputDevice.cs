@@ -1,0 +1,10 @@
+/*
+ * Holds only Unknown, which is the low byte of identifier 0x0F0000.
+ */
+namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
+{
+    public enum DeviceSubtype_AncillaryInputOutputDevice : byte
+    {
+        Unknown = 0x00
+    }
+}

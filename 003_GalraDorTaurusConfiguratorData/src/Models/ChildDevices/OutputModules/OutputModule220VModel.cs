@@ -1,0 +1,45 @@
+using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.Models;
+
+
+namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.OutputModules
+{
+    /// <summary>
+    /// Output module with the 220 V subtype identifier; all behaviour comes from the base class.
+    /// </summary>
+    public sealed class OutputModule220VModel : ChildDeviceModel_OutputModule
+    {
+        public OutputModule220VModel(
+            int systemID
+            , int childDeviceID
+            )
+            : base(systemID, childDeviceID, DeviceIdentifier.OutputModule_Out220V)
+        {
+        }
+
+        public OutputModule220VModel(
+            OutputModule220VModel source
+            )
+            : base(source)
+        {
+        }
+
+        internal
+            OutputModule220VModel(
+            byte expanderNumber
+            , byte deviceNumber
+            )
+            : base(expanderNumber, deviceNumber)
+        {
+        }
+
+
+        /// <summary>
+        /// Uses the copy constructor, which keeps the source's raw bytes instead of defaults.
+        /// </summary>
+        public override DeviceModel Clone()
+        {
+            return new OutputModule220VModel(this);
+        }
+    }
+}

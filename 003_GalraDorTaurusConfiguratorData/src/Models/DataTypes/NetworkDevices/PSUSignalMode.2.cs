@@ -1,0 +1,13 @@
+namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices
+{
+    /// <summary>
+    /// Values match one two-bit field of PSUSettingsFlags; value 2 is not defined.
+    /// </summary>
+    public enum PSUSignalMode : byte
+    {
+        Disabled = 0,
+        Open = 1,
+        Low = 3
+    }
+
+}

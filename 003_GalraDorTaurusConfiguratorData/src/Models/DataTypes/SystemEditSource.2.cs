@@ -1,0 +1,15 @@
+namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
+{
+    /// <summary>
+    /// FactoryReset uses 0xFF to stay apart from the device sources.
+    /// </summary>
+    public enum SystemEditSource : int
+    {
+        NetworkDevice
+            = 0,
+        TauREX
+            = 1,
+        FactoryReset
+            = 0xFF
+    }
+}

@@ -1,0 +1,14 @@
+namespace GalraDor.TaurusConfigurator.Data.Models.NetworkDevices
+{
+    public interface IConventionalExpanderProperties : ICoordinatorProperties
+    {
+        #region Properties
+
+        /// <summary>
+        /// A raw tone code.
+        /// </summary>
+        byte DefaultTone { get; set; } 
+
+        #endregion
+    }
+}

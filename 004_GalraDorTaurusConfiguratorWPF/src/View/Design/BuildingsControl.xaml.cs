@@ -1,0 +1,35 @@
+using GalraDor.TaurusConfigurator.Shared.View;
+using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using GalraDor.TaurusConfigurator.WPF.View.Controls;
+#pragma warning disable CS0105 // Using directive appeared previously in this namespace
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+#pragma warning restore CS0105 // Using directive appeared previously in this namespace
+
+namespace GalraDor.TaurusConfigurator.WPF.View.Design
+{
+    /// <summary>
+    /// Interaction logic for BuildingsControl.xaml
+    /// </summary>
+    public partial class BuildingsControl : AdaptableUserControl
+    {
+        public BuildingsControl()
+            : base(false)
+        {
+            InitializeComponent();
+
+            ApplyLocalization();
+        }
+
+        /// <summary>
+        /// The two toolbar buttons get tooltips for adding and removing buildings. This must run
+        /// after InitializeComponent, which creates the named buttons.
+        /// </summary>
+        protected override void ApplyLocalization()
+        {
+            addFloorButton.ToolTip = Catalog.GetString("Add building");
+            removeFloorButton.ToolTip = Catalog.GetString("Remove building");
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using GalraDor.TaurusConfigurator.Shared.View;
+using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+
+namespace GalraDor.TaurusConfigurator.WPF.View.Design
+{
+    /// <summary>
+    /// Interaction logic for SiteBuildingsControl.xaml
+    /// </summary>
+    public partial class SiteBuildingsControl : AdaptableUserControl
+    {
+        /// <summary>
+        /// Adaptation to interaction mode is turned off for this view.
+        /// </summary>
+        public SiteBuildingsControl()
+            :  base(enableAdaptationToInteractionMode: false)
+        {
+            InitializeComponent();
+        }
+    }
+}
