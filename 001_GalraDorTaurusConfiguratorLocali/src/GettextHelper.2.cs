@@ -13,7 +13,7 @@ namespace GalraDor.TaurusConfigurator.Localization
     public static class GettextHelper
     {
         // Path to the Locales directory relative to the working directory
-        private const string PATH = @".\Locales";
+        public const string PATH = @".\Locales";
 
         // Some constants for the catalog identifiers.
         public const string DATA = "Data";
