@@ -174,7 +174,7 @@ namespace GalraDor.TaurusConfigurator.WPF
                 TaurusConfigurator.WPF.Properties.Settings.Default.Save();
             }
 
-            string variantTag = TaurusConfigurator.WPF.Properties.Settings.Default.VariantCulture;
+            string variantTag = TaurusConfigurator.WPF.Properties.Settings.Default.SelectedCulture;
 
             // Set before Gettext init and before any window exists, so all later lookups see this
             // UI culture.
@@ -271,7 +271,7 @@ namespace GalraDor.TaurusConfigurator.WPF
                     // Show splash only in basic interaction mode
                     var interactionMode = InteractionModeHelper.GetInteractionMode();
                     SplashScreen splashScreen = null;
-                    if (interactionMode == InteractionMode.Basic)
+                    if (interactionMode == InteractionMode.Laptop)
                     {
                         splashScreen = new SplashScreen("Resources/SplashScreen.png");
                         // Auto-close lets WPF close the splash once the application has finished
@@ -375,6 +375,10 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             builder
                 .RegisterType<DatabaseXMLExporter>()
+                .SingleInstance();
+
+            builder
+                .RegisterType<DatabaseJSONExporter>()
                 .SingleInstance();
 
             builder

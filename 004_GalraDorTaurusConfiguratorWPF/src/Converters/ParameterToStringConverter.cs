@@ -3,7 +3,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
     using System;
     using System.Globalization;
     using System.Windows.Data;
-    using GettextHelper;
+    using static GettextHelper;
     using Services.Communication.PCInterface;
 
     /// <summary>

@@ -2,7 +2,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes.ChildDevices.SmartEv
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using static GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.Converters;
 

@@ -1,5 +1,4 @@
 using System;
-using GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.DataStructures
 {

@@ -1,4 +1,4 @@
-using static GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.Resources;
 
