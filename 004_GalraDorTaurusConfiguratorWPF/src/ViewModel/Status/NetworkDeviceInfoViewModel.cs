@@ -30,11 +30,11 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         public bool HasPSUBatteryChargerFault => DeviceStatusHelper.TryGetPSUBatteryChargerFault(CurrentNetworkDevice!)!.Value;
         public bool HasLinkFault => DeviceStatusHelper.TryGetLinkFault(CurrentNetworkDevice!)!.Value;
         /// <summary>
-        /// Connection-lost and configuration faults are read only for the two listed sensor types;
-        /// every other type reports false.
+        /// Connection-lost and configuration faults are read only for the device types the status
+        /// helper knows them for; every other type reports false.
         /// </summary>
-        public bool ConnectionLost => (CurrentNetworkDevice!.Identifier == SmartSensorType.VesdaVlc700 || CurrentNetworkDevice.Identifier == SmartSensorType.Vesda2) ? DeviceStatusHelper.TryGetConnectionLost(CurrentNetworkDevice!)!.Value : false;
-        public bool ConfigurationFault => (CurrentNetworkDevice!.Identifier == SmartSensorType.VesdaVlc700 || CurrentNetworkDevice.Identifier == SmartSensorType.Vesda2) ? DeviceStatusHelper.TryGetConfigurationFault(CurrentNetworkDevice!)!.Value : false;
+        public bool ConnectionLost => DeviceStatusHelper.TryGetConnectionLost(CurrentNetworkDevice!) ?? false;
+        public bool ConfigurationFault => DeviceStatusHelper.TryGetConfigurationFault(CurrentNetworkDevice!) ?? false;
         public bool SubstitutionAttempt => DeviceStatusHelper.TryGetSubstitutionAttempt(CurrentNetworkDevice!)!;
         #endregion
 

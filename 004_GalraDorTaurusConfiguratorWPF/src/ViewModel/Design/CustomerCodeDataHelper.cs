@@ -1,0 +1,15 @@
+using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
+using System.Collections.Generic;
+
+namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
+{
+    /// <summary>
+    /// The customer codes offered per device family by DeviceChangeCustomerCodeViewModel. The
+    /// first commit ships no table of codes, so the list starts empty and the families list with
+    /// it.
+    /// </summary>
+    public static class CustomerCodeDataHelper
+    {
+        public static List<CustomerCodeData> CustomerCodeDataList { get; } = new List<CustomerCodeData>();
+    }
+}
