@@ -20,4 +20,12 @@ namespace GalraDor.TaurusConfigurator.Data
             get => Localization.GettextHelper.Catalogs["Data_Events"];
         }
     }
+
+    internal static class GettextExtensions
+    {
+        /// <summary>
+        /// Looks the text up in the Data catalog.
+        /// </summary>
+        public static string Translate(this string msgid) => GettextHelper.Catalog.GetString(msgid);
+    }
 }

@@ -30,6 +30,8 @@ namespace GalraDor.TaurusConfigurator.Data.Algorithms
                 _rows[i] = new RoutingTableRow();
         }
 
+        public override bool HasPathToCoordinator => _rows[0].HopA != null && _rows[0].HopB != null;
+
         private readonly RoutingTableRow[] _rows;
     }
 }

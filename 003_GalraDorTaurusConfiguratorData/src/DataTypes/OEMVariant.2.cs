@@ -10,6 +10,7 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
         /// from 0x000C.
         /// </summary>
         Unrestricted = 0x0000,
+        None_0000 = 0x0000,
         TauREX = 0x0001,
         ApollEX = 0x0002,
         SafeEscapEX = 0x0003,

@@ -1,6 +1,6 @@
 using System;
 using GalraDor.TaurusConfigurator.Data;
-using GalraDor.TaurusConfigurator.Data.GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.DataTypes;
 

@@ -189,7 +189,7 @@ public static class UniqueIDHelper
             bytes[shift + 7] = Convert.ToByte(byteValue);
         }
 
-        byte[] result = bytes.Reverse().ToArray();
+        byte[] result = bytes.AsEnumerable().Reverse().ToArray();
         return result;
     }
 
@@ -212,7 +212,7 @@ public static class UniqueIDHelper
         }
 
         // Reversing gives big-endian order: 0x0102030405 becomes {01,02,03,04,05}.
-        byte[] result = bytes.Reverse().ToArray();
+        byte[] result = bytes.AsEnumerable().Reverse().ToArray();
         return result;
     }
 
@@ -275,7 +275,7 @@ public static class UniqueIDHelper
         ulong uniqueID = 0;
 
         // Input is big-endian, so after reversing, index i holds the byte for bits 8*i upward.
-        var reversed = byteArray.Reverse().ToArray();
+        var reversed = byteArray.AsEnumerable().Reverse().ToArray();
 
         for (int i = 0; i < 5; i++)
         {

@@ -38,13 +38,13 @@ public class UsbSerialNumber
         if (serialNumberString.Length != 12) return null;
 
         //First 4 letters represent device identifier
-        string identifier = serialNumberString[..4];
+        string identifier = serialNumberString.Substring(0, 4);
         if (!DeviceIdentifierHelper.TryGetIdentifier(identifier, out var dIdentifier)) return null;
 
         sn.DeviceIdentifier = dIdentifier;
 
         //Last 8 letters represent unique ID
-        string uniqueID = serialNumberString[4..];
+        string uniqueID = serialNumberString.Substring(4);
         ulong uid = UniqueIDHelper.FromString(uniqueID);
         sn.UniqueID = uid;
 
@@ -62,7 +62,7 @@ public class UsbSerialNumber
         if (serialNumberString.Length != 12) return null;
 
         //First 2 letters represent device type
-        string deviceTypeString = serialNumberString[..2];
+        string deviceTypeString = serialNumberString.Substring(0, 2);
         // Non-hex characters throw here instead of returning null.
         DeviceType deviceType = (DeviceType)Convert.ToByte(deviceTypeString, 16);
 
@@ -82,7 +82,7 @@ public class UsbSerialNumber
         }
 
         // The same unique-ID parsing as FromString; bad characters throw.
-        string uniqueID = serialNumberString[4..];
+        string uniqueID = serialNumberString.Substring(4);
         ulong uid = UniqueIDHelper.FromString(uniqueID);
         sn.UniqueID = uid;
 

@@ -1,7 +1,6 @@
 namespace GalraDor.TaurusConfigurator.Data.Resources
 {
     using DataTypes.Devices;
-    using Localization;
 
     /// <summary>
     /// Translated display names for each device type, looked up once when the class is first used.

@@ -3,7 +3,7 @@ using System.Text;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
-using static GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.Resources
 {

@@ -9,6 +9,7 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// None/unknown.
         /// </summary>
         Unknown = 0x00,
+        None_00 = 0x00,
     }
 
     /// <summary>

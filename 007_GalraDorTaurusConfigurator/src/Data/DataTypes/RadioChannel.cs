@@ -83,7 +83,7 @@ public static class RadioChannelHelper
     /// Each lookup below covers only the 868 and 915 MHz bands and throws for any other band, 865
     /// and 434 MHz included.
     /// </summary>
-    public static RadioChannel[] GetNetworkChannelsA(FrequencyBand frequencyBand)
+    public static RadioChannel[] GetNetworkChannelsA(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -98,7 +98,7 @@ public static class RadioChannelHelper
         throw new NotImplementedException();
     }
 
-    public static RadioChannel[] GetNetworkChannelsB(FrequencyBand frequencyBand)
+    public static RadioChannel[] GetNetworkChannelsB(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -114,7 +114,7 @@ public static class RadioChannelHelper
     /// <summary>
     /// The default is always the first entry of the matching network channel list.
     /// </summary>
-    public static RadioChannel GetDefaultNetworkChannelA(FrequencyBand frequencyBand)
+    public static RadioChannel GetDefaultNetworkChannelA(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -127,7 +127,7 @@ public static class RadioChannelHelper
         throw new NotImplementedException();
     }
 
-    public static RadioChannel GetDefaultNetworkChannelB(FrequencyBand frequencyBand)
+    public static RadioChannel GetDefaultNetworkChannelB(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -144,7 +144,7 @@ public static class RadioChannelHelper
     /// Both bands share 55 to 66 and 6 to 8, 17, 18; they differ only in the middle run, 1 to 5 on
     /// 868 MHz against 37 to 41 on 915 MHz. Each list holds 22 channels.
     /// </summary>
-    public static RadioChannel[] GetFieldChannelsA(FrequencyBand frequencyBand)
+    public static RadioChannel[] GetFieldChannelsA(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -161,7 +161,7 @@ public static class RadioChannelHelper
     /// Field B mirrors field A: 868 MHz takes 37 to 41 where 915 MHz takes 1 to 5, so the two bands
     /// use the same field channels with the A and B roles swapped for that run.
     /// </summary>
-    public static RadioChannel[] GetFieldChannelsB(FrequencyBand frequencyBand)
+    public static RadioChannel[] GetFieldChannelsB(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -177,7 +177,7 @@ public static class RadioChannelHelper
     /// <summary>
     /// The same default for both bands; it is the first entry of the field A list.
     /// </summary>
-    public static RadioChannel GetDefaultFieldChannelA(FrequencyBand frequencyBand)
+    public static RadioChannel GetDefaultFieldChannelA(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -191,7 +191,7 @@ public static class RadioChannelHelper
     /// <summary>
     /// The same default for both bands; it is the first entry of the field B list.
     /// </summary>
-    public static RadioChannel GetDefaultFieldChannelB(FrequencyBand frequencyBand)
+    public static RadioChannel GetDefaultFieldChannelB(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
@@ -205,7 +205,7 @@ public static class RadioChannelHelper
     /// <summary>
     /// Channels 19 to 24 belong to none of the network or field lists above.
     /// </summary>
-    public static RadioChannel[] GetFreeChannels(FrequencyBand frequencyBand)
+    public static RadioChannel[] GetFreeChannels(this FrequencyBand frequencyBand)
     {
         switch (frequencyBand)
         {
