@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Products;
 using GalraDor.TaurusConfigurator.Data.Definitions;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
+using ChildDeviceDictionary = GalraDor.TaurusConfigurator.Data.DataTypes.ChildDeviceDictionary;
 
 using GalaSoft.MvvmLight;
 
@@ -54,6 +54,13 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         private const Int32 OTHER_LED_SETTINGS_MASK = 0b0100_0011;
         private const Int32 BATTERIES_LED_SETTINGS_MASK = 0b0000_1100;
         private const Int32 ALARM_LED_SETTINGS_MASK = 0b0011_0000;
+
+        /// <summary>
+        /// The unique ID takes 5 bytes of the 12-byte unique ID field of the details row.
+        /// </summary>
+        private const Int32 DEVICE_UNIQUE_ID_SIZE = 5;
+        private const Int32 DETAILS_TABLE_UNIQUE_ID_BYTECOUNT = 12;
+        private const Int32 CHILD_DEVICE_SPECIFIC_PARAMETERS_BYTECOUNT = 15;
 
         /// <summary>
         /// Kept outside the index table, so it is rebuilt from the identifier and not read back
@@ -108,7 +115,7 @@ namespace GalraDor.TaurusConfigurator.Data.Models
                 UInt64 uniqueID = 0;
 
                 // Big-endian: the most significant byte goes to the lowest index. With a size of
-                // 6, byte 1 is shifted by 40 and byte 6 by 0.
+                // 5, byte 1 is shifted by 32 and byte 5 by 0.
                 for (Int32 i = 0; i < DEVICE_UNIQUE_ID_SIZE; ++i)
                 {
                     Int32 dataShift = (DEVICE_UNIQUE_ID_SIZE - 1 - i) * 8;
@@ -121,8 +128,8 @@ namespace GalraDor.TaurusConfigurator.Data.Models
             }
             set
             {
-                // Bits above DEVICE_UNIQUE_ID_SIZE bytes are dropped; with a size of 6,
-                // 0x0102_0304_0506_0708 stores 03 04 05 06 07 08.
+                // Bits above DEVICE_UNIQUE_ID_SIZE bytes are dropped; with a size of 5,
+                // 0x0102_0304_0506_0708 stores 04 05 06 07 08.
                 for (Int32 i = 0; i < DEVICE_UNIQUE_ID_SIZE; ++i)
                 {
                     Int32 dataShift = (DEVICE_UNIQUE_ID_SIZE - 1 - i) * 8;

@@ -223,6 +223,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.ChildDeviceDictionary
         /// </summary>
         ROM_RadioBackupChannelE = 0x25,
 
+        /// <summary>
+        /// First device-specific parameter (for fire detectors, the optical channel).
+        /// </summary>
+        Parameter01 = 0x30,
+
         // DEVICE SETTINGS
         /// <summary>
         /// Protocol version, major byte.

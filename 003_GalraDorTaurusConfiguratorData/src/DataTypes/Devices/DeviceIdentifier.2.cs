@@ -30,6 +30,7 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         NetworkDevice_BasicCoordinator = 0x01_00_0C,
         NetworkDevice_VegaTranslatorMark2 = 0x01_00_0D,
         NetworkDevice_ExpanderMark2 = 0x01_00_0E,
+        NetworkDevice_VegaProximityDetector = 0x01_00_0F,
 
         // SystemDevice
         SystemDevice_Unknown = 0x02_00_00,

@@ -59,6 +59,12 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// None/unknown.
         /// </summary>
         Unknown = 0x00,
+
+        // Non-synchronized kinds that have no model.
+        AudioVisual = 0x01,
+        AudioVisual_L3 = 0x02,
+        WallSounderModule_Sounder = 0x03,
+        WallSounderModule_SounderBeacon = 0x04,
     }
 
     /// <summary>
@@ -130,6 +136,15 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Weather-proof variant.
         /// </summary>
         Weatherproof = 0x02,
+
+        // Other names of the same subtypes, and the call point kinds that have no model.
+        ResetOnly = Default,
+        ResetHush = Weatherproof,
+        Break = Default,
+        Call = Weatherproof,
+        Reset = 0x03,
+        Door = 0x04,
+        Key = 0x05,
     }
 
     /// <summary>

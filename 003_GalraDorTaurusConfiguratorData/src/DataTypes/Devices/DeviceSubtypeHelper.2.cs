@@ -146,7 +146,7 @@ public static class DeviceSubtypeHelper
     /// The type check comes first, because the operational subtype of any other device type would
     /// be cast into an unrelated enum and could match a light subtype by number.
     /// </summary>
-    public static bool IsSmartEvacuationLight_NotDimmable(DeviceIdentifier identifier)
+    public static bool IsSmartEvacuationLight_NotDimmable(this DeviceIdentifier identifier)
     {
         if (DeviceIdentifierHelper.GetDeviceType(identifier) != DeviceType.SmartEvacuationLight_Synchronized) { return false; }
         DeviceSubtype_SmartEvacuationLight_Synchronized subtype = (DeviceSubtype_SmartEvacuationLight_Synchronized)DeviceIdentifierHelper.GetDeviceSubtype_Operational(identifier);
@@ -163,7 +163,7 @@ public static class DeviceSubtypeHelper
     /// This uses the same type guard as the NotDimmable overload; a device that is not a
     /// synchronized evacuation light is always false.
     /// </summary>
-    public static bool IsSmartEvacuationLight_Dimmable(DeviceIdentifier identifier)
+    public static bool IsSmartEvacuationLight_Dimmable(this DeviceIdentifier identifier)
     {
         if (DeviceIdentifierHelper.GetDeviceType(identifier) != DeviceType.SmartEvacuationLight_Synchronized) { return false; }
         DeviceSubtype_SmartEvacuationLight_Synchronized subtype = (DeviceSubtype_SmartEvacuationLight_Synchronized)DeviceIdentifierHelper.GetDeviceSubtype_Operational(identifier);

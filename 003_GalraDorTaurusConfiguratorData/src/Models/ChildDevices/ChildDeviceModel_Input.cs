@@ -1,5 +1,5 @@
 using System;
-using GalraDor.TaurusConfigurator.Data.DataTypes.ChildDevices;
+using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 
 namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices

@@ -76,6 +76,37 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         /// One more than the highest ID (37), so it can size arrays indexed by ID, with slot 0 for
         /// None.
         /// </summary>
+        // Other names of the same tables, as the callers write them.
+        System = SystemTable,
+        SystemID = SystemTable,
+        SystemInformation = SystemTable,
+        TBL_BASE_SYSTEM = SystemTable,
+        DevicesIndex_Table = NetworkDeviceIndexTable,
+        NetworkIndexTableID = NetworkDeviceIndexTable,
+        TBL_DEVICE_INDEX = NetworkDeviceIndexTable,
+        NetworkDevice_Table1 = NetworkDeviceIndexTable,
+        Devices_Operational = NetworkDeviceIndexTable,
+        C_CNFG_NETW_DEV = NetworkDeviceIndexTable,
+        PanelNetworkDevices = NetworkDeviceIndexTable,
+        IT_20CC = NetworkDeviceIndexTable,
+        DevicesDetails_Table = NetworkDeviceDetailsTable,
+        NetworkDetailsTableID = NetworkDeviceDetailsTable,
+        TBL_DEVICE_DETAILS = NetworkDeviceDetailsTable,
+        NetworkDevice_Table2 = NetworkDeviceDetailsTable,
+        SystemStatus_Network = NetworkDeviceDetailsTable,
+        C_CNFG_NETW_DEV_PROPS = NetworkDeviceDetailsTable,
+        ComponentNetworkDevices = NetworkDeviceDetailsTable,
+        IT_21CC = NetworkDeviceDetailsTable,
+        VirtualAddresses_Table = VirtualAddressTable,
+        SystemVirtualAddressMapTable = VirtualAddressTable,
+        TBL_SYS_NWDATA_LIST = VirtualAddressTable,
+        ChildDevicesIndex_Table = ChildDeviceIndexTable_01,
+        ChildIndexTableID = ChildDeviceIndexTable_01,
+        ParameterIndexChildDevice = ChildDeviceIndexTable_01,
+        ChildDevicesDetails_Table = ChildDeviceDetailsTable_01,
+        ChildDetailsTableID = ChildDeviceDetailsTable_01,
+        ParameterDetailsChildDevice = ChildDeviceDetailsTable_01,
+
         _Count = 38
     }
 }

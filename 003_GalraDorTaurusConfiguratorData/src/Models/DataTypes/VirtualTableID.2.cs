@@ -38,5 +38,9 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         /// Takes 21, one past NetworkLinkQualityTable; keep it last so it stays a count.
         /// </summary>
         _Count,
+
+        // Other names of the same tables, as the callers write them.
+        NetworkDevicesStatus_Table = NetworkDeviceStatusTable,
+        LinkQualityAssessment = NetworkLinkQualityTable,
     }
 }

@@ -23,7 +23,14 @@ public enum FrequencyBand : byte
     _Reserved_15,
     _Reserved_16,
 
-    _Reserved_FF = 0xFF
+    _Reserved_FF = 0xFF,
+
+    // Other names of the 868 MHz band, as the callers write them.
+    MHz868 = ISM_868_MHz,
+    Band868MHz = ISM_868_MHz,
+    FB_868MHz = ISM_868_MHz,
+    Europe = ISM_868_MHz,
+    L1 = ISM_868_MHz
 }
 
 public static class FrequencyBandHelper

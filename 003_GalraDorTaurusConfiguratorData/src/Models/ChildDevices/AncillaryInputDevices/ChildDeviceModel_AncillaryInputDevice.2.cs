@@ -4,7 +4,7 @@ using System.Diagnostics;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
-using GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AncillaryInputDevices
 {

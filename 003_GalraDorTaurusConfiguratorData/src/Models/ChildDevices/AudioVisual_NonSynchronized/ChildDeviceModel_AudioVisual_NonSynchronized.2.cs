@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AudioVisual_NonSynchronized
 {

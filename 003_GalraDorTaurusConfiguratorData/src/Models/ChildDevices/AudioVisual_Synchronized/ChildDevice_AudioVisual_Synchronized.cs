@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using GalraDor.TaurusConfigurator.Data.Constants;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.Exceptions;
-using GalraDor.TaurusConfigurator.Data.Helpers;
-using GalraDor.TaurusConfigurator.Data.Models.GenericChildDevices;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
-using GalraDor.TaurusConfigurator.Data.Structures.Devices;
-using GalraDor.TaurusConfigurator.Data.Models.Generic.Properties;
 
-using static GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AudioVisual_Synchronized
 {
@@ -142,7 +136,22 @@ namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AudioVisual_Synch
         protected override LedSettingsFlags DEFAULT_OTHER_LED_CONFIGURATION
             => LedSettingsFlags.FaultEnabled | LedSettingsFlags.TamperRelationEnabled;
 
+        protected override TamperSettingsFlags DEFAULT_TAMPER_CONFIGURATION
+            => TamperSettingsFlags.WallTamperEnabled;
+
         #endregion
+
+        public override bool IsTamperEnabled
+        {
+            get => TamperConfiguration.HasFlag(TamperSettingsFlags.WallTamperEnabled);
+            set
+            {
+                if (value)
+                    TamperConfiguration |= TamperSettingsFlags.WallTamperEnabled;
+                else
+                    TamperConfiguration &= ~TamperSettingsFlags.WallTamperEnabled;
+            }
+        }
 
         public ChildDeviceModel_AudioVisual_Synchronized(int systemID, int childDeviceID, DeviceIdentifier identifier) : base(systemID, childDeviceID, identifier)
         {

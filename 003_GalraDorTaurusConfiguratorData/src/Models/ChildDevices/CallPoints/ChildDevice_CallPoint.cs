@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using GalraDor.TaurusConfigurator.Data.Constants;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.Exceptions;
-using GalraDor.TaurusConfigurator.Data.Helpers;
-using GalraDor.TaurusConfigurator.Data.Models.GenericChildDevices;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
-using GalraDor.TaurusConfigurator.Data.Models.Generic.Properties;
-using GalraDor.TaurusConfigurator.Data.Structures.Devices;
 
-using static GettextHelper;
+using static GalraDor.TaurusConfigurator.Data.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.CallPoints
 {

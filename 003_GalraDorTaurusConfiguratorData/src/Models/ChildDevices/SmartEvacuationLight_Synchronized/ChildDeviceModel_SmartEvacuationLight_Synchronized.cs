@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using GalraDor.TaurusConfigurator.Data.DataTypes.ChildDevices;
+using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
