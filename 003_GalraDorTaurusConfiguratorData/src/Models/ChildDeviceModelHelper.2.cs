@@ -378,6 +378,11 @@ public static class ChildDeviceModelHelper
     }
 
     /// <summary>
+    /// Returns an independent copy of the model, of the same class.
+    /// </summary>
+    public static ChildDeviceModel CreateCopy(ChildDeviceModel source) => (ChildDeviceModel)source.Clone();
+
+    /// <summary>
     /// Builds a model from raw panel table rows. indexRowData must be non-null and at least two
     /// bytes long. This path is separate from CreateDevice and covers more device types, for
     /// example FireDetector_AudioVisual and InputOutputModule.

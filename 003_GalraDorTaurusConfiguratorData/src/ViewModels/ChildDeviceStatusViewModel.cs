@@ -60,6 +60,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             get => (ChildDeviceBatteryStatusFlags)_ExtendedStatus[0];
         }
 
+        internal byte[] ExtendedStatus => _ExtendedStatus;
+
         public byte InternalStatus {
             get => _ExtendedStatus[2];
         }

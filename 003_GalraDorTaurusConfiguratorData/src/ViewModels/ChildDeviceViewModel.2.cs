@@ -4,6 +4,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 namespace GalraDor.TaurusConfigurator.Data.ViewModels
 {
@@ -182,5 +183,21 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             Model.NetworkDeviceID = networkDeviceID;
             Model.FloorID = floorID;
         }
+
+        /// <summary>
+        /// Status values, their notifications and the fault check as the device view models of
+        /// each device type read them; derived classes add the values they show.
+        /// </summary>
+        protected byte[] _AnalogValues => Status.AnalogValues.ToArray();
+
+        protected byte[] _ExtendedStatus => Status.ExtendedStatus;
+
+        public byte InternalStatus => Status.InternalStatus;
+
+        protected virtual void RaiseAnalogValuesChanged() => OnPropertyChanged("AnalogValues");
+
+        protected virtual void RaiseExtendedStatusChanged() => OnPropertyChanged("BatteryStatus");
+
+        public virtual bool InternalStatusHasFaultFlags() => false;
     }
 }

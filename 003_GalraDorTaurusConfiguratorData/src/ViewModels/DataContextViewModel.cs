@@ -4,8 +4,6 @@ using GalraDor.TaurusConfigurator.Data.Definitions;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
-using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes.Properties;
-using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes.Properties.NetworkDevices;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Shared;
 

@@ -270,6 +270,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 		/// </summary>
 		public LinkQuality SimplifiedLinkQuality => Status.SimplifiedLinkQuality;
 
+		/// <summary>
+		/// The notification call of the device view models written for MvvmLight.
+		/// </summary>
+		protected void RaisePropertyChanged(string propertyName) => OnPropertyChanged(propertyName);
+
 		#region Constructor
 		/// <summary>
 		/// Initializes a new instance of the <see cref="DeviceViewModel"/> class.

@@ -1,6 +1,4 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.Data.DataTypes.FDS;
-using GalraDor.TaurusConfigurator.Data.DataTypes.TAURUS_XML;
 using GalraDor.TaurusConfigurator.Shared.Services;
 using GalraDor.TaurusConfigurator.WPF.View;
 using System.Collections.Generic;

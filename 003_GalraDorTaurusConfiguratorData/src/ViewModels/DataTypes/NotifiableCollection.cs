@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using GalraDor.TaurusConfigurator.Resources.Localization;
 using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes

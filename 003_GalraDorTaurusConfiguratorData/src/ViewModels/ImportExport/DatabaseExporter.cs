@@ -1,5 +1,4 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.Data.Generic;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Localization;

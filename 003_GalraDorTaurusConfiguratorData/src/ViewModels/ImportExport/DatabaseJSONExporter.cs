@@ -107,7 +107,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                     IEnumerable<FloorModel> floors = null;
                     DispatcherHelper.UIDispatcher.Invoke(() =>
                     {
-                        floors = _modelPS.GetFloors();
+                        floors = _modelPS.GetFloors(Site);
                     });
                     Dictionary<Int32, String> floorIDToGUID = new Dictionary<int, string>();
                     foreach (FloorModel floor in floors)
@@ -329,7 +329,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                     IEnumerable<BuildingModel> buildings = null;
                     DispatcherHelper.UIDispatcher.Invoke(() =>
                     {
-                        buildings = _modelPS.GetBuildings();
+                        buildings = _modelPS.GetBuildings(Site);
                     });
                     foreach (BuildingModel building in buildings)
                     {

@@ -1,8 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.Models;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Buildings;
 using GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Floors;
-using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDeviceLinks;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using System;
 using System.Collections.Generic;

@@ -77,14 +77,14 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                 // The listed TauREX sub-variants are all written as plain TauREX. Every other
                 // variant is written unchanged. A file therefore never records which of these
                 // sub-variants produced it.
-                if (OEMVariant == DataTypes.OEMVariant.TauREX_Torlanex ||
-                    OEMVariant == DataTypes.OEMVariant.TauREX_Obvitia ||
-                    OEMVariant == DataTypes.OEMVariant.TauREX_EldaTix ||
-                    OEMVariant == DataTypes.OEMVariant.TauREX_Fusion ||
-                    OEMVariant == DataTypes.OEMVariant.TauREX_PriroDor ||
-                    OEMVariant == DataTypes.OEMVariant.TauREX_Lites)
+                if (OEMVariant == Data.DataTypes.OEMVariant.TauREX_Torlanex ||
+                    OEMVariant == Data.DataTypes.OEMVariant.TauREX_Obvitia ||
+                    OEMVariant == Data.DataTypes.OEMVariant.TauREX_EldaTix ||
+                    OEMVariant == Data.DataTypes.OEMVariant.TauREX_Fusion ||
+                    OEMVariant == Data.DataTypes.OEMVariant.TauREX_PriroDor ||
+                    OEMVariant == Data.DataTypes.OEMVariant.TauREX_Lites)
                 {
-                    oemVariant = DataTypes.OEMVariant.TauREX;
+                    oemVariant = Data.DataTypes.OEMVariant.TauREX;
                 }
 
                 // Generate the root element

@@ -1,4 +1,3 @@
-using Telvanor.Globals;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
@@ -44,7 +43,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         /// </summary>
         protected override void _Initialize(DeviceModel model)
         {
-            System.Diagnostics.Debug.Assert(model != null);
+            global::System.Diagnostics.Debug.Assert(model != null);
 
             var coordinatorModel = (CoordinatorModel)model;
 
@@ -111,8 +110,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         /// </summary>
         public static SystemVirtualAddressMap GetLoopAddressMap(DataContextViewModel dataContext, SystemViewModel system)
         {
-            System.Diagnostics.Debug.Assert(dataContext != null);
-            System.Diagnostics.Debug.Assert(system != null);
+            global::System.Diagnostics.Debug.Assert(dataContext != null);
+            global::System.Diagnostics.Debug.Assert(system != null);
 
             var result = new SystemVirtualAddressMap();
 
@@ -137,7 +136,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         /// </summary>
         public static bool IsMaintenanceModeActive(this CoordinatorViewModel coordinator)
         {
-            System.Diagnostics.Debug.Assert(coordinator != null);
+            global::System.Diagnostics.Debug.Assert(coordinator != null);
 
             var deviceProperties = coordinator.Properties as BridgeMCUCoordinatorPropertiesViewModel;
             if (deviceProperties != null)
@@ -152,7 +151,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         /// </summary>
         public static bool IsMaintenanceModeInactive(this CoordinatorViewModel coordinator)
         {
-            System.Diagnostics.Debug.Assert(coordinator != null);
+            global::System.Diagnostics.Debug.Assert(coordinator != null);
 
             var deviceProperties = coordinator.Properties as BridgeMCUCoordinatorPropertiesViewModel;
             if (deviceProperties != null)

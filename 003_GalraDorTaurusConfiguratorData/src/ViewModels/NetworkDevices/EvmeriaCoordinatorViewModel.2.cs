@@ -12,11 +12,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
 
         /// <summary>
         /// Casts the shared _model field to this type, so the field must always hold an
-        /// EvmeriaCoordinatorModel or a subtype.
+        /// BridgeMCUCoordinatorModel or a subtype.
         /// </summary>
-        private EvmeriaCoordinatorModel _Model
+        private BridgeMCUCoordinatorModel _Model
         {
-            get { return (EvmeriaCoordinatorModel)_model; }
+            get { return (BridgeMCUCoordinatorModel)_model; }
             set { _model = value; }
         }
 
@@ -47,7 +47,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
 
         #region Constructors/Destructor
         
-        internal EvmeriaCoordinatorViewModel(SystemViewModel system, EvmeriaCoordinatorModel model) : base(system, model)
+        internal EvmeriaCoordinatorViewModel(SystemViewModel system, BridgeMCUCoordinatorModel model) : base(system, model)
         {
 
         }

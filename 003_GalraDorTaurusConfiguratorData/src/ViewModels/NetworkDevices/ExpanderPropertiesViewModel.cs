@@ -1,4 +1,3 @@
-using Telvanor.Globals;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using System;

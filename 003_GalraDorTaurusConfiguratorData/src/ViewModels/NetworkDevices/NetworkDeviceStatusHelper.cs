@@ -1,4 +1,3 @@
-using Telvanor.Globals;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using CommunityToolkit.Mvvm.ComponentModel;
 using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices;

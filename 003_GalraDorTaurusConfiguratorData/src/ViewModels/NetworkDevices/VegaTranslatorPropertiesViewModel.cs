@@ -1,4 +1,3 @@
-using Telvanor.Globals;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System.Diagnostics;
 using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices;

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 
-using GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AudioVisual_NonSynchronized;
+using GalraDor.TaurusConfigurator.Data.Models.ChildDevices.OutputModules;
 
 namespace GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices.AudioVisual_NonSynchronized
 {

@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.Data.Models.ChildDevices.DoorHolders;
+using GalraDor.TaurusConfigurator.Data.Models.ChildDevices.OutputModules;
 using System.Diagnostics;
 
 namespace GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices.DoorHolders

@@ -57,7 +57,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices.SmartEvacuati
         /// Internal status layout: bit 0 emergency mode, bits 1-2 test status, bits 3-5 coordinator
         /// test status, bit 6 test aborted, bit 7 battery charging.
         /// </summary>
-        public bool InternalStatus_EmergencyMode => System.Convert.ToBoolean(InternalStatus & 0x01);
+        public bool InternalStatus_EmergencyMode => global::System.Convert.ToBoolean(InternalStatus & 0x01);
         /// <summary>
         /// Example: for 0x0D (0000 1101) this gives (0x0D &gt;&gt; 1) &amp; 0x03 = 2, and bit 0 is
         /// set so emergency mode is true.
@@ -67,8 +67,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices.SmartEvacuati
         /// Three bits, so values 0 to 7; for 0x0D, (0x0D &gt;&gt; 3) &amp; 0x07 = 1.
         /// </summary>
         public SmartEvacuationLightCoordinatorTestStatus InternalStatus_CoordinatorTestStatus => (SmartEvacuationLightCoordinatorTestStatus)((InternalStatus >> 3) & 0x07);
-        public bool InternalStatus_TestAborted => System.Convert.ToBoolean(InternalStatus & 0x40);
-        public bool InternalStatus_BatteryCharging => System.Convert.ToBoolean(InternalStatus & 0x80);
+        public bool InternalStatus_TestAborted => global::System.Convert.ToBoolean(InternalStatus & 0x40);
+        public bool InternalStatus_BatteryCharging => global::System.Convert.ToBoolean(InternalStatus & 0x80);
         #endregion
 
         #region Events handlers
