@@ -5,7 +5,7 @@ using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Services.Communication;
 using GalraDor.TaurusConfigurator.Services.KnowledgeBase;
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.Services.Communication;
 using GalraDor.TaurusConfigurator.WPF.View.Dialogs;

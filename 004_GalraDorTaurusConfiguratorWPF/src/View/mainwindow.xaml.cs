@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.View.Status;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;

@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.View.Controls;
 #pragma warning disable CS0105 // Using directive appeared previously in this namespace
 using System.Text;

@@ -1,7 +1,7 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Devices;
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.BaseClasses;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using System.Windows.Controls;

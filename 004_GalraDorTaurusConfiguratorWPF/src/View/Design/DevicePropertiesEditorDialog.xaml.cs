@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System.Windows;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.BaseClasses;

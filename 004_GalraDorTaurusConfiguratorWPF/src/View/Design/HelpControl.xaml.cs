@@ -1,7 +1,7 @@
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.Converters;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.View.Controls;
 using System.Globalization;
 using System.Windows.Media;

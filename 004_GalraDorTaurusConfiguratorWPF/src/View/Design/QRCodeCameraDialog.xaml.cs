@@ -4,7 +4,7 @@ using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Systems;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalaSoft.MvvmLight.CommandWpf;

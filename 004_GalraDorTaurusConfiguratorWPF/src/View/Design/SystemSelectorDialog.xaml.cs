@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using System.Diagnostics;
 

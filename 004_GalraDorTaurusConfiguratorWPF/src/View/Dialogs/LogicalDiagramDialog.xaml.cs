@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System.Diagnostics;
 #pragma warning disable CS0105 // Using directive appeared previously in this namespace
 using System.Text;

@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System;
 #pragma warning disable CS0105 // Using directive appeared previously in this namespace
 using System.Text;

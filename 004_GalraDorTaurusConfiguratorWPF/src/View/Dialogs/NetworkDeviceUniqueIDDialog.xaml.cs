@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Dialogs;
 #pragma warning disable CS0105 // Using directive appeared previously in this namespace

@@ -16,7 +16,7 @@ using System.Windows.Controls;
 using Data = GalraDor.TaurusConfigurator.Data.ViewModels;
 using Models = GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using ViewModel = GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status
 {

@@ -4,7 +4,7 @@ using System;
 using System.Windows;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using Autofac;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status
 {

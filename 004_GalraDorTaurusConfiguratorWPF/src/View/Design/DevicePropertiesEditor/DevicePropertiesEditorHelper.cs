@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System.Windows.Controls;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.ReplaceDeviceWizardControls

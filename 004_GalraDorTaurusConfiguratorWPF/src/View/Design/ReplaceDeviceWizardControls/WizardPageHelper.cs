@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using Syncfusion.Windows.Tools.Controls;
 using System.Windows;
 using System.Windows.Controls;

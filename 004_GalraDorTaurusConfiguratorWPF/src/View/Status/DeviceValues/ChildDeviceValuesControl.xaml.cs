@@ -1,5 +1,5 @@
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceValues

@@ -16,7 +16,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
     using GalraDor.TaurusConfigurator.WPF.View.Controls;
     using GalraDor.TaurusConfigurator.WPF.View.Controls.LogicalDiagram;
     using GalraDor.TaurusConfigurator.WPF.DataStructures;
-    using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+    using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
     using GalraDor.TaurusConfigurator.WPF.ViewModel.Collection;
     using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 

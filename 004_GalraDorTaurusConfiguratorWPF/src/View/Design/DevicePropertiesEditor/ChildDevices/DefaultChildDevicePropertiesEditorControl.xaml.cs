@@ -5,7 +5,7 @@ using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Network;
 using System.Windows;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.ChildDevices
 {

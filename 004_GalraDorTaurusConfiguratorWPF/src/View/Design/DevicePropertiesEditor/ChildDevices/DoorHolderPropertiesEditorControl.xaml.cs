@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.View.Design.Controls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;

@@ -5,7 +5,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DeviceGroups;
 using GalraDor.TaurusConfigurator.Shared.Annotations;
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 

@@ -1,4 +1,4 @@
-using GalraDor.TaurusConfigurator.WPF.GettextHelper; using GalraDor.TaurusConfigurator.Shared.View; using System.Windows.Controls;
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper; using GalraDor.TaurusConfigurator.Shared.View; using System.Windows.Controls;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {

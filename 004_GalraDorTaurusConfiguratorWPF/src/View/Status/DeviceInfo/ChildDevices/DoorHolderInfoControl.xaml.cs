@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {
-    using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+    using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
     /// <summary>
     /// Logica di interazione per DoorHolderInfoControl.xaml

@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.NetworkDevices
 {
-    using GalraDor.TaurusConfigurator.WPF.GettextHelper;
+    using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
     /// <summary>
     /// Logica di interazione per DefaultCoordinatorInfoControl.xaml
