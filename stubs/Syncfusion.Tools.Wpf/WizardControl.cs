@@ -1,10 +1,13 @@
 // Stand-in for Syncfusion.Tools.Wpf (not served here): the wizard of the build, import, export,
-// report and FCP windows. A plain WPF ContentControl that shows its selected page; it has no
-// buttons of its own. MoveNext goes to the page's NextPage, or else the following page, after the
+// report and FCP windows. A plain WPF ContentControl that shows its selected page above a row of
+// Back, Next, Finish and Cancel buttons (Finish and Cancel raise their events, then close the
+// window). MoveNext goes to the page's NextPage, or else the following page, after the
 // page's Selecting and the wizard's SelectedPageChanging handlers have let it.
 using System;
 using System.Collections.ObjectModel;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -47,6 +50,14 @@ public class WizardPage : ContentControl
 
     public event EventHandler<CancelRoutedEventArgs> Selecting;
 
+    internal WizardControl Owner { get; set; }
+
+    protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+    {
+        base.OnPropertyChanged(e);
+        Owner?.RefreshButtons();
+    }
+
     public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
 
     public string Description { get => (string)GetValue(DescriptionProperty); set => SetValue(DescriptionProperty, value); }
@@ -77,7 +88,7 @@ public class WizardPage : ContentControl
 public class WizardControl : ContentControl
 {
     public static readonly DependencyProperty SelectedWizardPageProperty = DependencyProperty.Register(nameof(SelectedWizardPage), typeof(WizardPage), typeof(WizardControl),
-        new PropertyMetadata(null, (d, e) => ((WizardControl)d).Content = e.NewValue));
+        new PropertyMetadata(null, (d, e) => ((WizardControl)d)._page.Content = e.NewValue));
     public static readonly DependencyProperty BackTextProperty = DependencyProperty.Register(nameof(BackText), typeof(string), typeof(WizardControl));
     public static readonly DependencyProperty NextTextProperty = DependencyProperty.Register(nameof(NextText), typeof(string), typeof(WizardControl));
     public static readonly DependencyProperty FinishTextProperty = DependencyProperty.Register(nameof(FinishText), typeof(string), typeof(WizardControl));
@@ -89,10 +100,66 @@ public class WizardControl : ContentControl
     public static readonly DependencyProperty FinishEnabledProperty = DependencyProperty.Register(nameof(FinishEnabled), typeof(bool), typeof(WizardControl), new PropertyMetadata(true));
     public static readonly DependencyProperty FinishVisibleProperty = DependencyProperty.Register(nameof(FinishVisible), typeof(bool), typeof(WizardControl), new PropertyMetadata(true));
 
+    private readonly ContentControl _page = new ContentControl();
+    private readonly StackPanel _buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+    private readonly Stack<WizardPage> _history = new Stack<WizardPage>();
+    private readonly Button _back, _next, _finish, _cancel;
+
     public WizardControl()
     {
         Items = new ObservableCollection<WizardPage>();
         Items.CollectionChanged += Items_CollectionChanged;
+        _back = AddButton(nameof(BackText), (s, e) => MoveBack());
+        _next = AddButton(nameof(NextText), (s, e) => { Next?.Invoke(this, e); MoveNext(); });
+        _finish = AddButton(nameof(FinishText), (s, e) => { Finish?.Invoke(this, e); Window.GetWindow(this)?.Close(); });
+        _cancel = AddButton(nameof(CancelText), (s, e) => { Cancel?.Invoke(this, e); Window.GetWindow(this)?.Close(); });
+        var panel = new DockPanel();
+        DockPanel.SetDock(_buttons, Dock.Bottom);
+        panel.Children.Add(_buttons);
+        panel.Children.Add(_page);
+        Content = panel;
+    }
+
+    private Button AddButton(string textProperty, RoutedEventHandler click)
+    {
+        var button = new Button { MinWidth = 75, Margin = new Thickness(4) };
+        button.SetBinding(ContentProperty, new Binding(textProperty) { Source = this });
+        button.Click += click;
+        _buttons.Children.Add(button);
+        return button;
+    }
+
+    protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+    {
+        base.OnPropertyChanged(e);
+        if (_cancel != null)
+        {
+            RefreshButtons();
+        }
+    }
+
+    /// <summary>
+    /// A page's switch, where set, wins over the wizard's.
+    /// </summary>
+    internal void RefreshButtons()
+    {
+        WizardPage page = SelectedWizardPage;
+        int index = page is null ? -1 : Items.IndexOf(page);
+        _back.IsEnabled = _history.Count > 0 && page?.BackEnabled != false;
+        _next.IsEnabled = (page?.NextPage != null || index + 1 < Items.Count) && (page?.NextEnabled ?? NextEnabled);
+        _finish.IsEnabled = page?.FinishEnabled ?? FinishEnabled;
+        _finish.Visibility = (page?.FinishVisible ?? FinishVisible) ? Visibility.Visible : Visibility.Collapsed;
+        _cancel.IsEnabled = page?.CancelEnabled ?? CancelEnabled;
+        _cancel.Visibility = (page?.CancelVisible ?? CancelVisible) ? Visibility.Visible : Visibility.Collapsed;
+    }
+
+    private void MoveBack()
+    {
+        if (_history.Count > 0)
+        {
+            SelectedWizardPage = _history.Pop();
+            SelectedPageChanged?.Invoke(this, new RoutedEventArgs());
+        }
     }
 
     public event RoutedEventHandler Next;
@@ -151,6 +218,7 @@ public class WizardControl : ContentControl
             return;
         }
 
+        _history.Push(current);
         SelectedWizardPage = target;
         SelectedPageChanged?.Invoke(this, new RoutedEventArgs());
     }
@@ -160,6 +228,11 @@ public class WizardControl : ContentControl
     /// </summary>
     private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
+        foreach (WizardPage page in Items)
+        {
+            page.Owner = this;
+        }
+
         if (SelectedWizardPage is null || !Items.Contains(SelectedWizardPage))
         {
             SelectedWizardPage = Items.Count > 0 ? Items[0] : null;
