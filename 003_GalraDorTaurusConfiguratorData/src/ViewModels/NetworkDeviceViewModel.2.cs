@@ -47,6 +47,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
         public byte?                        ExpanderNumber            { get => Properties.ExpanderNumber;  }
         public bool                         NeedProgramming           { get => Properties.NeedProgramming; }
         public bool                         NeedRedundancyAlignment   { get => Properties.NeedRedundancyAlignment; }
+        public bool                         ConnectWithPasspartout    { get => Properties.ConnectWithPasspartout; set => Properties.ConnectWithPasspartout = value; }
         public override DeviceConsistency   Consistency
         {
             get

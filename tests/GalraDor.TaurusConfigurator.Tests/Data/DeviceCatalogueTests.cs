@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using Xunit;
+
+namespace GalraDor.TaurusConfigurator.Tests.Data
+{
+    public class DeviceCatalogueTests
+    {
+        [Fact]
+        public void Identifier_SplitsIntoTypeAndSubtype_AndIsFoundAgainFromThem()
+        {
+            var id = DeviceIdentifier.NetworkDevice_VegaTranslatorMark2;
+
+            Assert.Equal(DeviceType.NetworkDevice, id.GetDeviceType());
+            Assert.Equal((byte)DeviceSubtype_NetworkDevice.VegaTranslatorMark2, id.GetDeviceSubtype_Operational());
+            Assert.True(id.IsNetworkDevice());
+            Assert.False(id.IsChildDevice());
+            Assert.Equal("010D", id.ToHexString());
+            Assert.True(DeviceIdentifierHelper.TryGetIdentifier("010D", out DeviceIdentifier found));
+            Assert.Equal(id, found);
+        }
+
+        [Fact]
+        public void UnknownSubtype_FallsBackToTheUnknownIdentifierOfItsType()
+        {
+            Assert.True(DeviceIdentifierHelper.TryGetIdentifier(DeviceType.FireDetector, 0xEE, out DeviceIdentifier found));
+            Assert.Equal(DeviceIdentifier.FireDetector_Unknown, found);
+        }
+
+        [Fact]
+        public void Compatibility_ExpanderMark2GoesUnderMark2Coordinators_AndTheTablesAgree()
+        {
+            var expanders = DeviceIdentifierHelper.GetCompatibleExpanderIdentifiers(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2).ToList();
+            Assert.Contains(DeviceIdentifier.NetworkDevice_Expander, expanders);
+            Assert.Contains(DeviceIdentifier.NetworkDevice_ExpanderMark2, expanders);
+            Assert.DoesNotContain(DeviceIdentifier.NetworkDevice_ExpanderMark2,
+                DeviceIdentifierHelper.GetCompatibleExpanderIdentifiers(DeviceIdentifier.NetworkDevice_ZenneNo));
+
+            var coordinators = DeviceIdentifierHelper.GetCompatibleCoordinatorIdentifiers(DeviceIdentifier.NetworkDevice_ExpanderMark2).ToList();
+            Assert.Contains(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2, coordinators);
+            Assert.DoesNotContain(DeviceIdentifier.NetworkDevice_ZenneNo, coordinators);
+        }
+
+        [Fact]
+        public void Replaceability_ExpanderBecomesMark2OnlyUnderAMark2Coordinator_OrInAnInternalRelease()
+        {
+            var expander = DeviceIdentifier.NetworkDevice_Expander;
+
+            Assert.Equal(new List<DeviceIdentifier> { expander }, expander.GetReplaceableIdentifiers(DeviceIdentifier.NetworkDevice_VegaTranslator, internalRelease: false));
+            Assert.True(expander.IsReplaceableWith(DeviceIdentifier.NetworkDevice_ExpanderMark2, DeviceIdentifier.NetworkDevice_VegaTranslatorMark2, internalRelease: false));
+            Assert.True(expander.IsReplaceableWith(DeviceIdentifier.NetworkDevice_ExpanderMark2, null, internalRelease: true));
+            Assert.False(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2.IsReplaceableWith(DeviceIdentifier.NetworkDevice_VegaTranslator, null, internalRelease: false));
+        }
+    }
+}
