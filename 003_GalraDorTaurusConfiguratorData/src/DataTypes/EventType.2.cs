@@ -17,6 +17,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
 		Debug = 0x08,
 		SmartEvacuationLight_Cloud = 0x09, // 9
 
-		_Reserved2 = 0x7F
+		_Reserved2 = 0x7F,
+
+		// Other names of the same values, as the callers write them.
+		NetworkDevice = Lifecycle,
+		OperationalStatus = Commissioning,
+		SystemDiagnostics = Commissioning
 	}
 }

@@ -11,6 +11,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
 		/// Zero is the customer build.
 		/// </summary>
 		Customer = 0x0000,
-		Manufacturing = 0x0001
+		Manufacturing = 0x0001,
+
+		// Other names of the same values, as the callers write them.
+		Default = Customer,
+		Taurex = Customer,
+		Independent = Customer
 	}
 }

@@ -17,6 +17,16 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
 		/// <summary>
 		/// Bit 5 of 8 is in use, leaving bits 6 and 7 free.
 		/// </summary>
-		InvalidBaseSoundersSequence = 1 << 5
+		InvalidBaseSoundersSequence = 1 << 5,
+
+		// Other names of the same values, as the callers write them.
+		Succeeded = Success,
+		Validated = Success,
+		NoDiscovery = NeedDiscovery,
+		NetworkNeedProgramming = NeedProgramming_NetworkDevice,
+		DeviceNeedLinking = NeedLink_ChildDevice,
+		DeviceNeedProgramming = NeedProgramming_ChildDevice,
+		NoAssociatedDevice = NoChildDevices,
+		WrongVirtualAddress = InvalidBaseSoundersSequence
 	}
 }

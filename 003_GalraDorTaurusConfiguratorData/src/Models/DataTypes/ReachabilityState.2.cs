@@ -10,6 +10,12 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         SinglePath
             = 1,
         DoublePath
-            = 2
+            = 2,
+
+        // Other names of the same values, as the callers write them.
+        NotReachable = Unreachable,
+        PartiallyReachable = SinglePath,
+        ReachableWithOneLink = SinglePath,
+        Reachable = DoublePath
     }
 }

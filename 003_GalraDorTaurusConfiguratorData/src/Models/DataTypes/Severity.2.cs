@@ -10,6 +10,11 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         Warning
             = 1,
         Error
-            = 2
+            = 2,
+
+        // Other names of the same values, as the callers write them.
+        ok = None,
+        warning = Warning,
+        critical = Error
     }
 }

@@ -10,6 +10,9 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         TauREX
             = 1,
         FactoryReset
-            = 0xFF
+            = 0xFF,
+
+        // Other names of the same values, as the callers write them.
+        PC = TauREX
     }
 }

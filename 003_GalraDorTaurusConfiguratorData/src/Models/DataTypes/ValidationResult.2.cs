@@ -23,6 +23,17 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         NeedDiscovery
             = 8,
         OtherValidationError
-            = 9
+            = 9,
+
+        // The colour each result is shown in, as the callers write it.
+        Orange = MissingCoordinator,
+        Red = MissingExpanderUniqueID,
+        Magenta = MissingChildDeviceUniqueID,
+        Green = DeviceToBeAssociated,
+        Yellow = DeviceToBeDiscovered,
+        Purple = DeviceToBeLinked,
+        Blue = DeviceToBeUpdated,
+        Sunflower = NeedDiscovery,
+        Grey = OtherValidationError
     }
 }

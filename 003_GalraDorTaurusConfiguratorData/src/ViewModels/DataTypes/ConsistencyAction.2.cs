@@ -12,6 +12,13 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
         UpdateExpander,
         RunNetworkDiscovery,
         UpdateChildDevice,
-        LinkChildDevice
+        LinkChildDevice,
+
+        // Other names of the same values, as the callers write them.
+        NeedRelink = LinkChildDevice,
+        NeedProgramming = UpdateChildDevice,
+        NeedLink = UpdateCoordinator,
+        NeedUpdate = UpdateExpander,
+        Both = UpdateCoordinatorAndExpander
     }
 }

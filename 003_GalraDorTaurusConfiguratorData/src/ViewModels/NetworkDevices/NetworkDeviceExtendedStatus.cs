@@ -13,6 +13,9 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         CloudNotConnected = (1 << 1),
         ConfigurationFault = (1 << 2),
         SerialFault = (1 << 3),
-        Inoffensive = (1 << 4)
+        Inoffensive = (1 << 4),
+
+        // Other names of the same values, as the callers write them.
+        None = Normal
     }
 }

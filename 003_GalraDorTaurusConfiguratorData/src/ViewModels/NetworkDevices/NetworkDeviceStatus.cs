@@ -51,6 +51,9 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices
         /// <summary>
         /// All bits are set, so check for Unknown before testing any other flag.
         /// </summary>
-        Unknown = 0xFFFF
+        Unknown = 0xFFFF,
+
+        // Other names of the same values, as the callers write them.
+        SyncComplete = Online
     }
 }

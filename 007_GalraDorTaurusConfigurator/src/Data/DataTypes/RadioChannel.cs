@@ -74,7 +74,10 @@ public enum RadioChannel : byte
     Channel_65,
     Channel_66,
 
-    Channel_Invalid = 0xFF
+    Channel_Invalid = 0xFF,
+
+    // Other names of the same values, as the callers write them.
+    Invalid = Channel_Invalid
 }
 
 public static class RadioChannelHelper

@@ -7,6 +7,11 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices
     {
         Duration_1h = 0,
         Duration_3h = 2,
-        Duration_8h = 7
+        Duration_8h = 7,
+
+        // Other names of the same values, as the callers write them.
+        M1 = Duration_1h,
+        M3 = Duration_3h,
+        M8 = Duration_8h
     }
 }

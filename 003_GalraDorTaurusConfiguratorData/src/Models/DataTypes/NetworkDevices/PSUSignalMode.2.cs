@@ -7,7 +7,10 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices
     {
         Disabled = 0,
         Open = 1,
-        Low = 3
+        Low = 3,
+
+        // The remaining value of the two-bit mode.
+        Latching = 2
     }
 
 }

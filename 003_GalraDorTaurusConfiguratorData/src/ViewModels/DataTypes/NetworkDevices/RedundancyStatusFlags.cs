@@ -18,6 +18,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes.NetworkDevices
         _Reserved4 = (1 << 4),
         _Reserved5 = (1 << 5),
         _Reserved6 = (1 << 6),
-        _Reserved7 = (1 << 7)
+        _Reserved7 = (1 << 7),
+
+        // Other names of the same values, as the callers write them.
+        Redundant = IsRedundancyEnabled,
+        Master = IsActualMaster,
+        OtherDataValid = IsCheckingOld
     }
 }

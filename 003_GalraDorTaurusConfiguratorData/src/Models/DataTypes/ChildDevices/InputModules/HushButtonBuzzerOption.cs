@@ -10,6 +10,10 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices.InputMo
         /// <summary>
         /// Value 7 stands apart from the period options 0 to 3.
         /// </summary>
-        DrivenByControlPanel = 7
+        DrivenByControlPanel = 7,
+
+        // Other names of the same values, as the callers write them.
+        EndOfPeriod = PeriodEnd,
+        StartOfPeriod = PeriodStart
     }
 }

@@ -6,6 +6,10 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices.OutputM
     public enum OutputVoltage : int
     {
         Output_12V = 0,
-        Output_24V = 1
+        Output_24V = 1,
+
+        // Other names of the same values, as the callers write them.
+        Output12V = Output_12V,
+        Output24V = Output_24V
     }
 }

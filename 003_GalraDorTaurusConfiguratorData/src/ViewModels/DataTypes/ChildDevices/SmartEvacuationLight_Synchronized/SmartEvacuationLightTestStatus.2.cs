@@ -7,6 +7,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes.ChildDevices.Sma
     {
         Idle = 0,
         FunctionTestActive = 1,
-        DurationTestActive = 2
+        DurationTestActive = 2,
+
+        // Other names of the same values, as the callers write them.
+        None = Idle,
+        FunctionTest = FunctionTestActive,
+        DurationTest = DurationTestActive
     }
 }
