@@ -21,6 +21,23 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
         TauREX_EldaTix = 0x0008,
         TauREX_Fusion = 0x0009,
         TauREX_PriroDor = 0x000A,
-        TauREX_Lites = 0x000B
+        TauREX_Lites = 0x000B,
+
+        // A variant that accepts no device family (see DeviceFamilyHelper).
+        Vega = 0x000C,
+
+        // Other names of the same variants, as the callers write them.
+        Default = Unrestricted,
+        None = Unrestricted,
+        Generic = Unrestricted,
+        NoAuth = Unrestricted,
+        Taurus = TauREX,
+        GALRADOR = TauREX,
+        SYG = TauREX,
+        sygNEX = TauREX,
+        ZALLEFEN = TauREX,
+        Synevio = TauREX,
+        SolvoTor = TauREX,
+        DAI = TauREX
     }
 }

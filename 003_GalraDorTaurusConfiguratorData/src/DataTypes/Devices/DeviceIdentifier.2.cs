@@ -195,5 +195,16 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
 
         // 'None' as well.
         None_FF = 0xFF_FF_FF,
+
+        // Other names of the same identifiers, as the callers write them.
+        Unknown = None_00,
+        Dongle = SystemDevice_Dongle,
+        DongleUSB = SystemDevice_Dongle,
+        DongleBLE = SystemDevice_Dongle,
+        UsbAdapterHi_Single = SystemDevice_Dongle,
+        bLE_TERMINAL = SystemDevice_Dongle,
+        VegaTranslator = NetworkDevice_VegaTranslator,
+        VegaEvacuationHub = NetworkDevice_EvacuationHub_Vega,
+        ExpanderMark2 = NetworkDevice_ExpanderMark2
     }
 }

@@ -115,6 +115,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Sounder/Beacon with white casing.
         /// </summary>
         BaseSounderBeacon_White = 0x07,
+
+        // Other names of the same values, as the callers write them.
+        WallSounder_Link = WallSounderModule_Link,
+        WallSounder_Module = WallSounderModule_Sounder,
+        WallSounderBeacon_Module = WallSounderModule_SounderBeacon
     }
 
     /// <summary>
@@ -145,6 +150,10 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         Reset = 0x03,
         Door = 0x04,
         Key = 0x05,
+
+        Callpoint = Default,
+        CP_INT = Default,
+        CP_EXT = Weatherproof
     }
 
     /// <summary>
@@ -192,6 +201,10 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// None/unknown.
         /// </summary>
         Unknown = 0x00,
+
+        // The door holder subtype of the earlier catalogue.
+        Default = 0x01,
+        DoorHolder = Default
     }
 
     /// <summary>
@@ -238,6 +251,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Thermal detector : High-Temperature variant.
         /// </summary>
         Thermal_HT = 0x07,
+
+        // Other names of the same values, as the callers write them.
+        MultiCriteria_CO = MultiCriteriaWithCO,
+        OpticalDetector = Optical,
+        MultiSensorDetector = MultiCriteria
     }
 
     /// <summary>
@@ -284,6 +302,9 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Thermal detector : High-Temperature variant.
         /// </summary>
         Thermal_HT = 0x07,
+
+        // Other names of the same values, as the callers write them.
+        MultiCriteria_CO = MultiCriteriaWithCO
     }
 
     /// <summary>
@@ -310,6 +331,10 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Hush button device.
         /// </summary>
         HushButton = 0xFE,
+
+        // Other names of the same values, as the callers write them.
+        DefaultInputModule = Default,
+        InputModule = Default
     }
 
     /// <summary>
@@ -326,6 +351,9 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Default.
         /// </summary>
         Default = 0x01,
+
+        // Other names of the same values, as the callers write them.
+        V24_IO = Default
     }
 
     /// <summary>
@@ -407,6 +435,27 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Expander, mark II version.
         /// </summary>
         ExpanderMark2 = 0x0E,
+
+        // Other names of the same values, as the callers write them.
+        VegaExpander = ConventionalExpander,
+        VegaExpander_Mark2 = Expander,
+        Expander_M2 = ExpanderMark2,
+        Expander_Mark2 = ExpanderMark2,
+        Translator = VegaTranslator,
+        IASP_Vega = VegaTranslator,
+        Translator_Lite = EvmeriaTranslator_Lite,
+        IASP_Evmeria_Lite = EvmeriaTranslator_Lite,
+        IASP_Evmeria = EvmeriaTranslator,
+        EvacuationHub = EvacuationHub_Vega,
+        EvacHub_Vega = EvacuationHub_Vega,
+        EvacHub_Evmeria = EvacuationHub_Evmeria,
+        EvacuationExpander = EvacuationExpander_Vega,
+        EvacExpander_Vega = EvacuationExpander_Vega,
+        EvacExpander_Evmeria = EvacuationExpander_Evmeria,
+        IASP_Talmenex = ZenneNo,
+        TranslatorMark2 = VegaTranslatorMark2,
+        VegaTranslator_Mark2 = VegaTranslatorMark2,
+        IASP_Vega_M2 = VegaTranslatorMark2
     }
 
     /// <summary>
@@ -438,6 +487,11 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Door holder variant.
         /// </summary>
         DoorHolder = 0x04,
+
+        // Other names of the same values, as the callers write them.
+        Out_24V = Out24V,
+        Out_220V = Out220V,
+        DOOR = DoorHolder
     }
 
     /// <summary>
@@ -640,6 +694,37 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Control Gear Module Based Device - PCSingleDoubleSideLegends.
         /// </summary>
         CGMD_PCSingleDoubleSideLegends = 0x21,
+
+        // Other names of the same values, as the callers write them.
+        ADAPTIVE_SIGN_2472 = AdaptiveSign,
+        ControlGearModule_Dimmable_AntiPanicFloodLight10W = CGMND_AntiPanicFloodLight10W,
+        ControlGearModule_Dimmable_AntiPanicFloodLight30W = CGMND_AntiPanicFloodLight30W,
+        ControlGearModule_Dimmable_AntiPanicFloodLight50W = CGMND_AntiPanicFloodLight50W,
+        ControlGearModule_Dimmable_CeilingExitBox22M = CGMD_CeilingExitBox22M,
+        ControlGearModule_Dimmable_CeilingExitBox34M = CGMD_CeilingExitBox34M,
+        ControlGearModule_Dimmable_IP65ExternalBulkhead = CGMD_IP65ExternalBulkhead,
+        ControlGearModule_Dimmable_IP65FresnelDiffuserBulkhead = CGMD_IP65FresnelDiffuserBulkhead,
+        ControlGearModule_Dimmable_InstallableConversionLED = CGMD_InstallableConversionLED,
+        ControlGearModule_Dimmable_PCSingleDoubleSideLegends = CGMD_PCSingleDoubleSideLegends,
+        ControlGearModule_Dimmable_RecessedDownLighter_AntiPanicLens = CGMD_RecessedDownLighter_AntiPanicLens,
+        ControlGearModule_Dimmable_RecessedDownLighter_EscapeCorridorLens = CGMD_RecessedDownLighter_EscapeCorridorLens,
+        ControlGearModule_Dimmable_RecessedDownLighter_HighOutputLevelLens = CGMD_RecessedDownLighter_HighOutputLevelLens,
+        ControlGearModule_Dimmable_RoundBulkHead_SilverBase = CGMD_RoundBulkHead_SilverBase,
+        ControlGearModule_Dimmable_RoundBulkHead_SilverBase_MotionDetector = CGMD_RoundBulkHead_SilverBase_MotionDetector,
+        ControlGearModule_Dimmable_RoundBulkHead_WhiteBase = CGMD_RoundBulkHead_WhiteBase,
+        ControlGearModule_Dimmable_RoundBulkHead_WhiteBase_MotionDetector = CGMD_RoundBulkHead_WhiteBase_MotionDetector,
+        ControlGearModule_Dimmable_SurfaceMountedDownLighter_AntiPanicLens = CGMD_SurfaceMountedDownLighter_AntiPanicLens,
+        ControlGearModule_Dimmable_SurfaceMountedDownLighter_EscapeCorridorLens = CGMD_SurfaceMountedDownLighter_EscapeCorridorLens,
+        ControlGearModule_Dimmable_SurfaceMountedDownLighter_HighOutputLevelLens = CGMD_SurfaceMountedDownLighter_HighOutputLevelLens,
+        ControlGearModule_Dimmable_WallRecessedExitBox = CGMD_WallRecessedExitBox,
+        ControlGearModule_Dimmable_WallSurfaceExitBox = CGMD_WallSurfaceExitBox,
+        ControlGearModule_NotDimmable_AnthraziteDieCastLuminaireWalkways = CGMND_AnthraziteDieCastLuminaireWalkways,
+        ControlGearModule_NotDimmable_CinemaTypeExit_AlluminiumBody = CGMND_CinemaTypeExit_AlluminiumBody,
+        ControlGearModule_NotDimmable_CinemaTypeExit_WhiteAlluminiumBody = CGMND_CinemaTypeExit_WhiteAlluminiumBody,
+        ControlGearModule_NotDimmable_CompactBulkheadPrismaticDiffuser = CGMND_CompactBulkheadPrismaticDiffuser,
+        ControlGearModule_NotDimmable_MultipleMountBladeExitSign = CGMND_MultipleMountBladeExitSign,
+        ControlGearModule_NotDimmable_SurfaceMountedCeilingDSExit = CGMND_SurfaceMountedCeilingDSExit,
+        ControlGearModule_NotDimmable_WhiteDieCastLuminaireWalkways = CGMND_WhiteDieCastLuminaireWalkways
     }
 
     /// <summary>
@@ -708,6 +793,10 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         /// Survey child device compatible with Evmeria life cycle.
         /// </summary>
         SurveyChildDevice_Evmeria = 0x05,
+
+        // Other names of the same values, as the callers write them.
+        NotDetected = 0xFF,
+        InterfaceDongle546 = InterfaceDongle
     }
 
     /// <summary>
@@ -810,6 +899,35 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
 
         // None as well.
         None_FF = 0xFF,
+
+        // Other names of the same values, as the callers write them.
+        Unknown = None_00,
+        MAX = None_FF,
+        Network = NetworkDevice,
+        NetworkDevices = NetworkDevice,
+        SystemDevices = SystemDevice,
+        FireDetectors = FireDetector,
+        CallPoints = CallPoint,
+        InputModules = InputModule,
+        AudioVisualSynchronized = AudioVisual_Synchronized,
+        Sounder = AudioVisual_Synchronized,
+        AudioVisualNonSynchronized = AudioVisual_NonSynchronized,
+        Flasher = AudioVisual_NonSynchronized,
+        OutputModules = OutputModule,
+        DoorHolders = DoorHolder,
+        FireDetectorAudioVisual = FireDetector_AudioVisual,
+        FireDetectors_AudioVisual = FireDetector_AudioVisual,
+        InputOutputModules = InputOutputModule,
+        SmartEvacuationLight = SmartEvacuationLight_Synchronized,
+        EvacuationLight = SmartEvacuationLight_Synchronized,
+        AncillaryInputDevices = AncillaryInputDevice,
+        AncillaryOutputDevices = AncillaryOutputDevice,
+        AncillaryInputOutputDevices = AncillaryInputOutputDevice,
+
+        // Device types this catalogue does not hold.
+        FireFighterTelephone = None_FF,
+        LoopInterface = None_FF,
+        TransmitterInterface = None_FF
     }
 
     /// <summary>

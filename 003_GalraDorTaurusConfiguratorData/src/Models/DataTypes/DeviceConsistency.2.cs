@@ -22,6 +22,26 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         ToBeAssociatedWithoutSN = 0,
         ToBeAssociatedWithSN = 1,
 
-        ToBeRedundancyAligned = 9
+        ToBeRedundancyAligned = 9,
+
+        // Other names of the same states, as the callers write them.
+        Ok = Consistent,
+        OK = Consistent,
+        Programmed = Consistent,
+        ConfigNoSys = ToBeDiscoveredWithoutSN,
+        NotDiscovered = ToBeDiscoveredWithoutSN,
+        ConfigUniqueIDNoSys = ToBeDiscoveredWithSN,
+        SysNoConfig = ToBeLinkedWithoutSN,
+        SysUniqueIDNoConfig = ToBeLinkedWithSN,
+        NeedLink = ToBeLinkedWithSN,
+        ConfigSys = ToBeUpdatedWithoutSN,
+        ToBeUpdated = ToBeUpdatedWithoutSN,
+        ConfigUniqueIDSys = ToBeUpdatedWithSN,
+        NeedUpdate = ToBeUpdatedWithSN,
+        NeedProgramming = ToBeUpdatedWithSN,
+        NotConsistent = ToBeUpdatedWithSN,
+        Marked_for_Programming = ToBeUpdatedWithSN,
+        ChildToBeAttached = ToBeAssociatedWithoutSN,
+        ToBeAlignedRedundancy = ToBeRedundancyAligned
     }
 }

@@ -11,6 +11,12 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         LinkFault = (1 << 3),
         Alarm = (1 << 4),
         OutputActivated = (1 << 5),
-        DoorReleased = (1 << 6)
+        DoorReleased = (1 << 6),
+
+        // Other names of the same values, as the callers write them.
+        Ok = Normal,
+        Online = Normal,
+        Failed = Fault,
+        Offline = LinkFault
     }
 }
