@@ -5,12 +5,12 @@ namespace GalraDor.TaurusConfigurator.WPF.View
 {
     internal static class BottomBarHelper {
         /// <summary>
-        /// Basic mode uses 32-pixel icons, every other mode 48.
+        /// Laptop mode uses 32-pixel icons, tablet mode 48.
         /// </summary>
         internal static void SetIconSize(ToolBarAdv toolBar, InteractionMode interactionMode) {
             double imageSize;
 
-            if (interactionMode == InteractionMode.Basic)
+            if (interactionMode == InteractionMode.Laptop)
                 imageSize = 32;
             else
                 imageSize = 48;

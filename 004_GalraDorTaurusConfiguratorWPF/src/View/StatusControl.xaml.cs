@@ -75,7 +75,7 @@ public partial class StatusControl : AdaptableUserControl
     protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
     {
         // Bottom bar
-        if (interactionMode == InteractionMode.Normal)
+        if (interactionMode == InteractionMode.Laptop)
         {
             bottomRow.Height = new GridLength(38);
         }

@@ -50,7 +50,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View
                     case nameof(InteractionMode):
                         // The title bar shows only in pointer-and-keyboard mode. Other modes
                         // collapse it to a height of 0.
-                        if (InteractionMode == InteractionMode.PointerAndKeyboard)
+                        if (InteractionMode == InteractionMode.Laptop)
                         {
                             TitleBarHeight = 30;
                         }
@@ -147,7 +147,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View
         private void AdaptUIToInteractionMode()
         {
             double padding;
-            if (InteractionMode == InteractionMode.PointerAndKeyboard)
+            if (InteractionMode == InteractionMode.Laptop)
             {
                 padding = 32;
             }

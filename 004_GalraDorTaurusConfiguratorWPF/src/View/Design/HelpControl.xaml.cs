@@ -22,7 +22,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     /// and stroke come from DeviceConsistencyConverter. The Runs beside it get their caption lines.
     /// </summary>
     public HelpControl()
-      : base(isUserAwarenessEnabled: false)
+      : base(false)
     {
       // InitializeComponent creates the named Borders and Runs. ApplyLocalization and every icon
       // assignment below dereference them, so both must stay after this call.
@@ -275,30 +275,30 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     {
       // Shared phrases are looked up once and assigned to several Runs. Each Run shows the
       // translation in effect when this method runs.
-      string requireDiscovery=Catalog.GetString(s: "- Requires discovery");
+      string requireDiscovery=Catalog.GetString("- Requires discovery");
       // The literal ends in a space. Lookup uses the exact text, so trimming it would stop it
       // matching catalog entries made for it.
-      string requireUpdating =Catalog.GetString(s: "- Requires updating ");
-      string withDeviceUID   =Catalog.GetString(s: "- With Unique Identifier");
-      string withoutDeviceUID=Catalog.GetString(s: "- Without Unique Identifier");
-      string requireAlignment=Catalog.GetString(s: "- Requires alignment for redundancy");
-      string programmed      =Catalog.GetString(s: "- Programmed");
+      string requireUpdating =Catalog.GetString("- Requires updating ");
+      string withDeviceUID   =Catalog.GetString("- With Unique Identifier");
+      string withoutDeviceUID=Catalog.GetString("- Without Unique Identifier");
+      string requireAlignment=Catalog.GetString("- Requires alignment for redundancy");
+      string programmed      =Catalog.GetString("- Programmed");
 
       // Child rows combine an assignment phrase, then a programming, update or programmed phrase
       // where present, then a UID phrase.
-      string notAssign=Catalog.GetString(s: "- Not virtually assigned to a parent network device");
-      string assign   =Catalog.GetString(s: "- Virtually assigned to a parent network device");
-      string requireProg=Catalog.GetString(s: "- Requires programming");
+      string notAssign=Catalog.GetString("- Not virtually assigned to a parent network device");
+      string assign   =Catalog.GetString("- Virtually assigned to a parent network device");
+      string requireProg=Catalog.GetString("- Requires programming");
 
       // Headings are looked up directly because each is used only once.
-      netDevTB.Text      =Catalog.GetString(s: "Network devices:");
+      netDevTB.Text      =Catalog.GetString("Network devices:");
       netLine1.Text      =requireDiscovery;
       netLine2.Text      =withoutDeviceUID;
       netLine3.Text      =requireDiscovery;
       netLine4.Text      =withDeviceUID;
       // This line is the first of three for the without-UID update row and comes before the shared
       // phrases.
-      netLine5.Text      =Catalog.GetString(s: "Coordinator only: no expander in warehouse panel or virtual floors");
+      netLine5.Text      =Catalog.GetString("Coordinator only: no expander in warehouse panel or virtual floors");
       netLine6.Text      =requireUpdating;
       netLine7.Text      =withoutDeviceUID;
       netLine8.Text      =requireUpdating;
@@ -308,7 +308,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
       netLine12.Text     =programmed;
       netLine13.Text     =withDeviceUID;
       // This literal also ends in a space, and the same exact-text lookup rule applies.
-      childDevTB.Text    =Catalog.GetString(s: "Child devices: ");
+      childDevTB.Text    =Catalog.GetString("Child devices: ");
       chLine1.Text       =notAssign;
       chLine2.Text       =withoutDeviceUID;
       chLine3.Text       =notAssign;

@@ -26,7 +26,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     /// </summary>
     protected override void ApplyLocalization()
     {
-      Title=Catalog.GetString(s: "Help");
+      Title=Catalog.GetString("Help");
     }
 
 

@@ -8,7 +8,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     public partial class MultipleChildDeviceAssignmentToolBarControl : AdaptableUserControl
     {
         public MultipleChildDeviceAssignmentToolBarControl()
-            : base(hasBlockedVisualMode: false)
+            : base(false)
         {
             this.InitializeComponent();
 
@@ -19,9 +19,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
         protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
-            // Visual mode pads all four sides by 4; other modes keep only the left and right
+            // Tablet mode pads all four sides by 4; other modes keep only the left and right
             // padding of 4.
-            if (interactionMode == InteractionMode.Visual)
+            if (interactionMode == InteractionMode.Tablet)
             {
                 this.textStackPanel.Margin = new System.Windows.Thickness(4);
             }

@@ -11,14 +11,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     #region Constructors and Destructor
 
     public NetworkDeviceLinkDenialToolBarControl()
-      : base(isUserAwarenessEnabled: false)
+      : base(false)
     {
       InitializeComponent();
 
       // The label's trailing space separates it from the hint that follows in the horizontal
       // panel.
-      netDevTB.Text      =GettextHelper.Catalog.GetString(s: "Network device link denial: ");
-      selectTargetTB.Text=GettextHelper.Catalog.GetString(s: "Select target network device...");
+      netDevTB.Text      =GettextHelper.Catalog.GetString("Network device link denial: ");
+      selectTargetTB.Text=GettextHelper.Catalog.GetString("Select target network device...");
     }
     #endregion
 
@@ -27,9 +27,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
     protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
     {
-      // Pointed access adds 4 of vertical margin. Other modes keep only the 4 side margins from
+      // Tablet mode adds 4 of vertical margin. Other modes keep only the 4 side margins from
       // the XAML.
-      if (interactionMode==InteractionMode.PointedAccess)
+      if (interactionMode==InteractionMode.Tablet)
         textStackPanel.Margin=new System.Windows.Thickness(uniformLength: 4.0);
       else textStackPanel.Margin=new System.Windows.Thickness(left: 4.0, top: 0.0, right: 4.0, bottom: 0.0);
     }

@@ -12,7 +12,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         /// Adaptation to interaction mode is turned off for this view.
         /// </summary>
         public SiteBuildingsControl()
-            :  base(enableAdaptationToInteractionMode: false)
+            :  base(false)
         {
             InitializeComponent();
         }

@@ -9,7 +9,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
     public partial class SystemSelectorControl : AdaptableUserControl
     {
         public SystemSelectorControl()
-            : base(enableAdaptationToInteractionMode: false)
+            : base(false)
         {
             InitializeComponent();
 

@@ -14,7 +14,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         /// invoked.
         /// </summary>
         public SystemsControl()
-            :  base(enableAdaptationToInteractionMode: false)
+            :  base(false)
         {
             InitializeComponent();
             ApplyLocalization();

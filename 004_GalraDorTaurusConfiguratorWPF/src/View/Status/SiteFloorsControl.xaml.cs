@@ -9,7 +9,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
     public partial class SiteFloorsControl
     {
         #region Constructors
-        public SiteFloorsControl() : base(applyBaseLocalization: false)
+        public SiteFloorsControl() : base(false)
         {
             this.InitializeComponent();
         }

@@ -36,7 +36,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
         /// Base localization is turned off so ApplyLocalization runs here instead, after
         /// InitializeComponent has created the named buttons whose tooltips it sets.
         /// </summary>
-        public StatusDiagramControl() : base(applyBaseLocalization: false)
+        public StatusDiagramControl() : base(false)
         {
             InitializeComponent();
             ApplyLocalization();

@@ -18,7 +18,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.ReportWizard
         #endregion Fields
 
         #region Constructors
-        public FileSelectorControl() : base(applyBaseLocalization: false)
+        public FileSelectorControl() : base(false)
         {
             this.InitializeComponent();
             // Must run before the dictionary below is built, because its display strings come from

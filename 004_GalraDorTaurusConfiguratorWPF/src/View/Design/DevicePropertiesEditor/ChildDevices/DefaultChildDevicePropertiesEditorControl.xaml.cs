@@ -34,7 +34,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
         /// <summary>
         /// Initializes a new instance of the <see cref="DefaultChildDevicePropertiesEditorControl"/> class.
         /// </summary>
-        public DefaultChildDevicePropertiesEditorControl() : base(runsInDesignMode: false)
+        public DefaultChildDevicePropertiesEditorControl() : base(false)
         {
             InitializeComponent();
 

@@ -37,7 +37,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
         /// <summary>
         /// Initializes a new instance of the <see cref="DoorHolderPropertiesEditorControl"/> class.
         /// </summary>
-        public DoorHolderPropertiesEditorControl() : base(runsInDesignMode: false)
+        public DoorHolderPropertiesEditorControl() : base(false)
         {
             InitializeComponent();
 

@@ -11,7 +11,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
         /// <summary>
         /// Constructor
         /// </summary>
-        public DefaultInputModuleInfoControl() : base(isAttachToCurrentLanguage: false)
+        public DefaultInputModuleInfoControl() : base(false)
         {
             // InitializeComponent must run first: it creates the named TextBlocks that
             // ApplyLocalization writes to.

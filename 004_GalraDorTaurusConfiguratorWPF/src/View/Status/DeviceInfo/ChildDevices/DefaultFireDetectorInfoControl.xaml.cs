@@ -19,7 +19,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
         /// <summary>
         /// Constructor
         /// </summary>
-        public DefaultFireDetectorInfoControl() : base(isAttachToCurrentLanguage: false)
+        public DefaultFireDetectorInfoControl() : base(false)
         {
             InitializeComponent();
 
