@@ -7,7 +7,6 @@ using GalraDor.TaurusConfigurator.WPF.ViewModel.Sites;
 using GalraDor.TaurusConfigurator.WPF.View.Sites;
 using Autofac;
 using Syncfusion.Windows.Shared;
-using GalraDor.TaurusConfigurator.Data.Enums;
 
 namespace GalraDor.TaurusConfigurator.WPF.View
 {

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Input;
 
 using GalraDor.TaurusConfigurator.Data.ViewModels;
-using GalraDor.TaurusConfigurator.WPF.Behaviors;
 
 using CommunityToolkit.Mvvm.ComponentModel;
 using Syncfusion.UI.Xaml.Diagram;

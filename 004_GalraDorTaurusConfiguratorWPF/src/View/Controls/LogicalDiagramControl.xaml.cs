@@ -1,7 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
-using GalraDor.TaurusConfigurator.Devices.Model.Constants;
-using GalraDor.TaurusConfigurator.Localization.Extensions;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.Converters;
 using GalraDor.TaurusConfigurator.WPF.DataStructures;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
-using GalraDor.TaurusConfigurator.Services.Devices;
-using GalraDor.TaurusConfigurator.Shared.Logging;
 using Autofac;
 using GalraDor.TaurusConfigurator.WPF;
 using Syncfusion.UI.Xaml.Diagram;

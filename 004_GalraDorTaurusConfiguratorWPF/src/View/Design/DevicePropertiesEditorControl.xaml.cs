@@ -2,7 +2,6 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Devices;
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
-using GalraDor.TaurusConfigurator.WPF.ViewModel.BaseClasses;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using System.Windows.Controls;
 

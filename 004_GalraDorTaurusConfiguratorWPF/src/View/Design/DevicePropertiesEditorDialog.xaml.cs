@@ -2,7 +2,6 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System.Windows;
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.WPF.ViewModel.BaseClasses;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using System;
 using System.Windows.Controls;

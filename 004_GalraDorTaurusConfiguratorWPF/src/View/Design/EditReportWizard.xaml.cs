@@ -7,7 +7,6 @@ using Autofac;
 using Syncfusion.Windows.Tools.Controls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
-using GalraDor.TaurusConfigurator.WPF.Services.Iterator;
 using GalraDor.TaurusConfigurator.WPF.Services.Report;
 using System.IO;
 using GalraDor.TaurusConfigurator.WPF;

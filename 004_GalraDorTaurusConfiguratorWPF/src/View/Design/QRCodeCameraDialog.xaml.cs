@@ -1,7 +1,6 @@
 using AForge.Video;
 using AForge.Video.DirectShow;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Systems;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;

@@ -1,9 +1,6 @@
-using GalraDor.TaurusConfigurator.Classes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
-using GalraDor.TaurusConfigurator.Model;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.Converters;
-using GalraDor.TaurusConfigurator.WPF.Model;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Diagnostics;
-using GalraDor.TaurusConfigurator.Data.ViewModels.SystemState;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using Syncfusion.UI.Xaml.Diagram;
 using GalraDor.TaurusConfigurator.WPF.View.Controls;

@@ -1,5 +1,4 @@
 using GalraDor.TaurusConfigurator.Shared.View;
-using GalraDor.TaurusConfigurator.Shared.View.Enum;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceCommand
 {

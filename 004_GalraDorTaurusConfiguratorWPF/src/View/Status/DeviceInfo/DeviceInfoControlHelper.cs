@@ -1,5 +1,4 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Services.Model.Status;
 using GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using GalraDor.TaurusConfigurator.Shared.Model;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using GalraDor.TaurusConfigurator.Devices.Services;
 using GalraDor.TaurusConfigurator.Shared.View;
 using CommonServiceLocator;
 

@@ -17,7 +17,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
     using GalraDor.TaurusConfigurator.WPF.View.Controls.LogicalDiagram;
     using GalraDor.TaurusConfigurator.WPF.DataStructures;
     using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
-    using GalraDor.TaurusConfigurator.WPF.ViewModel.Collection;
     using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 
     using Syncfusion.UI.Xaml.Diagram;

@@ -3,7 +3,6 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
-using GalraDor.TaurusConfigurator.WPF.ViewModel.Network;
 using System.Windows;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 

@@ -1,4 +1,3 @@
-using GalraDor.TaurusConfigurator.Shared.Logging;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;

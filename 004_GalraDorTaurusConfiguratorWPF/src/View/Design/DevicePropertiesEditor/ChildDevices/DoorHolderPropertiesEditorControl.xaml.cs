@@ -8,7 +8,6 @@ using GalraDor.TaurusConfigurator.WPF.Services;
 using GalraDor.TaurusConfigurator.WPF.View.Design.Controls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
-using GalraDor.TaurusConfigurator.WPF.ViewModel.Network;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.ChildDevices
 {

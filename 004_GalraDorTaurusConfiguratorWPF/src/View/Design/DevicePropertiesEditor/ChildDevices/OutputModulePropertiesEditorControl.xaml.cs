@@ -2,8 +2,6 @@ using System.Windows;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices;
-using GalraDor.TaurusConfigurator.Data.ViewModels.DeviceGroups;
-using GalraDor.TaurusConfigurator.Shared.Annotations;
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;

@@ -1,4 +1,3 @@
-using GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Controls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 

@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Data;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Peripherals.Translators;
-using GalraDor.TaurusConfigurator.Data.DataTypes.System;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;

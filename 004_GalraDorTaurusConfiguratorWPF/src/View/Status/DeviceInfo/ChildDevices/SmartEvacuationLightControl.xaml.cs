@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Localization;
-using GalraDor.TaurusConfigurator.Services.Model.Status.DeviceState;
-using GalraDor.TaurusConfigurator.WPF.UIManagement;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using GalraDor.TaurusConfigurator.Constants;
-using GalraDor.TaurusConfigurator.Interfaces.Status.DeviceInfo;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Shared;
