@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design
 {

@@ -22,7 +22,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         /// <summary>
         /// Nothing in this control depends on the interaction mode.
         /// </summary>
-        protected override void AdaptUIToInteractionMode(Shared.View.InteractionMode interactionMode)
+        protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
 
         }

@@ -46,7 +46,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
         /// Adapte l'IHM au mode d'interaction.
         /// </summary>
         /// <param name="interactionMode">Mode d'interaction</param>
-        protected override void AdaptUIToInteractionMode(Shared.InteractionMode interactionMode)
+        protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
             // The legend looks the same in every interaction mode, so there is nothing to adapt.
             return;

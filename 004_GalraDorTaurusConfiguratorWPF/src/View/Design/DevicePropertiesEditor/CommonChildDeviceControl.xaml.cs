@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 {

@@ -5,6 +5,7 @@ using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using Syncfusion.Windows.Tools.Controls;
 using System.Windows;
 using System.Windows.Controls;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 {

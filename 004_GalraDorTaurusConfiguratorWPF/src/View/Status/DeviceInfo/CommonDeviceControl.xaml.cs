@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
 {

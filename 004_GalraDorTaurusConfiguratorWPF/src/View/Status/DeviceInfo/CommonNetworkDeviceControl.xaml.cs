@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo

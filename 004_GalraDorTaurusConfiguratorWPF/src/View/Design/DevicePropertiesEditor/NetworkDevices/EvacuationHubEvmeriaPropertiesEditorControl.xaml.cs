@@ -1,3 +1,5 @@
+using GalraDor.TaurusConfigurator.Shared.View;
+
 namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.NetworkDevices
 {
     /// <summary>

@@ -45,7 +45,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
         /// <summary>
         /// Nothing on this panel depends on interaction mode, so the override does nothing.
         /// </summary>
-        protected override void AdaptUIToInteractionMode(Shared.View.Enum.InteractionMode interactionMode)
+        protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
             return;
         }

@@ -54,7 +54,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
             substitutionAttemptTB.Text = GettextHelper.Catalog.GetString("Substitution Attempt");
         }
 
-        protected override void AdaptUIToInteractionMode(Shared.View.Enum.InteractionMode interactionMode)
+        protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
             return;
         }

@@ -1,6 +1,7 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices.FireDetectors;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 using System.Windows;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {

@@ -1,3 +1,5 @@
+using GalraDor.TaurusConfigurator.Shared.View;
+
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {
     /// <summary>
