@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using GalraDor.TaurusConfigurator.WPF.View.Design;
-using DevelopmentStatus = GalraDor.TaurusConfigurator.Devices.Model.Constants.DevelopmentStatus;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Controls
 {

@@ -10,7 +10,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Net
     using GalraDor.TaurusConfigurator.WPF.ViewModel;
     using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
     
-    using Style = GalraDor.TaurusConfigurator.Shared.Misc.Style;
     
     /// <summary>
     /// Interaction logic for EvmeriaEvacuationHubPropertiesEditorControl.xaml
