@@ -5,7 +5,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
 {
     public partial class FCPValidationItemsControl : AdaptableUserControl
     {
-        public FCPValidationItemsControl() : base(saveOnSwitchApplication: false)
+        public FCPValidationItemsControl() : base(false)
         {
             InitializeComponent();
 

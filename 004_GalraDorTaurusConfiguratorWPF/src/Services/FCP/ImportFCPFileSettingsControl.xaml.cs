@@ -9,7 +9,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
 {
     public partial class ImportFCPFileSettingsControl : AdaptableUserControl
     {
-        public ImportFCPFileSettingsControl() : base(saveOnSwitchApplication: false)
+        public ImportFCPFileSettingsControl() : base(false)
         {
             this.InitializeComponent();
             this.ApplyLocalization();
