@@ -1,5 +1,4 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.Devices.Descriptors;
 using GalraDor.TaurusConfigurator.Devices;
 using GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.ChildDevices;
 using GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.NetworkDevices;

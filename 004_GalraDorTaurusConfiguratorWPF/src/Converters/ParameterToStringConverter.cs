@@ -4,7 +4,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
     using System.Globalization;
     using System.Windows.Data;
     using static GettextHelper;
-    using Services.Communication.PCInterface;
+    using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 
     /// <summary>
     /// Formats a radio command word as "parameter- name", where the high byte selects the command

@@ -221,8 +221,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                     // the other.
                     switch (subtype)
                     {
-                        case DeviceSubtype_CallPoint.Default_Connectable_Weather:   return Default;
-                        case DeviceSubtype_CallPoint.DEFAULT_Normal_Weather:        return Weatherproof;
+                        case DeviceSubtype_CallPoint.Default:   return Default;
+                        case DeviceSubtype_CallPoint.Weatherproof:        return Weatherproof;
                         default:                                                    return Unknown;
                     }
                 }
@@ -293,13 +293,13 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                     // all, fall to Unknown instead of throwing.
                     switch (subtype)
                     {
-                        case DeviceSubtype_FireDetector.MultiCriteria_133x17235:    return MultiCriteria;
-                        case DeviceSubtype_FireDetector.MultiCriteria_135x17235:    return MultiCriteriaWithCO;
-                        case DeviceSubtype_FireDetector.Optical_130x17235:          return Optical;
-                        case DeviceSubtype_FireDetector.Thermal_131x17235:          return Thermal_Link;
-                        case DeviceSubtype_FireDetector.Thermal_136x17235:          return Thermal_HT;
-                        case DeviceSubtype_FireDetector.Thermal_132x17235:          return Thermal_RoR;
-                        case DeviceSubtype_FireDetector.Thermal_134x17235:          return Thermal_Static;
+                        case DeviceSubtype_FireDetector.MultiCriteria:    return MultiCriteria;
+                        case DeviceSubtype_FireDetector.MultiCriteriaWithCO:    return MultiCriteriaWithCO;
+                        case DeviceSubtype_FireDetector.Optical:          return Optical;
+                        case DeviceSubtype_FireDetector.Thermal_Link:          return Thermal_Link;
+                        case DeviceSubtype_FireDetector.Thermal_HT:          return Thermal_HT;
+                        case DeviceSubtype_FireDetector.Thermal_RoR:          return Thermal_RoR;
+                        case DeviceSubtype_FireDetector.Thermal_Static:          return Thermal_Static;
                         default:                                                    return Unknown;
                     }
                 }
@@ -369,8 +369,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                         case DeviceSubtype_OutputModule.Out220V:        return Out220V;
                         // The subtype names do not describe the device, so the text returned for
                         // them is decided only here.
-                        case DeviceSubtype_OutputModule.IO190:          return RemoteIndicator;
-                        case DeviceSubtype_OutputModule.IO1cx:          return DoorHolder;
+                        case DeviceSubtype_OutputModule.RemoteIndicator:          return RemoteIndicator;
+                        case DeviceSubtype_OutputModule.DoorHolder:          return DoorHolder;
                         default:                                        return Unknown;
                     }
                 }
@@ -511,8 +511,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
             }
 
             /// <summary>
-            /// Ancillary output devices have a single named subtype, which is described with the
-            /// family's default text.
+            /// No ancillary output subtype is defined yet, so every subtype gets the unknown text;
+            /// the default text stays for the first one.
             /// </summary>
             public static class AncillaryOutputDevices
             {
@@ -524,7 +524,6 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                 {
                     switch (subtype)
                     {
-                        case DeviceSubtype_AncillaryOutputDevice.AncillaryOutputDevice: return Default;
                         default: return Unknown;
                     }
                 }
@@ -553,7 +552,6 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                 {
                     switch (subtype)
                     {
-                        case DeviceSubtype_AncillaryInputOutputDevice.AncillaryInputOutputDevice: return Default;
                         default: return Unknown;
                     }
                 }

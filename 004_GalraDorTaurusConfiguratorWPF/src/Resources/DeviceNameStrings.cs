@@ -445,7 +445,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.ControlGearModule_NotDimmable_Default: return ControlGearModule_NotDimmable_Default;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_CinemaTypeExit_WhiteAlluminiumBody: return CGMND_CinemaTypeExit_WhiteAlluminiumBody;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_CinemaTypeExit_AlluminiumBody: return CGMND_CinemaTypeExit_AlluminiumBody;
-                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_AnthraziteFrame: return CGMND_SurfaceMountedCeilingDSExit;
+                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_SurfaceMountedCeilingDSExit: return CGMND_SurfaceMountedCeilingDSExit;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_MultipleMountBladeExitSign: return CGMND_MultipleMountBladeExitSign;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_WhiteDieCastLuminaireWalkways: return CGMND_WhiteDieCastLuminaireWalkways;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_AnthraziteDieCastLuminaireWalkways: return CGMND_AnthraziteDieCastLuminaireWalkways;
@@ -466,8 +466,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_InstallableConversionLED: return CGMD_InstallableConversionLED;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_WallSurfaceExitBox: return CGMD_WallSurfaceExitBox;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_WallRecessedExitBox: return CGMD_WallRecessedExitBox;
-                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_CeilingOutdoor_RecessedMount2265cm: return CGMD_CeilingExitBox22M;
-                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_CeilingOutdoor_RecessedMount3468cm: return CGMD_CeilingExitBox34M;
+                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_CeilingExitBox22M: return CGMD_CeilingExitBox22M;
+                        case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMD_CeilingExitBox34M: return CGMD_CeilingExitBox34M;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_AntiPanicFloodLight10W: return CGMND_AntiPanicFloodLight10W;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_AntiPanicFloodLight30W: return CGMND_AntiPanicFloodLight30W;
                         case DeviceSubtype_SmartEvacuationLight_Synchronized.CGMND_AntiPanicFloodLight50W: return CGMND_AntiPanicFloodLight50W;

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Media.Imaging;
 using System.Globalization;
 using GalraDor.TaurusConfigurator.Data.Models;
+using DataTypes = GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 
 namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
 {

@@ -31,7 +31,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 
 			var graphics = page.Graphics;
 			var text = GettextHelper.Catalog.GetString("Devices:");
-			verticalOffset = graphics.AppendTextVertical(text, PdfReportHelper.TitleFont, verticalOffset);
+			verticalOffset = PdfReportHelper.AppendTextVertical(graphics, text, PdfReportHelper.TitleFont, verticalOffset);
 
 			// DataTable
 			PdfGrid grid = new PdfGrid

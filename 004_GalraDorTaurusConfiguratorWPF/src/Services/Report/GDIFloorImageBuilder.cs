@@ -180,7 +180,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 			};
 
 			// Unconfigured generic devices
-			var consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ConfigRequired );
+			var consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ToBeAssociatedWithoutSN );
 
 			GDIIconHelper.FillDiamond( graphics, consistencyBrush, iconBounds );
 
@@ -194,7 +194,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 			// Unconfigured specific devices
 			iconBounds.X = width * 2 / 5;
 
-			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ConfigDiscoverRequired );
+			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ToBeDiscoveredWithoutSN );
 
 			GDIIconHelper.FillTriangle( graphics, consistencyBrush, iconBounds );
 
@@ -208,7 +208,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 			// The Y position set here carries into the next entry, which stays on the same row.
 			iconBounds.Y = height / 3;
 
-			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.UpdateRequired );
+			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ToBeUpdatedWithoutSN );
 
 			graphics.FillEllipse( consistencyBrush, iconBounds );
 
@@ -220,7 +220,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 			// Others
 			iconBounds.X = iconBounds.X = width * 2 / 5;
 
-			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.Alignment );
+			consistencyBrush = _GetConsistencyBrush( DeviceConsistency.ToBeRedundancyAligned );
 
 			GDIIconHelper.FillDiamond( graphics, consistencyBrush, iconBounds );
 
@@ -378,7 +378,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 				if( device.HasValidVirtualAddressValue ) {
 					// otherValue is passed by reference and declared outside the loop, so the same
 					// variable is reused for every device.
-					if( DeviceViewModelHelper.HasValidOtherVirtualAddressValue( device, ref otherValue ) ) {
+					if( DeviceViewModelHelper.HasValidOtherVirtualAddressValue( device, out otherValue ) ) {
 						// AppendLine ends the virtual address line, so the physical address
 						// appears on a second line.
 						logicalAddressStringBuilder.AppendLine( $"{device.VirtualAddress} / {otherValue}" );
@@ -433,8 +433,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 
 				// Consistency values without a case here get no corner marker.
 				switch( device.Consistency ) {
-					case DeviceConsistency.SkipDevice:
-					case DeviceConsistency.ConfigRequired: // Unconfigured generic devices
+					case DeviceConsistency.ToBeAssociatedWithSN:
+					case DeviceConsistency.ToBeAssociatedWithoutSN: // Unconfigured generic devices
 						GDIIconHelper.FillDiamond( graphics, consistencyBrush, outerCornerRectangle );
 
 						// A white inner fill marks a device without a Unique ID, matching the note
@@ -445,10 +445,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 
 						break;
 
-					case DeviceConsistency.PopulateRequired: // Below are sofware non-applicable conditions
-					case DeviceConsistency.DiscoverPopulateRequired:
-					case DeviceConsistency.DiscoverRequired:
-					case DeviceConsistency.ConfigDiscoverRequired: // Unconfigured specific devices
+					case DeviceConsistency.ToBeLinkedWithSN:
+					case DeviceConsistency.ToBeLinkedWithoutSN:
+					case DeviceConsistency.ToBeDiscoveredWithSN:
+					case DeviceConsistency.ToBeDiscoveredWithoutSN: // Unconfigured specific devices
 						GDIIconHelper.FillTriangle( graphics, consistencyBrush, outerCornerRectangle );
 
 						if( !device.Consistency.HasUniqueID() ) {
@@ -458,7 +458,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 						break;
 
 					// Alignment markers never receive a white inner fill.
-					case DeviceConsistency.Alignment: // Configured coordinator consistency color
+					case DeviceConsistency.ToBeRedundancyAligned: // Configured coordinator consistency color
 						GDIIconHelper.FillDiamond( graphics, consistencyBrush, outerCornerRectangle );
 						break;
 
@@ -466,8 +466,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 						graphics.FillRectangle( consistencyBrush, outerCornerRectangle );
 						break;
 
-					case DeviceConsistency.ConfigUpdateRequired:
-					case DeviceConsistency.UpdateRequired: // Change ellipse color in case device has not been updated and unprogrammed (Unconfigured specific devices)
+					case DeviceConsistency.ToBeUpdatedWithSN:
+					case DeviceConsistency.ToBeUpdatedWithoutSN: // Change ellipse color in case device has not been updated and unprogrammed (Unconfigured specific devices)
 						// NB: Both cases that were limiting DeviceConsistency.UpdateRequired have been changed to have
 						// the ellipse drawn.  About this:
 						// After having pressed "Update" button, if a device cannot be updated because it is unprogrammed,

@@ -1,7 +1,6 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
-using GalraDor.TaurusConfigurator.Devices.DataTypes;
 using GalraDor.TaurusConfigurator.WPF.View;
 using GalaSoft.MvvmLight.CommandWpf;
 using System;

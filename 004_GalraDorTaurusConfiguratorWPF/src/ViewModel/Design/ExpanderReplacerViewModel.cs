@@ -4,7 +4,6 @@ using System.Diagnostics;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Communication;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design

@@ -8,7 +8,6 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using CommunityToolkit.Mvvm.Input;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Devices;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design.ReplaceDeviceWizard;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design

@@ -4,6 +4,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using System.Diagnostics;
+using System.Collections.Generic;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 

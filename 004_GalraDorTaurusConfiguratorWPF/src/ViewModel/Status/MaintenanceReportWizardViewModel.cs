@@ -1,6 +1,7 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services;
+using System.Collections.Generic;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 

@@ -3,6 +3,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceInfo;
 using System.ComponentModel;
+using System;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
 {
