@@ -20,5 +20,8 @@ namespace GalraDor.TaurusConfigurator.Data.KnowledgeBase
         /// Support for green led test.
         /// </summary>
         Feature_ChildDevice_GreenLedTest,
+
+        // The coordinator feature that turns on the status monitor's link quality and data analysis.
+        EnhancedFeatures = Feature_NetworkDevice_LinkQualityAnalysis
     }
 }
