@@ -1,7 +1,5 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
-using GalraDor.TaurusConfigurator.Devices.Model.Constants;
-using GalraDor.TaurusConfigurator.Localization.Extensions;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.Converters;
 using GalraDor.TaurusConfigurator.WPF.DataStructures;
@@ -19,7 +17,6 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using GalraDor.TaurusConfigurator.WPF.View.Design;
-using DevelopmentStatus = GalraDor.TaurusConfigurator.Devices.Model.Constants.DevelopmentStatus;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Controls
 {

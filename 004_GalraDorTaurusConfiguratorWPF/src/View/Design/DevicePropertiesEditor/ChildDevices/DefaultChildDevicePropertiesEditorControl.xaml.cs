@@ -3,7 +3,6 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Shared.View;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
-using GalraDor.TaurusConfigurator.WPF.ViewModel.Network;
 using System.Windows;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
@@ -34,7 +33,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
         /// <summary>
         /// Initializes a new instance of the <see cref="DefaultChildDevicePropertiesEditorControl"/> class.
         /// </summary>
-        public DefaultChildDevicePropertiesEditorControl() : base(runsInDesignMode: false)
+        public DefaultChildDevicePropertiesEditorControl() : base(false)
         {
             InitializeComponent();
 

@@ -1,8 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using GalraDor.TaurusConfigurator.Localization;
-using GalraDor.TaurusConfigurator.Services.Model.Status.DeviceState;
-using GalraDor.TaurusConfigurator.WPF.UIManagement;
+using GalraDor.TaurusConfigurator.Shared.View;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
 {
