@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Shared.View;
@@ -59,7 +60,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                 this.floorDescriptionColumn.DisplayBinding = new Binding { Path = new PropertyPath("TargetDevice.FloorID"), Converter = this._floorConverter };
 
                 // A null coordinator falls through to the "Virtual address" header.
-                if (coordinator != null && coordinator.Identifier == CoordinatorType.SlaveCoordinator)
+                if (coordinator != null && coordinator.Identifier.HasLoopAddress())
                 {
                     // in a slave, the device virtual address is a loop address
                     this.virtualAddressColumn.HeaderText = GettextHelper.Catalog.GetString("Loop address");

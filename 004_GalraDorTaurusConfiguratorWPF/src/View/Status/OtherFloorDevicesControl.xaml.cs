@@ -59,9 +59,9 @@ public partial class OtherFloorDevicesControl : AdaptableUserControl
                 Path = new PropertyPath(nameof(RemoteDeviceLinkViewModel.TargetDevice) + "." + nameof(DeviceViewModel.FloorID)),
                 Converter = _floorConverter,
             };
-            // Only an alarm module coordinator gets "Loop address"; any other coordinator, or none
+            // Only a coordinator with loop addresses gets "Loop address"; any other coordinator, or none
             // found, gets "Virtual address".
-            if (vm is not null && vm.Identifier == DeviceIdentifier.ALARM_MODULE)
+            if (vm is not null && vm.Identifier.HasLoopAddress())
             {
                 virtualAddressColumn.HeaderText = GettextHelper.Catalog.GetString("Loop address");
             }

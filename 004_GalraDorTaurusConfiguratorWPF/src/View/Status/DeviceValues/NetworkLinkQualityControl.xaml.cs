@@ -180,7 +180,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceValues
                         Tag = link.ToString(),
                         Label = link.ToString(),
                         ItemsSource = this.ViewModel.LinkRSSISamples,
-                        XBindingPath = nameof(NetworkLinkRSSISample.Timestamp),
+                        XBindingPath = nameof(NetworkValuesSample.Timestamp),
                         YBindingPath = propName,
                         ShowTooltip = false,
                     };
@@ -248,7 +248,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceValues
                     Tag = device.Number,
                     Label = NetworkLinkQualityHelper.GetBackgroundNoiseALabel(device),
                     ItemsSource = this.ViewModel.BackgroundNoiseSamples,
-                    XBindingPath = nameof(NetworkBackgroundNoiseSample.Timestamp),
+                    XBindingPath = nameof(NetworkValuesSample.Timestamp),
                     YBindingPath = propNames.A,
                     ShowTooltip = false
                 };
@@ -259,7 +259,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceValues
                     Tag = device.Number,
                     Label = NetworkLinkQualityHelper.GetBackgroundNoiseBLabel(device),
                     ItemsSource = this.ViewModel.BackgroundNoiseSamples,
-                    XBindingPath = nameof(NetworkBackgroundNoiseSample.Timestamp),
+                    XBindingPath = nameof(NetworkValuesSample.Timestamp),
                     YBindingPath = propNames.B,
                     ShowTooltip = false
                 };
