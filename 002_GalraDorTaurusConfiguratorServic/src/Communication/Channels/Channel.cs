@@ -2,17 +2,14 @@ using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices;
-using GalraDor.TaurusConfigurator.Data.Models.Security;
 using GalraDor.TaurusConfigurator.Services.Communication.Adapters;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
-using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Packets;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures;
 using System;
 using GetText;
 using System.Text;
 using System.Threading.Tasks;
 using System.Diagnostics;
-using GalraDor.TaurusConfigurator.Services.Communication.Adapters.Bluetooth40Adapters;
 using GalraDor.TaurusConfigurator.Data.DataTypes.ChildDeviceDictionary;
 using System.Threading;
 

@@ -161,7 +161,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels.DongleBLE
             Debug.Assert(channelInfo.ChannelType == ChannelType.DongleBLE);
 
             // With no endpoint settings given, the radio band defaults to 868 MHz.
-            TargetEndpointSettings settings = new TargetEndpointSettings(FrequencyBand.FB_868MHz);
+            TargetEndpointSettings settings = new TargetEndpointSettings(FrequencyBand.ISM_868_MHz);
 
             BluetoothLEAdapter blAdapter = new BluetoothLEAdapter(channelInfo.Moniker);
 

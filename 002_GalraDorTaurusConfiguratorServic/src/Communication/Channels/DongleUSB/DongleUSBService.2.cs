@@ -59,7 +59,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels.DongleUSB
             Debug.Assert(channelInfo.ChannelType == ChannelType.DongleUSB);
 
             // With no endpoint settings given, the radio band defaults to 868 MHz.
-            TargetEndpointSettings settings = new TargetEndpointSettings(FrequencyBand.FB_868MHz);
+            TargetEndpointSettings settings = new TargetEndpointSettings(FrequencyBand.ISM_868_MHz);
 
             FTDIAdapter adapter = new FTDIAdapter(channelInfo.Moniker, true);
 

@@ -1,7 +1,4 @@
-using GalraDor.TaurusConfigurator.Data.DataTypes.ConfigurationData;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Shared.Adapters;
-using GalraDor.TaurusConfigurator.Shared.Devices;
 using GalraDor.TaurusConfigurator.Shared.Services;
 using GetText;
 namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures.NetworkDiscovery
