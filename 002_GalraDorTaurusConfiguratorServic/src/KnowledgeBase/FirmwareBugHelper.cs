@@ -18,7 +18,7 @@ namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
 		{
             switch (bug)
             {
-                case FirmwareBug.ProcedureBeingCancelled_SynchronizationTiming:
+                case FirmwareBug.Bug_202004xx_SynchronizationTiming:
                     return HasBug_202004xx_SynchronizationTiming(identificationData);
                   
                 default:
@@ -39,6 +39,10 @@ namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
                 var deviceSubtype = (DeviceSubtype_NetworkDevice) DeviceIdentifierHelper.GetDeviceSubtype_Operational(identificationData.Identifier);
                 switch (deviceSubtype)
                 {
+                    // The product subtypes below are named by no DeviceSubtype_NetworkDevice, and no
+                    // code tells their values, so they are not compiled: no subtype of this version
+                    // has the bug, as for any subtype the switch does not list.
+#if PRODUCT_SUBTYPES_OF_ANOTHER_VERSION
                     case DeviceSubtype_NetworkDevice.OmniGX:
                     case DeviceSubtype_NetworkDevice.Phoenix:
                         // Affected below application firmware 0.21.15, so 0.21.14 is affected and
@@ -64,8 +68,10 @@ namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
                         hasBug = identificationData.AppMCUFirmwareVersion < new Version(0, 21, 13);
                         break;
 
-                    case DeviceSubtype_NetworkDevice.Undefined:
+#endif
+                    case DeviceSubtype_NetworkDevice.Unknown:
                         break;
+#if PRODUCT_SUBTYPES_OF_ANOTHER_VERSION
 
                     case DeviceSubtype_NetworkDevice.OmniX_T5:
                     case DeviceSubtype_NetworkDevice.OmniX_Digit:
@@ -83,6 +89,7 @@ namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
                         // versions are not.
                         hasBug = identificationData.AppMCUFirmwareVersion == new Version(0, 21, 14);
                         break;
+#endif
                 }
             }
                 

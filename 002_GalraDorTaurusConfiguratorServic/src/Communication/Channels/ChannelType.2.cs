@@ -19,6 +19,9 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels
 
         // Dongle based on Telvanor Dongle-BLE + Network device based on Telvanor SRD-BLE (Bluetooth LE communication:
         // Channel not supported here)
-        NetworkDeviceBLE = 0x04
+        NetworkDeviceBLE = 0x04,
+
+        // Auxiliary USB port of the dongle, suggested for Mark2 network devices (no channel service opens it here)
+        DongleUSB_Aux = 0x05
     }
 }

@@ -4,6 +4,7 @@ using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.ChildDeviceDictionary;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
+using GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices;
 using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices;
 using System;
 using System.Diagnostics;

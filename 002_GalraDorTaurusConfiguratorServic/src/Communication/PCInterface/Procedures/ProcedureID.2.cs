@@ -15,5 +15,9 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedu
 		DeleteChildDevice = 8,
 		UpdateSlaveTranslator = 9,
 		ReadSlaveTranslator = 10,
+		/// <summary>
+		/// A panel that has just reset reports no last procedure.
+		/// </summary>
+		Reset = None,
 	}
 }
