@@ -1,3 +1,4 @@
+using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
@@ -26,7 +27,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
 
             // The constructor argument is overwritten by FrequencyBand below, so the frequencyBand
             // parameter is the value that counts.
-            var endpointSettingsReq = new TargetEndpointSettings(FrequencyBand.Band868MHz)
+            var endpointSettingsReq = new TargetEndpointSettings(FrequencyBand.ISM_868_MHz)
             {
                 SystemCode = system.SystemCode,
                 Address = device.ExpanderNumber.Value,
