@@ -192,9 +192,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
 
     #region Remote device credentials
 
-    public bool ShowEnterNetworkDeviceRemoteCredentialsDialog(bool showAddress, bool showUUID, string uniqueID, byte syscode, byte radioAddress, RadioChannel channelB, out NetworkDeviceRemoteCredentialsViewModel? result)
+    public bool ShowEnterNetworkDeviceRemoteCredentialsDialog(byte syscode, string uniqueID, byte radioAddress, RadioChannel channelA, RadioChannel channelB, bool showAddress, bool showUUID, out byte syscodeOut, out string uniqueIDOut, out byte radioAddressOut, out RadioChannel channelAOut, out RadioChannel channelBOut)
     {
-      bool answer = false;
       NetworkDeviceRemoteCredentialsViewModel? tempResult = null;
       PlatformServices.Dispatcher.InvokeOnUI(() =>
                                              {
@@ -202,16 +201,21 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
                                                dialog.ViewModel.UniqueIDString = uniqueID;
                                                dialog.ViewModel.SystemCode = syscode;
                                                dialog.ViewModel.Address = radioAddress;
+                                               dialog.ViewModel.ChannelA = channelA;
                                                dialog.ViewModel.ChannelB = channelB;
                                                if (dialog.ShowDialog() == true)
                                                {
                                                  tempResult = dialog.ViewModel;
                                                }
                                              });
-      // The result is null on cancel; the view model holds the values the user entered.
-      result = tempResult;
-      // answer is never set to true, so callers get false even when a result was confirmed.
-      return answer;
+      // On cancel the values passed in come back unchanged; the view model holds the values the
+      // user entered.
+      syscodeOut = tempResult?.SystemCode ?? syscode;
+      uniqueIDOut = tempResult?.UniqueIDString ?? uniqueID;
+      radioAddressOut = tempResult?.Address ?? radioAddress;
+      channelAOut = tempResult?.ChannelA ?? channelA;
+      channelBOut = tempResult?.ChannelB ?? channelB;
+      return tempResult != null;
     }
     #endregion
 
