@@ -1,3 +1,4 @@
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using System;
 using System.Globalization;

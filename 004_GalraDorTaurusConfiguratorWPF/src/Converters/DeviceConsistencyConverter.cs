@@ -1,3 +1,4 @@
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System;
 using System.Globalization;
 using System.Windows.Media;
@@ -74,14 +75,14 @@ internal class DeviceConsistencyConverter : BaseColorConverter
     {
         SolidColorBrush solidColorBrush = consistency switch
         {
-            DeviceConsistency.Unknown => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _greyBrush,
-            DeviceConsistency.Idle => _greyBrush,
-            DeviceConsistency.Error or DeviceConsistency.Lost => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _redBrush,
-            DeviceConsistency.LinkKo or DeviceConsistency.Sabotage => _redBrush,
-            DeviceConsistency.Success => UseAlternativeColors ? _blueBrush : _greenBrush,
-            DeviceConsistency.Warning => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _yellowBrush,
-            DeviceConsistency.Degraded => _yellowBrush,
-            DeviceConsistency.AlarmTest => _violetBrush,
+            DeviceConsistency.ToBeAssociatedWithoutSN => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _greyBrush,
+            DeviceConsistency.ToBeAssociatedWithSN => _greyBrush,
+            DeviceConsistency.ToBeDiscoveredWithoutSN or DeviceConsistency.ToBeLinkedWithoutSN => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _redBrush,
+            DeviceConsistency.ToBeDiscoveredWithSN or DeviceConsistency.ToBeLinkedWithSN => _redBrush,
+            DeviceConsistency.Consistent => UseAlternativeColors ? _blueBrush : _greenBrush,
+            DeviceConsistency.ToBeUpdatedWithoutSN => outputType == ConverterOutputType.FillBrush ? _whiteBrush : _yellowBrush,
+            DeviceConsistency.ToBeUpdatedWithSN => _yellowBrush,
+            DeviceConsistency.ToBeRedundancyAligned => _violetBrush,
             _ => _transparentBrush,
         };
         // Returns a clone, so the shared frozen brush is never handed out; the caller gets an

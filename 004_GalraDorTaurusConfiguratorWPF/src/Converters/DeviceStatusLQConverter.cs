@@ -57,8 +57,8 @@ internal class DeviceStatusLQConverter : BaseColorConverter
     {
         SolidColorBrush scb = status switch
         {
-            SimplifiedDeviceStatus.Alarm or SimplifiedDeviceStatus.Tampered or SimplifiedDeviceStatus.Failed => _redBrush,
-            SimplifiedDeviceStatus.TestMode or SimplifiedDeviceStatus.OutputOff => _yellowBrush,
+            SimplifiedDeviceStatus.Alarm or SimplifiedDeviceStatus.LinkFault or SimplifiedDeviceStatus.Failed => _redBrush,
+            SimplifiedDeviceStatus.OutputActivated or SimplifiedDeviceStatus.DoorReleased => _yellowBrush,
             SimplifiedDeviceStatus.Ok => UseAlternativeColors ? _blueBrush : _greenBrush,
             SimplifiedDeviceStatus.Unknown => _greyBrush,
             _ => _transparentBrush,

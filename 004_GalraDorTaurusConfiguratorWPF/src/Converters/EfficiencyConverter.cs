@@ -1,3 +1,4 @@
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using System;
 using System.Globalization;
 using System.Windows.Data;

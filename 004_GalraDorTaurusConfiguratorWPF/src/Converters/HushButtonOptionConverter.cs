@@ -1,3 +1,4 @@
+using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.ChildDevices.InputModules;
 using System;
 using System.Globalization;

@@ -53,7 +53,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
                 // Command types without a case leave paramQty at 0, so only the number is shown.
                 switch (commandType)
                 {
-                    case ChildRadioMessage.CommandType.GENERAL_RESET:
+                    case ChildRadioMessage.CommandType.RESET:
                         paramQty = RESET.Length;
                         paramName = RESET;
                         break;
@@ -65,7 +65,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
                         paramQty = SYNCHRONIZATION.Length;
                         paramName = SYNCHRONIZATION;
                         break;
-                    case ChildRadioMessage.CommandType.LINKED:
+                    case ChildRadioMessage.CommandType.LINKEND:
                         paramQty = LINKED.Length;
                         paramName = LINKED;
                         break;
