@@ -521,13 +521,13 @@ public class DevicesConfigurationTableBuilder : TableBuilderBase
 			string uniqueIDString = null;
 			// The unique ID is replaced only when the backup unit has a valid value of its own.
 			// Otherwise the copied master value stays.
-			if (device.HasValidOtherUniqueIDValue (ref uniqueIDString))
+			if (device.HasValidOtherUniqueIDValue (out uniqueIDString))
 				cloneRow.Cells[3].Value = uniqueIDString;
 
 			ushort virtualAddress = 0;
 			// The same rule applies to the virtual address: the master value stays unless the
 			// backup's own value is valid.
-			if (device.HasValidOtherVirtualAddressValue (ref virtualAddress))
+			if (device.HasValidOtherVirtualAddressValue (out virtualAddress))
 				cloneRow.Cells[5].Value = DevicesHelper.GetVirtualAddressString (virtualAddress);
 
 			// Firmware and production lot are left blank on the backup row rather than repeating

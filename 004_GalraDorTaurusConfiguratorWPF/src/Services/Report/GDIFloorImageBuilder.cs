@@ -376,7 +376,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 				var logicalAddressStringBuilder = new StringBuilder();
 
 				if( device.HasValidVirtualAddressValue ) {
-					// otherValue is passed by reference and declared outside the loop, so the same
+					// otherValue is an out argument and declared outside the loop, so the same
 					// variable is reused for every device.
 					if( DeviceViewModelHelper.HasValidOtherVirtualAddressValue( device, out otherValue ) ) {
 						// AppendLine ends the virtual address line, so the physical address

@@ -125,7 +125,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
         /// <param name="verticalOffset">Text vertical start position.</param>
         /// <param name="pageWidth">Width of page layout.</param>
         /// <returns>Next line vertical position.</returns>
-        public static float AppendTextVertical(PdfGraphics graphics, string text, PdfFont font, float verticalOffset, float pageWidth = 0)
+        public static float AppendTextVertical(this PdfGraphics graphics, string text, PdfFont font, float verticalOffset, float pageWidth = 0)
         {
             Debug.Assert(graphics != null);
             Debug.Assert(text != null);
