@@ -1,4 +1,3 @@
-using OSVersionExt;
 using OSVersionExtension;
 using System.Text;
 

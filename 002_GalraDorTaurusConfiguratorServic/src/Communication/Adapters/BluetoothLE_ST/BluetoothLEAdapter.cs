@@ -1,4 +1,3 @@
-using GalraDor.TaurusConfigurator.Data.DataTypes.Protocol;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using System;
@@ -20,6 +19,11 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
     public class BluetoothLEAdapter : Adapter, IDisposable
     {
         #region Public & internal methods
+
+        /// <summary>
+        /// The device identifier that the discovery gives every terminal found.
+        /// </summary>
+        internal static DeviceIdentifier BluetoothLEDeviceIdentifier => DeviceIdentifier.bLE_TERMINAL;
 
         /// <summary>
         /// The device ID is kept as given. Open first tries it directly and, failing that, uses its

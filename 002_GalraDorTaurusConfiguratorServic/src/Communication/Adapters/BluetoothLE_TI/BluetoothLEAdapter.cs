@@ -335,6 +335,33 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
 
       TryCloseConnection();
     }
+
+    // Stops the AnswerReady notifications (a device already gone counts as unsubscribed) and
+    // releases the service and the device, so that Open can run again. Failures are only traced.
+    private void TryCloseConnection()
+    {
+      try
+      {
+        if(_characteristic_AnswerReady != null)
+          BluetoothLEHelper.UnsubscribeFromNotifications(_characteristic_AnswerReady, AnswerReady_ValueChanged, _dataAvailable).Wait();
+      }
+      catch(AggregateException ex)
+      {
+        Debug.WriteLine("Exception: " + ex.InnerException.Message);
+      }
+      _characteristic_AnswerReady = null;
+      _characteristic_TaurusSettings = null;
+      Characteristic_Command = null;
+      Characteristic_Answer = null;
+      _service?.Dispose();
+      _service = null;
+      if(_device != null)
+      {
+        _device.ConnectionStatusChanged -= Device_ConnectionStatusChanged;
+        _device.Dispose();
+        _device = null;
+      }
+    }
     #endregion
 
 

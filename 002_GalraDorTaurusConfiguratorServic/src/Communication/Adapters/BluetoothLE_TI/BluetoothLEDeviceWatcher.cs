@@ -201,6 +201,18 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
                 return null;
         }
 
+        // Detaches from the stopped watcher, so that the next Start makes a new one; the devices
+        // found stay for the result.
+        private void _Cleanup()
+        {
+            _deviceWatcher.Added -= DeviceWatcher_Added;
+            _deviceWatcher.Updated -= DeviceWatcher_Updated;
+            _deviceWatcher.Removed -= DeviceWatcher_Removed;
+            _deviceWatcher.EnumerationCompleted -= DeviceWatcher_EnumerationCompleted;
+            _deviceWatcher.Stopped -= DeviceWatcher_Stopped;
+            _deviceWatcher = null;
+        }
+
         #endregion
         #region IBluetoothLEDeviceWatcher interface
 

@@ -1,9 +1,7 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Biometric;
 using GalraDor.TaurusConfigurator.Services.Communication.Adapters;
 using GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothLE_TI;
 using Windows.Foundation;
-using Windows.UI.Xaml.Media.Imaging;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,3 @@
-using GalraDor.TaurusConfigurator.Data.DataTypes.Biometric;
 using GalraDor.TaurusConfigurator.Services.Communication.Adapters;
 using GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothLE_ST;
 using System.Linq;

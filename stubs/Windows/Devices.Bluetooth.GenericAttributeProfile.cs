@@ -1,0 +1,124 @@
+// Stand-in for the Windows Runtime API (Windows.winmd, not served here): the GATT services and
+// characteristics of Windows.Devices.Bluetooth.GenericAttributeProfile, as the dongle adapter calls
+// them. No device is reached here, so every exchange answers Unreachable.
+using System;
+using System.Collections.Generic;
+using Windows.Devices.Bluetooth;
+using Windows.Foundation;
+using Windows.Storage.Streams;
+
+namespace Windows.Devices.Bluetooth.GenericAttributeProfile;
+
+public enum GattCommunicationStatus
+{
+    Success,
+    Unreachable,
+    ProtocolError,
+    AccessDenied
+}
+
+public enum GattWriteOption
+{
+    WriteWithResponse
+}
+
+public enum GattClientCharacteristicConfigurationDescriptorValue
+{
+    None,
+    Notify
+}
+
+public sealed class GattDeviceServicesResult
+{
+    internal GattDeviceServicesResult(GattCommunicationStatus status, IReadOnlyList<GattDeviceService> services)
+    {
+        Status = status;
+        Services = services;
+    }
+
+    public GattCommunicationStatus Status { get; }
+
+    public IReadOnlyList<GattDeviceService> Services { get; }
+}
+
+public sealed class GattCharacteristicsResult
+{
+    internal GattCharacteristicsResult(GattCommunicationStatus status, IReadOnlyList<GattCharacteristic> characteristics)
+    {
+        Status = status;
+        Characteristics = characteristics;
+    }
+
+    public GattCommunicationStatus Status { get; }
+
+    public IReadOnlyList<GattCharacteristic> Characteristics { get; }
+}
+
+public sealed class GattReadResult
+{
+    internal GattReadResult(GattCommunicationStatus status, IBuffer value)
+    {
+        Status = status;
+        Value = value;
+    }
+
+    public GattCommunicationStatus Status { get; }
+
+    public IBuffer Value { get; }
+}
+
+public sealed class GattValueChangedEventArgs
+{
+    internal GattValueChangedEventArgs(IBuffer characteristicValue)
+    {
+        CharacteristicValue = characteristicValue;
+    }
+
+    public IBuffer CharacteristicValue { get; }
+}
+
+public sealed class GattDeviceService : IDisposable
+{
+    internal GattDeviceService(Guid uuid)
+    {
+        Uuid = uuid;
+    }
+
+    public Guid Uuid { get; }
+
+    public IAsyncOperation<GattCharacteristicsResult> GetCharacteristicsForUuidAsync(Guid characteristicUuid, BluetoothCacheMode cacheMode)
+    {
+        return AsyncOperation.FromResult(new GattCharacteristicsResult(GattCommunicationStatus.Unreachable, new GattCharacteristic[0]));
+    }
+
+    public void Dispose()
+    {
+    }
+}
+
+public sealed class GattCharacteristic
+{
+    internal GattCharacteristic(Guid uuid)
+    {
+        Uuid = uuid;
+    }
+
+    public Guid Uuid { get; }
+
+    public event TypedEventHandler<GattCharacteristic, GattValueChangedEventArgs> ValueChanged;
+
+    public IAsyncOperation<GattReadResult> ReadValueAsync(BluetoothCacheMode cacheMode)
+    {
+        return AsyncOperation.FromResult(new GattReadResult(GattCommunicationStatus.Unreachable, null));
+    }
+
+    public IAsyncOperation<GattCommunicationStatus> WriteValueAsync(IBuffer value, GattWriteOption writeOption)
+    {
+        return AsyncOperation.FromResult(GattCommunicationStatus.Unreachable);
+    }
+
+    public IAsyncOperation<GattCommunicationStatus> WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue clientCharacteristicConfigurationDescriptorValue)
+    {
+        return AsyncOperation.FromResult(GattCommunicationStatus.Unreachable);
+    }
+}
