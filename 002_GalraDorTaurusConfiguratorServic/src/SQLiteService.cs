@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using GalraDor.TaurusConfigurator.Data;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
-using GalraDor.TaurusConfigurator.Data.Events;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Shared;
 
