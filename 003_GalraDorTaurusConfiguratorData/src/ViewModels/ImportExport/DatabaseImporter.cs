@@ -790,9 +790,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                     // working distance matrix
                     if (discoveryDataElement.SelectSingleNode("WorkingDistanceMatrix") is XmlElement workingDistanceMatrixElement)
                     {
-                        // The working distance matrix goes through SetDistanceMatrix. When both
-                        // elements exist, it replaces the DistanceMatrix value read just above.
-                        discoveryData.SetDistanceMatrix(workingDistanceMatrixElement.InnerText);
+                        discoveryData.SetWorkingDistanceMatrix(workingDistanceMatrixElement.InnerText);
                     }
                 }
                 systemData.DiscoveryData = discoveryData;
