@@ -1,9 +1,8 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.Extensions;
 using GalraDor.TaurusConfigurator.Data.Models;
+using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices;
-using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices.Properties;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication;
@@ -148,7 +147,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             StartAndTimestamp(nameof(CheckLastModifications), sw);
             var result = true;
             var lmod = CommunicationChannel.TryReadLastModificationData();
-            if (lmod != null && lmod.LastEditSource != LastDataEditSourceID.None)
+            if (lmod != null && lmod.LastEditSource != SystemEditSource.FactoryReset)
             {
                 if (_currentSystem.LastChecksum != null && _currentSystem.LastChecksum.Value != lmod.ConfigurationChecksum)
                 {

@@ -7,7 +7,6 @@ using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
-using GalraDor.TaurusConfigurator.Libs.Utilities.Platform;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GetText;
@@ -250,7 +249,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 
                         foreach (var deviceModel in deviceModelsList)
                         {
-                            var device = this._dataContext.CreateNetworkDevice(system, deviceModel.Identifier);
+                            var device = this._dataContext.CreateNetworkDevice(system, deviceModel.Identifier, ApplicationDataHelper.OEM_VARIANT, false);
                             newNetworkDevices.Add(device);
 
                             var indexRowData = deviceModel.GetIndexData();
@@ -269,7 +268,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                                 device.Properties.Comment = sourceDevice.Properties.Comment;
                             }
 
-                            this._dataContext.UpdateNetworkDevice(device);
+                            this._dataContext.UpdateNetworkDevice(device, true);
                         }
 
                         // Update network links
@@ -309,7 +308,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                             device.Properties.Comment = sourceDevice.Properties.Comment;
                         }
 
-                        this._dataContext.UpdateNetworkDevice(device);
+                        this._dataContext.UpdateNetworkDevice(device, true);
 
                         // Update network links
                         var networkLinks = NetworkDeviceLinkViewModelHelper.GetNetworkLinksFromRoutingTables(newNetworkDevices);
@@ -392,7 +391,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                     {
                         var device = this._dataContext.CreateChildDevice(
                             networkDevice.System,
-                            deviceModel.Identifier);
+                            deviceModel.Identifier,
+                            ApplicationDataHelper.OEM_VARIANT);
 
                         var indexRowData = deviceModel.GetIndexData();
                         var detailsRowData = deviceModel.GetDetailsData();
@@ -418,7 +418,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                             device.Properties.Comment = sourceDevice.Properties.Comment;
                         }
 
-                        this._dataContext.UpdateChildDevice(device);
+                        this._dataContext.UpdateChildDevice(device, true);
                     }
 
                     this._dataContext.ReplaceNetworkDeviceLinkIndexes(networkDevice, devicesData.LinkIndexes);

@@ -316,7 +316,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 
                 foreach (var dataModel in dataModels)
                 {
-                    rowIndex = dataModel.GetRowIndex_IndexTable(isLinkedDevice: false);
+                    rowIndex = dataModel.GetRowIndex_IndexTable(local: false);
                     data = dataModel.GetIndexData();
                     WriteTempTableRow(rowIndex, data);
                 }
@@ -331,7 +331,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 
                 foreach (var dataModel in dataModels)
                 {
-                    rowIndex = dataModel.GetRowIndex_DetailsTable(isLinkedDevice: false);
+                    rowIndex = dataModel.GetRowIndex_DetailsTable(local: false);
                     data = dataModel.GetDetailsData();
                     WriteTempTableRow(rowIndex, data);
                 }
@@ -343,11 +343,11 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 var dataModel = networkDevice.Model;
 
                 // Write tables using store memory (less optimal, but able to write one single row)...
-                rowIndex = dataModel.GetRowIndex_IndexTable(isLinkedDevice: true);
+                rowIndex = dataModel.GetRowIndex_IndexTable(local: true);
                 data = dataModel.GetIndexData();
                 WriteStoreTableRow(TableID.NetworkIndexTableID, rowIndex, data);
 
-                rowIndex = dataModel.GetRowIndex_DetailsTable(isLinkedDevice: true);
+                rowIndex = dataModel.GetRowIndex_DetailsTable(local: true);
                 data = dataModel.GetDetailsData();
                 WriteStoreTableRow(TableID.NetworkDetailsTableID, rowIndex, data);
             }

@@ -1,35 +1,21 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Pairings;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Passwords;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Zones;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
-using GalraDor.TaurusConfigurator.Data.ViewModels.PairingPeripherals;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Passwords;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Zones;
-using GalraDor.TaurusConfigurator.Ext;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
-using GalraDor.TaurusConfigurator.Services.Dialogs;
 using GalraDor.TaurusConfigurator.Shared;
 using GetText;
-using SimpleCore.Ext;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq.Ext;
 using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes.NetworkDevices;
-using GalraDor.TaurusConfigurator.Data.Models.DataTypes.Peripheral;
-using GalraDor.TaurusConfigurator.Data.ViewModels.PairingPeripherals.Contacts;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Users;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Licenses;
 
 namespace GalraDor.TaurusConfigurator.Services.Tasks
 {
@@ -105,7 +91,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 device.Model.ProductionLot = identificationData.ProductionLot;
                 device.Model.UniqueID = identificationData.UniqueID;
 
-                _dataContext.UpdateNetworkDevice(device, noRefreshOnUi: true, noSaveChanges: true);
+                _dataContext.UpdateNetworkDevice(device, notifyCollections: false, updateSiteTimestamp: false);
             });
 
             StopAndTimestamp(nameof(RefreshNetworkDeviceIdentificationData), stopwatchStat);
@@ -269,7 +255,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                         byte[] tableRow;
                         {
                             ChildDeviceModel childDeviceModel = childDevice.Model;
-                            rowIndex = childDeviceModel.GetRowIndex_IndexTable();
+                            rowIndex = childDeviceModel.GetRowIndex_IndexTable(local: true);
                             tableRow = childDeviceModel.GetIndexData();
                         }
 
@@ -296,7 +282,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                         byte[] tableRow;
                         {
                             ChildDeviceModel childDeviceModel = childDevice.Model;
-                            rowIndex = childDeviceModel.GetRowIndex_DetailsTable();
+                            rowIndex = childDeviceModel.GetRowIndex_DetailsTable(local: true);
                             tableRow = childDeviceModel.GetDetailsData();
                         }
 
@@ -583,7 +569,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             PlatformServices.Dispatcher.InvokeOnUI(() =>
             {
                 system.LastChecksum = lastModifications?.ConfigurationChecksum;
-                _dataContext.UpdateSystem(system, noRefreshOnUI: true);
+                _dataContext.UpdateSystem(system);
             });
 
             StopAndTimestamp(nameof(UpdateLastModifications), stopwatchStat);
@@ -600,7 +586,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 PlatformServices.Dispatcher.InvokeOnUI(() =>
                 {
                     networkDevice.Properties.NeedRedundancyAlignment = true;
-                    _dataContext.UpdateNetworkDevice(networkDevice, noRefreshOnUi: true, noSaveChanges: true);
+                    _dataContext.UpdateNetworkDevice(networkDevice, notifyCollections: false, updateSiteTimestamp: false);
                 });
 
                 Event @event = new Event()

@@ -225,7 +225,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels
         // --------------------------------------------------------------------
         #region Table Methods
 
-        public byte[] ReadTableRow(TableID tableID, ushort rowIndex)
+        public byte[] ReadTableRow(TableID tableID, ushort rowIndex = 0)
         {
             _dbgUtils.PrintInfo("ReadTableRow() tableId="
                 + tableID.ToString() + " rowIndex=" + rowIndex.ToString());

@@ -8,5 +8,9 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedu
 		Inactive = 0x00,
 		Running = 0x01,
 		WaitingStep = 0x02,
+		/// <summary>
+		/// No procedure is running.
+		/// </summary>
+		None = Inactive,
 	}
 }

@@ -13,5 +13,9 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedu
 		InvalidProcedureState = 7,
 		LocalTimeout = 8,
 		RemoteTimeout = 9,
+		/// <summary>
+		/// The remote expander acknowledged the operation.
+		/// </summary>
+		Ack = Success,
 	}
 }
