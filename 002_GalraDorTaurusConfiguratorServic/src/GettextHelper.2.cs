@@ -6,7 +6,7 @@ using GetText;
 
 namespace GalraDor.TaurusConfigurator.Services
 {
-    internal class GettextHelper
+    internal static class GettextHelper
     {
         public static ICatalog Catalog
         {
@@ -15,5 +15,12 @@ namespace GalraDor.TaurusConfigurator.Services
                 return (GalraDor.TaurusConfigurator.Localization.GettextHelper.Catalogs["Services"]);
             }
         }
+
+        /// <summary>
+        /// Translates the text in the Services catalog and fills in its arguments.
+        /// </summary>
+        public static string GetCatalogString(this string text) => Catalog.GetString(text);
+
+        public static string GetCatalogStringEx(this string text, params object[] args) => Catalog.GetString(text, args);
     }
 }

@@ -118,7 +118,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             // local data is touched.
             var stateData = (ProcedureStateData_ReadSlaveTranslator)CommunicationChannel.WaitUntilProcedureStep(
                 ProcedureID.ReadSlaveTranslator, CancellationToken);
-            if (stateData.Result != ProcedureResult_ReadSlaveTranslator.Completed)
+            if (stateData.Result != ProcedureResult_ReadSlaveTranslator.Success)
             {
                 throw new ProcedureException_ReadSlaveTranslator(stateData.Result);
             }
@@ -130,7 +130,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 coordinator.Properties.OtherVirtualAddress = stateData.InternalStateData.VirtualAddress;
                 // The update is forced and overrides undo because this value comes from the panel,
                 // not from a user edit.
-                _dataContext.UpdateNetworkDevice(coordinator, forceUpdate: true, forceUndoOverride: true);
+                _dataContext.UpdateNetworkDevice(coordinator, notifyCollections: true);
             });
 
             // Last modifications: read back and update...
@@ -140,7 +140,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 // If the read fails, null is stored and the checksum is cleared rather than left
                 // stale.
                 coordinator.System.LastChecksum = lastModifications?.ConfigurationChecksum;
-                _dataContext.UpdateSystem(coordinator.System, forceUpdate: true);
+                _dataContext.UpdateSystem(coordinator.System);
             });
             StopAndTimestamp("ReadRedundancySlaveData", dbgTimer);
         }
@@ -154,7 +154,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             progressValue++;
             TryReportProgress(progressValue, progressMax, GettextHelper.Catalog.GetString("Checking identification data..."));
             // Runs before any table is read so a panel that doesn't match stops the task early.
-            CheckIdentificationData(channelNumber: 1, checkIdentifications: true);
+            CheckIdentificationData(requiredNumber: 1, checkDeviceNumber: true);
             AbortOtherProcedures();
 
             var site = _dataContext.CurrentSite;

@@ -149,7 +149,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 
             // check if coordinator supports enhanced features and enable status monitoring features
             if (!_statusMonitorVM.IsConnectedToRedundantSlave &&
-                FirmwareFeatureHelper.HasFeature(_statusMonitorVM.Coordinator, FirmwareFeature.EnhancedFeatures) &&
+                KnowledgeBase.FirmwareFeatureHelper.HasFeature(_statusMonitorVM.Coordinator, FirmwareFeature.EnhancedFeatures) &&
                 _statusMonitorVM.Coordinator.Identifier == identificationData.Identifier)
             {
                 _linkQualityAnalysisEnabled = true;
@@ -188,13 +188,13 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             {
                 // The channel is closed while the modal warning is shown and reopened before any
                 // further command is sent.
-                CloseCommunicationChannel(applyDelay: true);
+                CloseCommunicationChannel();
                 _dialogService.ShowWarning(GettextHelper.Catalog.GetString("Full status monitoring is available when connected to redundant master. Only events monitoring is available on redundant slave."), "");
                 ReopenCommunicationChannel();
             }
             else if (!_statusMonitorVM.AllDevicesProgrammed)
             {
-                CloseCommunicationChannel(applyDelay: true);
+                CloseCommunicationChannel();
                 _dialogService.ShowWarning(GettextHelper.Catalog.GetString("Some devices have to be programmed or linked, status data is not available for these devices."), "");
                 ReopenCommunicationChannel();
             }

@@ -1,5 +1,6 @@
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using System.Diagnostics;
+using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures;
 
 namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 {
@@ -53,7 +54,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 				CommunicationChannel.StartProcedure_UpdateChildDevice(_device.ExpanderNumber.Value, _device.DeviceNumber.Value, _device.Properties.LinkFaultTimeout, _device.Properties.RawLedConfiguration, _device.Properties.RawSpecificParameters, _device.VirtualAddress);
 
 				// Wait until procedure will be completed
-				var result = (Communication.PCInterface.Procedures.UpdateChildDevice.ProcedureStateData_UpdateChildDevice)CommunicationChannel.WaitUntilProcedureStep(Communication.PCInterface.Procedures.ProcedureID.UpdateChildDevice, CancellationToken, progressCallback: (psd) =>
+				var result = (Communication.PCInterface.Procedures.UpdateChildDevice.ProcedureStateData_UpdateChildDevice)CommunicationChannel.WaitUntilProcedureStep(Communication.PCInterface.Procedures.ProcedureID.UpdateChildDevice, CancellationToken, internalStateChangedCallback: (psd) =>
 				{
 					var dataUpdate = psd as Communication.PCInterface.Procedures.UpdateChildDevice.ProcedureStateData_UpdateChildDevice;
 					// Progress only advances when the internal state changes, so repeated reports
@@ -75,7 +76,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 				{
 					// Results that count as success but are not plain Success are shown as a
 					// message only in internal releases.
-					if (_internalRelease && result.Result != Communication.PCInterface.Procedures.ProcedureResult.Success)
+					if (_internalRelease && result.Result != Communication.PCInterface.Procedures.UpdateChildDevice.ProcedureResult_UpdateChildDevice.Success_Completed)
 					{
 						var message = result.Result.GetMessage();
 						_dialogService.ShowMessage(message, "");
@@ -93,7 +94,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 			}
 			finally
 			{
-				UpdateLastModifications(_device.System);
+				UpdateLastModifications(_device.System, isConfigurationStateActive: false);
 			}
 		}
 

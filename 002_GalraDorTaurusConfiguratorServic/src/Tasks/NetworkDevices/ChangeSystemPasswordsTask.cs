@@ -1,17 +1,12 @@
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Installers;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Zones;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Zones;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GetText;
-using SimpleCore.Ext;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq.Ext;
 
 namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
 {
@@ -38,13 +33,13 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
             ushort newPasswordEdit = 0;
 
             TryReportProgress(1, 5, GettextHelper.Catalog.GetString("Checking identification data..."));
-            IdentificationData identificationData = CheckIdentificationData(expectedIdentificationMode: 1, ignoreFirmwareVersion: true);
+            IdentificationData identificationData = CheckIdentificationData(1);
             AbortOtherProcedures();
 
             TryReportProgress(2, 5, GettextHelper.Catalog.GetString("Waiting for new password..."));
             // The channel is closed while the credentials dialog is open and reopened only if the
             // passwords actually change.
-            CloseCommunicationChannel(noThrowOnFail: true);
+            CloseCommunicationChannel();
             bool changePassword = _dialogService.ShowEnterNetworkDeviceCredentialsDialog(out newPasswordView, out newPasswordEdit);
             if (changePassword == false)
             {
@@ -67,9 +62,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                 _currentSystem.PasswordView = newPasswordView;
                 _currentSystem.PasswordEdit = newPasswordEdit;
 
-                const bool noSaveChanges = true;
-                // The constant noSaveChanges is passed as noRefreshOnUI.
-                _dataContext.UpdateSystem(_currentSystem, noRefreshOnUI: noSaveChanges);
+                _dataContext.UpdateSystem(_currentSystem);
 
                 IEnumerable<NetworkDeviceViewModel> networkDevices = _dataContext.GetNetworkDevices(_currentSystem);
                 foreach (NetworkDeviceViewModel networkDevice in networkDevices)
@@ -81,7 +74,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                     else
                         networkDevice.Properties.NeedProgramming = true;
 
-                    _dataContext.UpdateNetworkDevice(networkDevice, noRefreshOnUi: true, noSaveChanges: true);
+                    _dataContext.UpdateNetworkDevice(networkDevice, notifyCollections: false, updateSiteTimestamp: false);
                 }
             });
 

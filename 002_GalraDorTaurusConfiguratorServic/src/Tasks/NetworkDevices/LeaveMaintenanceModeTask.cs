@@ -70,7 +70,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                 // We don't need to write the checksum here in the table because the registered tables are not considered to see if the file has changed on disk.
 
                 // Update configuration checksum in _currentSystem and lastModifications in backend
-                UpdateLastModifications(_currentSystem);
+                UpdateLastModifications(_currentSystem, isConfigurationStateActive: false);
             }
             else
             {

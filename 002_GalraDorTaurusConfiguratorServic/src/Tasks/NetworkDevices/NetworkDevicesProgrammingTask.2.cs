@@ -1,4 +1,3 @@
-using GalraDor.OSVersionExtension.DebugHelpers;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
@@ -90,7 +89,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                     _dbgUtils.PrintInfo($"GUI: {_programmingContext.ProgressMessage}");
                     // The coordinator is programmed before the expanders. The coordinator's
                     // identification data read earlier is passed in.
-                    ProgramLocalNetworkDevice(coordinator, coordinatorIdentificationData);
+                    ProgramLocalNetworkDevice(coordinator, coordinatorIdentificationData, updateLastModifications: false);
 
                     PlatformServices.Dispatcher.InvokeOnUI(() =>
                     {
@@ -243,7 +242,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
             finally
             {
                 // Update last modifications, just in case somebody tried to do other action with the system afterwards
-                UpdateLastModifications(_currentSystem);
+                UpdateLastModifications(_currentSystem, isConfigurationStateActive: false);
             }
         }
 

@@ -201,7 +201,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                 HasProgrammedTopologyData = false;
                 
                 HasErrors = true;
-                ErrorMessage = _f("Error: {0}", message);
+                ErrorMessage = "Error: {0}".GetCatalogStringEx(message);
             });
         }
         

@@ -1,12 +1,9 @@
 using GalraDor.TaurusConfigurator.Data;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.DataTypes.ErrorCodes;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
-using GalraDor.TaurusConfigurator.Data.ViewModels.Models;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services;
-using GalraDor.TaurusConfigurator.Services.Communication.Channels.USB;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures.NetworkDiscovery;
@@ -350,7 +347,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
 
                     if (fetchedIdentifier != expanderIdentifier)
                     {
-                        var identifierFetchSuccessful = expanderDeviceType.TryGetIdentifier(fetchedIdentifier, out var fetchedDeviceIdentifier);
+                        var identifierFetchSuccessful = DeviceIdentifierHelper.TryGetIdentifier(expanderDeviceType, fetchedIdentifier, out var fetchedDeviceIdentifier);
 
                         if (identifierFetchSuccessful)
                         {
@@ -387,7 +384,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
 
                     if (fetchedIdentifier != expanderIdentifier)
                     {
-                        var identifierFetchSuccessful = expanderDeviceType.TryGetIdentifier(fetchedIdentifier, out var fetchedDeviceIdentifier);
+                        var identifierFetchSuccessful = DeviceIdentifierHelper.TryGetIdentifier(expanderDeviceType, fetchedIdentifier, out var fetchedDeviceIdentifier);
                         if (identifierFetchSuccessful)
                         {
                             _dataContext.TryReplaceNetworkDeviceIdentifier(networkDevice, fetchedDeviceIdentifier, _internalRelease);

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Threading.Tasks;
-using GalraDor.TaurusConfigurator.Data.DataAccess;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
@@ -23,7 +22,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
         private readonly bool _connectWithPasspartout;
         
         
-        public override string Title { get { return _("Updating network device properties (local)..."); } }
+        public override string Title { get { return GettextHelper.Catalog.GetString("Updating network device properties (local)..."); } }
         
         
         /// <summary>
@@ -106,15 +105,15 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
             
             // Identification runs before AbortOtherProcedures, so a wrong device is rejected
             // before anything running on it is stopped.
-            TryReportProgress(1, progressCount, _("Checking identification data..."));
+            TryReportProgress(1, progressCount, GettextHelper.Catalog.GetString("Checking identification data..."));
             var identificationData = CheckIdentificationData(_device.ExpanderNumber.Value, _checkDeviceNumber);
             
             AbortOtherProcedures();      // After this command, no other procedures should be in execution.
             TrySetRedundancyAlignmentRequired(_device);
             
             
-            TryReportProgress(2, progressCount, _("Programming network device data..."));
-            ProgramLocalNetworkDevice(_device, identificationData);
+            TryReportProgress(2, progressCount, GettextHelper.Catalog.GetString("Programming network device data..."));
+            ProgramLocalNetworkDevice(_device, identificationData, updateLastModifications: true);
             var networkDevices = _dataContext.GetNetworkDevices(_currentSystem);
             // Devices with this firmware bug need about 30 s to resynchronise after programming;
             // the two connection checks inside the wait keep the link alive through it.

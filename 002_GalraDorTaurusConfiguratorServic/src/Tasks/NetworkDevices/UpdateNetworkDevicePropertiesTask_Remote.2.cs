@@ -1,5 +1,5 @@
-using GalraDor.OSVersionExtension.DebugHelpers;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
+using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures.RemoteOperation;
@@ -97,7 +97,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
             }
 
             // Update configuration checksum in _currentSystem and lastModifications in backend
-            UpdateLastModifications(_device.System);
+            UpdateLastModifications(_device.System, isConfigurationStateActive: false);
         }
     }
 }
