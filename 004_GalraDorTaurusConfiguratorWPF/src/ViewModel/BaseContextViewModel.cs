@@ -47,15 +47,15 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 
                     if (value)
                     {
-                        if (this.Systems != null) this.Systems.CollectionChanged += Systems_CollectionChanged;
-                        if (this.Floors != null) this.Floors.CollectionChanged += Floors_CollectionChanged;
-                        if (this.Buildings != null) this.Buildings.CollectionChanged += Buildings_CollectionChanged;
+                        if (this.Systems != null) ((INotifyCollectionChanged)this.Systems).CollectionChanged += Systems_CollectionChanged;
+                        if (this.Floors != null) ((INotifyCollectionChanged)this.Floors).CollectionChanged += Floors_CollectionChanged;
+                        if (this.Buildings != null) ((INotifyCollectionChanged)this.Buildings).CollectionChanged += Buildings_CollectionChanged;
                     }
                     else
                     {
-                        if (this.Systems != null) this.Systems.CollectionChanged -= Systems_CollectionChanged;
-                        if (this.Floors != null) this.Floors.CollectionChanged -= Floors_CollectionChanged;
-                        if (this.Buildings != null) this.Buildings.CollectionChanged -= Buildings_CollectionChanged;
+                        if (this.Systems != null) ((INotifyCollectionChanged)this.Systems).CollectionChanged -= Systems_CollectionChanged;
+                        if (this.Floors != null) ((INotifyCollectionChanged)this.Floors).CollectionChanged -= Floors_CollectionChanged;
+                        if (this.Buildings != null) ((INotifyCollectionChanged)this.Buildings).CollectionChanged -= Buildings_CollectionChanged;
                     }
 
                     // Every wrapped collection follows the same switch, so the UI sees either all

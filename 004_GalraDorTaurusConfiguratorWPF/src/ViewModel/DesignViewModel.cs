@@ -442,7 +442,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 						if (coordinator != null) // Do we think it possible to have no coordinator at all ?
 						{
 							coordinator.Properties.NeedProgramming = true;
-							_dataContext.UpdateNetworkDevice(coordinator);
+							_dataContext.UpdateNetworkDevice(coordinator, true);
 						}
 					}
 				}
@@ -704,7 +704,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 			ChildDeviceToAssign.Properties.DeviceNumber = childDeviceNumber;
 			ChildDeviceToAssign.Properties.LinkIndex = _dataContext.GetLastChildDeviceLinkIndex(ChildDeviceToAssign);
 
-			_dataContext.UpdateChildDevice(ChildDeviceToAssign);
+			_dataContext.UpdateChildDevice(ChildDeviceToAssign, true);
 
 			// Any new assignment leaves the coordinator needing programming.
 			SetCoordinatorConsistency(true);
@@ -811,7 +811,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 
 				device.Unassign();
 
-				_dataContext.UpdateChildDevice(device);
+				_dataContext.UpdateChildDevice(device, true);
 
 				CoordinatorViewModel coordinator = GetCoordinator(device.System);
 
@@ -932,7 +932,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 					childDevice.Properties.DeviceNumber = childDeviceNumber;
 					childDevice.Properties.LinkIndex = _dataContext.GetLastChildDeviceLinkIndex(childDevice);
 
-					_dataContext.UpdateChildDevice(childDevice);
+					_dataContext.UpdateChildDevice(childDevice, true);
 				}
 
 				SetCoordinatorConsistency(true);
@@ -1026,7 +1026,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 					}
 					childDevice.Unassign();
 
-					_dataContext.UpdateChildDevice(childDevice);
+					_dataContext.UpdateChildDevice(childDevice, true);
 				}
 
 				RemoveAllDevicesFromMultipleSelection();
@@ -1810,7 +1810,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 			NetworkDeviceViewModel networkDevice = _dataContext.CreateNetworkDevice(system, identifier, OEMVariant.Generic, true, true);
 			networkDevice.Properties.UniqueID = uniqueID;
 			networkDevice.Properties.NeedProgramming = true;
-			_dataContext.UpdateNetworkDevice(networkDevice);
+			_dataContext.UpdateNetworkDevice(networkDevice, true);
 
 			if (GetExpandersCount() > 0) // At least 1 expander is mandatory to have a whole consistent system
 			{
@@ -1892,7 +1892,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 			ChildDeviceViewModel childDevice = _dataContext.CreateChildDevice(system, identifier, OEMVariant.Generic, true);
 			childDevice.Properties.UniqueID = uniqueID;
 			childDevice.Properties.NeedLink = true;
-			_dataContext.UpdateChildDevice(childDevice);
+			_dataContext.UpdateChildDevice(childDevice, true);
 
 			CurrentDevice = childDevice;
 		}
@@ -2306,7 +2306,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 				coordinator = GetCoordinator();
 
 			coordinator.Properties.NeedProgramming = needProgramming;
-			_dataContext.UpdateNetworkDevice(coordinator);
+			_dataContext.UpdateNetworkDevice(coordinator, true);
 		}
 
 		public void SetNetworkDevicesConsistency(NetworkDeviceViewModel directParentDevice, Boolean needProgramming)
@@ -2314,7 +2314,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 			Debug.Assert(directParentDevice != null);
 
 			directParentDevice.Properties.NeedProgramming = needProgramming;
-			_dataContext.UpdateNetworkDevice(directParentDevice);
+			_dataContext.UpdateNetworkDevice(directParentDevice, true);
 
 			// Dirtying an expander also dirties the coordinator. Dirtying the coordinator itself
 			// stops there.
@@ -2324,7 +2324,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 				if (coordinator != null)
 				{
 					coordinator.Properties.NeedProgramming = needProgramming;
-					_dataContext.UpdateNetworkDevice(coordinator);
+					_dataContext.UpdateNetworkDevice(coordinator, true);
 				}
 			}
 		}
@@ -2344,7 +2344,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 				if (coordinator != null)
 				{
 					coordinator.Properties.NeedProgramming = true;
-					_dataContext.UpdateNetworkDevice(coordinator);
+					_dataContext.UpdateNetworkDevice(coordinator, true);
 				}
 			}
 		}
@@ -2456,7 +2456,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 				// This check applies only to Evmeria coordinators whose ExtendedStatusRegister flag
 				// 15 is clear. When that flag is set, sounder placement is not validated here.
 				if ((coordinator?.Identifier.IsCoordinator_Evmeria() == true) &&
-					!coordinator.Properties.ExtendedStatusRegister.GetFlag(15))
+					(((ushort)coordinator.Status.ExtendedStatus & (1 << 15)) == 0))
 				{
 					var baseSounders = childDevices.Where(d => d.Identifier.IsBaseSounder());
 					if (baseSounders.Any())

@@ -438,9 +438,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
                 // A saved BLE channel is not restored when the BLE dongle is unavailable; USB is
                 // selected instead, so the selection can differ from the stored value and saving
                 // becomes possible at once.
-                if (this.IsDongleBLEAvailable == false  &&  channelType == ChannelType.BLEDongle)
+                if (this.IsDongleBLEAvailable == false  &&  channelType == ChannelType.DongleBLE)
                 {
-                    this.SelectedChannelType = ChannelType.USBDongle;
+                    this.SelectedChannelType = ChannelType.DongleUSB;
                 }
                 else
                 {

@@ -49,7 +49,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
             {
                 switch (SuggestedChannelType)
                 {
-                case ChannelType.BLE:
+                case ChannelType.NetworkDeviceBLE:
                     // Texts go through the GetText catalog, so changing this literal also changes
                     // the translation lookup key.
                     return GettextHelper.Catalog.GetString("Bluetooth Mode Available.\nPlease switch the device connection to Bluetooth in the software settings.");

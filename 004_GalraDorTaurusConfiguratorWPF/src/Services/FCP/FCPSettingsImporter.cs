@@ -205,7 +205,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                             // Hub devices are skipped when the coordinator uses legacy behaviour.
                             // _Execute applies the same rule, so the two conditions must stay in
                             // step.
-                            if (device.Identifier == DataTypes.DeviceIdentifier.VegaEvacuationHub && coordinator.Properties is VegaEvacuationHubPropertiesViewModel properties && properties.UseLegacyBehavior)
+                            if (device.Identifier == Data.DataTypes.Devices.DeviceIdentifier.VegaEvacuationHub && coordinator.Properties is VegaEvacuationHubPropertiesViewModel properties && properties.UseLegacyBehavior)
                                 continue;
 
                             var item2 = new FCPValdationItem(system, device, default(DataTypes.Severity));
@@ -257,7 +257,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                     {
                         foreach(var device in devices)
                         {
-                            if (device.Identifier == DataTypes.DeviceIdentifier.VegaEvacuationHub && coordinator.Properties is VegaEvacuationHubPropertiesViewModel properties && properties.UseLegacyBehavior)
+                            if (device.Identifier == Data.DataTypes.Devices.DeviceIdentifier.VegaEvacuationHub && coordinator.Properties is VegaEvacuationHubPropertiesViewModel properties && properties.UseLegacyBehavior)
                                 continue;
 
                             var loopAddress = loop.Addresses.Where(a => a.AddressNumber == device.VirtualAddress)?.FirstOrDefault();

@@ -48,14 +48,14 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
                 var systems = _reportVM.GetSelectedSystems();
 
                 // pages
-                foreach (var floor in _reportVM.SelectedFloors)
+                foreach (var floor in _reportVM.GetSelectedFloors())
                 {
                     page = section.Pages.Add();
                     FloorPageHelper.FillPage(page, _reportVM.Context, floor, systems, _reportVM.ShowLegend);
                 }
 
                 // pages
-                foreach (var system in _reportVM.SelectedSystems)
+                foreach (var system in _reportVM.GetSelectedSystems())
                 {
                     page = section.Pages.Add();
                     DevicesConfigurationPageHelper.FillPage(page, _reportVM.Context, system, _reportVM.DevicesSortOrder);

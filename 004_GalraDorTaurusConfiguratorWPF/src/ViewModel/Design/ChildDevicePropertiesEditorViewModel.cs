@@ -58,9 +58,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             // Check consistency about configuration changing network device already assigned
             if (CurrentDevice.NetworkDeviceID != null)
             {
-                // CurrentDevice.NetworkDeviceID is non-null here, so the cast to uint cannot fail
+                // CurrentDevice.NetworkDeviceID is non-null here, so the cast to int cannot fail
                 // on a missing value.
-                NetworkDeviceViewModel currentDevice = _designVM.GetNetworkDevice((uint)CurrentDevice.NetworkDeviceID);
+                NetworkDeviceViewModel currentDevice = _designVM.GetNetworkDevice((int)CurrentDevice.NetworkDeviceID);
                 ConsistencyAction networkAction = NetworkDeviceViewModelHelper.CheckConsistency(CurrentDevice.Properties, Properties);
                 // Both counts as NeedLink and NeedUpdate, so each of the two checks below must
                 // accept it.
@@ -84,13 +84,13 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             // Copy properties back to device
             Properties.CopyTo(CurrentDevice.Properties);
             // Update child device
-            _designVM.UpdateChildDevice(CurrentDevice, setAsModified: true);
+            _designVM.UpdateChildDevice(CurrentDevice, notifyCollections: true);
 
             // Check consistency about redundancy settings of current coordinator (if any)
             if (Coordinator?.HasRedundancyEnabled() == true)
             {
                 Coordinator.Properties.NeedRedundancyAlignment = true;
-                _designVM.UpdateNetworkDevice(Coordinator, setAsModified: true);
+                _designVM.UpdateNetworkDevice(Coordinator, notifyCollections: true);
             }
         }
 

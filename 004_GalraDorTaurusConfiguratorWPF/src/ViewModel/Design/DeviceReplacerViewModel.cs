@@ -133,7 +133,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
                 if (_newUniqueID != value)
                 {
                     _newUniqueID = value;
-                    RaisePropertyChanged("NewUniqueID");
+                    OnPropertyChanged("NewUniqueID");
                     // Validates on every change so binding errors update while typing.
                     _ValidateUniqueIDString();
                 }
@@ -173,7 +173,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
 
 
 
-                        (_device as NetworkDeviceViewModel).UniqueIDString = NewUniqueID;
+                        (_device as NetworkDeviceViewModel).Properties.UniqueIDString = NewUniqueID;
                         // Recomputing consistency after the ID change is what forces the replaced
                         // board to be programmed again.
                         _designVM.SetNetworkDevicesConsistency(_device as NetworkDeviceViewModel, true);
@@ -206,11 +206,11 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
                         // if the child did not already need a link.
                         Boolean notNeedProgramming = !(_device as ChildDeviceViewModel).NeedLink;
 
-                        (_device as ChildDeviceViewModel).UniqueIDString = NewUniqueID;
+                        (_device as ChildDeviceViewModel).Properties.UniqueIDString = NewUniqueID;
                         // E' collegato ad una scheda -> forzo il programming per propagare le modifiche
                         if (connectedtoNetworkDevice)
                         {
-                            (_device as ChildDeviceViewModel).NeedLink = true;
+                            (_device as ChildDeviceViewModel).Properties.NeedLink = true;
                         }
 
                         _designVM.UpdateChildDevice(_device as ChildDeviceViewModel, true);
@@ -222,7 +222,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
                             NetworkDeviceViewModel nd = _designVM.GetNetworkDevice((_device as ChildDeviceViewModel).NetworkDeviceID.Value);
 
                             // The board must be reprogrammed to carry the child's new ID.
-                            nd.NeedProgramming = true;
+                            nd.Properties.NeedProgramming = true;
                             _designVM.UpdateNetworkDevice(nd, true);
                         }
 

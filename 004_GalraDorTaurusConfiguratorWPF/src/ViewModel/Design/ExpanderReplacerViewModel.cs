@@ -53,34 +53,34 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             get { return _insertUUIDPageVisibile; }
             // Set runs on the UI thread, so these properties may be assigned from programming
             // callbacks on other threads.
-            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => Set("InsertUUIDPageVisibile", ref _insertUUIDPageVisibile, value));
+            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => SetProperty(ref _insertUUIDPageVisibile, value, "InsertUUIDPageVisibile"));
         }
 
         private Boolean _confirmationPageVisible;
         public Boolean ConfirmationPageVisible
         {
             get { return _confirmationPageVisible; }
-            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => Set("ConfirmationPageVisible", ref _confirmationPageVisible, value));
+            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => SetProperty(ref _confirmationPageVisible, value, "ConfirmationPageVisible"));
         }
         private Boolean _programmingNetworkDevicePageVisible;
         public Boolean ProgrammingNetworkDevicePageVisible
         {
             get { return _programmingNetworkDevicePageVisible; }
-            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => Set("ProgrammingNetworkDevicePageVisible", ref _programmingNetworkDevicePageVisible, value));
+            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => SetProperty(ref _programmingNetworkDevicePageVisible, value, "ProgrammingNetworkDevicePageVisible"));
         }
 
         private Boolean _replaceCompletedPageVisible;
         public Boolean ReplaceCompletedPageVisible
         {
             get { return _replaceCompletedPageVisible; }
-            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => Set("ReplaceCompletedPageVisible", ref _replaceCompletedPageVisible, value));
+            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => SetProperty(ref _replaceCompletedPageVisible, value, "ReplaceCompletedPageVisible"));
         }
 
         private String _confirmationMessage;
         public String ConfirmationMessage
         {
             get { return _confirmationMessage; }
-            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => Set("ConfirmationMessage", ref _confirmationMessage, value));
+            set => GalraDor.TaurusConfigurator.Services.PlatformServices.Dispatcher.InvokeOnUI(() => SetProperty(ref _confirmationMessage, value, "ConfirmationMessage"));
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
         {
             if (RestoreTranslatorIfAborted)
             {
-                ((NetworkDeviceViewModel)_device).UniqueIDString = OldUniqueID;
+                ((NetworkDeviceViewModel)_device).Properties.UniqueIDString = OldUniqueID;
                 _designVM.SetCoordinatorConsistency(true, null);
             }
 

@@ -346,7 +346,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Sites
             SystemsSummary = new NotifiableCollection<SystemSummaryItem>();
             ReportsSummary = new NotifiableCollection<ReportSummaryItem>();
             // Any change to the systems list rebuilds both summaries.
-            _dataContext.Systems.CollectionChanged += (s, e) =>
+            ((System.Collections.Specialized.INotifyCollectionChanged)_dataContext.Systems).CollectionChanged += (s, e) =>
             {
                 // Reload systems summary when systems list is modified
                 _ReloadSummaries();

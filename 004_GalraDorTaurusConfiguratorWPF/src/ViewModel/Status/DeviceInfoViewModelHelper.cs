@@ -16,7 +16,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// </summary>
         private static DeviceInfoViewModel _GetVM_AudioVisual_NonSynchronized(ChildDeviceViewModel device) {
 
-            DeviceSubtype_AudioVisual_NonSynchronized subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_AudioVisual_NonSynchronized subtype = (DeviceSubtype_AudioVisual_NonSynchronized)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
                 default:
                 break;
@@ -31,18 +31,18 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// rewriting the dispatch.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_AudioVisual_Synchronized(ChildDeviceViewModel device) {
-            DeviceSubtype_AudioVisual_Synchronized subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_AudioVisual_Synchronized subtype = (DeviceSubtype_AudioVisual_Synchronized)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AV_DB:
+                case DeviceSubtype_AudioVisual_Synchronized.WallSounderModule_Sounder:
                 return new ChildDeviceInfoViewModel(device);
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AVBG_DB:
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AVSC_DB:
+                case DeviceSubtype_AudioVisual_Synchronized.WallSounderModule_SounderBeacon:
+                case DeviceSubtype_AudioVisual_Synchronized.Beacon:
                 return new ChildDeviceInfoViewModel(device);
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AV_CS:
+                case DeviceSubtype_AudioVisual_Synchronized.BaseSounder:
                 return new ChildDeviceInfoViewModel(device);
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AVBG_CS:
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AVSB_CS:
-                case DeviceSubtype_AudioVisual_Synchronized.BC_AVSBP_CS:
+                case DeviceSubtype_AudioVisual_Synchronized.BaseSounderBeacon_Red:
+                case DeviceSubtype_AudioVisual_Synchronized.BaseSounderBeacon_White:
+                case DeviceSubtype_AudioVisual_Synchronized.WallSounderModule_Link:
                 return new ChildDeviceInfoViewModel(device);
 
                 default:
@@ -57,10 +57,10 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// </summary>
         private static DeviceInfoViewModel _GetVM_CallPoint(ChildDeviceViewModel device) {
 
-            DeviceSubtype_CallPoint subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_CallPoint subtype = (DeviceSubtype_CallPoint)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_CallPoint.CP_EXT:
-                case DeviceSubtype_CallPoint.CP_INT:
+                case DeviceSubtype_CallPoint.Default:
+                case DeviceSubtype_CallPoint.Weatherproof:
                 return new CallPointInfoViewModel(device);
 
                 default:
@@ -72,7 +72,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_DoorHolder(ChildDeviceViewModel device) {
-            DeviceSubtype_DoorHolder subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_DoorHolder subtype = (DeviceSubtype_DoorHolder)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
 
                 default:
@@ -88,14 +88,15 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// details.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_FireDetector(ChildDeviceViewModel device) {
-            DeviceSubtype_FireDetector subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_FireDetector subtype = (DeviceSubtype_FireDetector)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_FireDetector.Heat:
-                case DeviceSubtype_FireDetector.Multi:
+                case DeviceSubtype_FireDetector.Thermal_Link:
+                case DeviceSubtype_FireDetector.MultiCriteria:
                 case DeviceSubtype_FireDetector.Optical:
-                case DeviceSubtype_FireDetector.OpticalBeam:
-                case DeviceSubtype_FireDetector.VIEW:
-                case DeviceSubtype_FireDetector.VIEWTEMP:
+                case DeviceSubtype_FireDetector.MultiCriteriaWithCO:
+                case DeviceSubtype_FireDetector.Thermal_RoR:
+                case DeviceSubtype_FireDetector.Thermal_Static:
+                case DeviceSubtype_FireDetector.Thermal_HT:
                 return new FireDetectorInfoViewModel(device);
 
                 default:
@@ -107,7 +108,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_FireDetector_AudioVisual(ChildDeviceViewModel device) {
-            DeviceSubtype_FireDetector_AudioVisual subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_FireDetector_AudioVisual subtype = (DeviceSubtype_FireDetector_AudioVisual)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
 
                 default:
@@ -118,17 +119,18 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         /// <summary>
-        /// IOX2 gets the input module view, while CCI and DM share the broader module view. Every
+        /// Default gets the input module view, while KeySwitch and HushButton share the broader
+        /// module view. Every
         /// other subtype falls back to the generic view.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_InputModule(ChildDeviceViewModel device) {
-            DeviceSubtype_InputModule subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_InputModule subtype = (DeviceSubtype_InputModule)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_InputModule.IOX2:
+                case DeviceSubtype_InputModule.Default:
                 return new InputModuleInfoViewModel(device);
 
-                case DeviceSubtype_InputModule.CCI:
-                case DeviceSubtype_InputModule.DM:
+                case DeviceSubtype_InputModule.KeySwitch:
+                case DeviceSubtype_InputModule.HushButton:
                 return new ModuleInfoViewModel(device);
 
                 default:
@@ -139,7 +141,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_InputOutputModule(ChildDeviceViewModel device) {
-            DeviceSubtype_InputOutputModule subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_InputOutputModule subtype = (DeviceSubtype_InputOutputModule)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
                 default:
                 break;
@@ -154,28 +156,28 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// view.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_NetworkDevice(NetworkDeviceViewModel device) {
-            DeviceSubtype_NetworkDevice subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_NetworkDevice subtype = (DeviceSubtype_NetworkDevice)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_NetworkDevice.Airship:
-                case DeviceSubtype_NetworkDevice.BaseCamp:
-                case DeviceSubtype_NetworkDevice.DB_LTE_R12:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST0:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST1:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST2:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST3:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST4:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST5:
-                case DeviceSubtype_NetworkDevice.SpringOne:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST6:
-                case DeviceSubtype_NetworkDevice.DA_SS_ST7:
-                case DeviceSubtype_NetworkDevice.Quartz:
-                case DeviceSubtype_NetworkDevice.PD3_Lite_DA:
+                case DeviceSubtype_NetworkDevice.ConventionalExpander:
+                case DeviceSubtype_NetworkDevice.Expander:
+                case DeviceSubtype_NetworkDevice.VegaTranslator:
+                case DeviceSubtype_NetworkDevice.EvmeriaTranslator_Lite:
+                case DeviceSubtype_NetworkDevice.EvmeriaTranslator:
+                case DeviceSubtype_NetworkDevice.EvacuationHub_Vega:
+                case DeviceSubtype_NetworkDevice.EvacuationHub_Evmeria:
+                case DeviceSubtype_NetworkDevice.EvmeriaExpander:
+                case DeviceSubtype_NetworkDevice.EvacuationExpander_Vega:
+                case DeviceSubtype_NetworkDevice.EvacuationExpander_Evmeria:
+                case DeviceSubtype_NetworkDevice.ZenneNo:
+                case DeviceSubtype_NetworkDevice.BasicCoordinator:
+                case DeviceSubtype_NetworkDevice.ExpanderMark2:
+                case DeviceSubtype_NetworkDevice.Unknown:
                 return new NetworkDeviceInfoViewModel(device);
 
-                // TFT_7_Panel is the only subtype that gets the redundant panel view. Add any
+                // VegaTranslatorMark2 is the only subtype that gets the redundant panel view. Add any
                 // other redundant panel subtype to this case, or it will fall into the plain
                 // network view.
-                case DeviceSubtype_NetworkDevice.TFT_7_Panel:
+                case DeviceSubtype_NetworkDevice.VegaTranslatorMark2:
                 return new RedundantNetworkDeviceInfoViewModel(device);
 
                 default:
@@ -186,23 +188,23 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         /// <summary>
-        /// Output modules can resolve to three different views. DD_24V and ROM get the output
-        /// module view, DOOR gets the door holder view, and DA and unlisted subtypes get the
+        /// Output modules can resolve to three different views. Out24V and Out220V get the output
+        /// module view, DoorHolder gets the door holder view, and RemoteIndicator and unlisted subtypes get the
         /// generic view.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_OutputModule(ChildDeviceViewModel device) {
-            DeviceSubtype_OutputModule subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_OutputModule subtype = (DeviceSubtype_OutputModule)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_OutputModule.DD_24V:
-                case DeviceSubtype_OutputModule.ROM:
+                case DeviceSubtype_OutputModule.Out24V:
+                case DeviceSubtype_OutputModule.Out220V:
                 return new OutputModuleInfoViewModel(device);
 
-                case DeviceSubtype_OutputModule.DA:
+                case DeviceSubtype_OutputModule.RemoteIndicator:
                 return new ChildDeviceInfoViewModel(device);
 
                 // A door holder wired as an output module gets the door holder view here. Devices
                 // typed as DoorHolder only ever get the generic view in _GetVM_DoorHolder.
-                case DeviceSubtype_OutputModule.DOOR:
+                case DeviceSubtype_OutputModule.DoorHolder:
                 return new DoorHolderInfoViewModel(device);
 
                 default:
@@ -213,11 +215,11 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_AncillaryInputDevice(ChildDeviceViewModel device) {
-            DeviceSubtype_AncillaryInputDevice subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_AncillaryInputDevice subtype = (DeviceSubtype_AncillaryInputDevice)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                // The same IOX2 subtype name yields the generic view under the ancillary input
-                // type, unlike the input module case, because the device type decides first.
-                case DeviceSubtype_AncillaryInputDevice.IOX2:
+                // The water leakage detector gets the generic view, like every other ancillary
+                // input subtype.
+                case DeviceSubtype_AncillaryInputDevice.WaterLeakageDetector:
                 return new ChildDeviceInfoViewModel(device);
 
                 default:
@@ -228,9 +230,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_AncillaryInputOutputDevice(ChildDeviceViewModel device) {
-            DeviceSubtype_AncillaryInputOutputDevice subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_AncillaryInputOutputDevice subtype = (DeviceSubtype_AncillaryInputOutputDevice)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
-                case DeviceSubtype_AncillaryInputOutputDevice.Knight:
+                case DeviceSubtype_AncillaryInputOutputDevice.Unknown:
                 return new ChildDeviceInfoViewModel(device);
 
                 default:
@@ -241,7 +243,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         }
 
         private static DeviceInfoViewModel _GetVM_AncillaryOutputDevice(ChildDeviceViewModel device) {
-            DeviceSubtype_AncillaryOutputDevice subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_AncillaryOutputDevice subtype = (DeviceSubtype_AncillaryOutputDevice)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
                 default:
                 break;
@@ -252,15 +254,16 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
 
         /// <summary>
         /// Dispatch here uses the subtype's group rather than the subtype itself. A new subtype
-        /// gets the evacuation light view as soon as DeviceSubtypeHelper maps it to EV or EXIT.
+        /// gets the evacuation light view as soon as DeviceSubtypeHelper maps it to Dimmable or
+        /// NotDimmable.
         /// Subtypes in any other group get the generic view.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_SmartEvacuationLight_Synchronized(ChildDeviceViewModel device) {
-            DeviceSubtype_SmartEvacuationLight_Synchronized subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_SmartEvacuationLight_Synchronized subtype = (DeviceSubtype_SmartEvacuationLight_Synchronized)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             DeviceSubtype_SmartEvacuationLight_Group group = DeviceSubtypeHelper.GetSmartEvacuationLightSubtypeGroup(subtype);
             switch (group) {
-                case DeviceSubtype_SmartEvacuationLight_Group.EV:
-                case DeviceSubtype_SmartEvacuationLight_Group.EXIT:
+                case DeviceSubtype_SmartEvacuationLight_Group.Dimmable:
+                case DeviceSubtype_SmartEvacuationLight_Group.NotDimmable:
                 return new SmartEvacuationLightInfoViewModel(device);
 
                 default:
@@ -274,7 +277,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status {
         /// This always returns null, so system devices show no detail view whatever their subtype.
         /// </summary>
         private static DeviceInfoViewModel _GetVM_SystemDevice(DeviceViewModel device) {
-            DeviceSubtype_SystemDevice subtype = DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
+            DeviceSubtype_SystemDevice subtype = (DeviceSubtype_SystemDevice)DeviceIdentifierHelper.GetDeviceSubtype_Operational(device.Identifier);
             switch (subtype) {
                 default:
                 break;

@@ -41,7 +41,6 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.BuildSystemWizard {
                         ResultString = GettextHelper.Catalog.GetString("This device has to be updated")
                     };
                 case Data.Models.DataTypes.DeviceConsistency.Ok:
-                case Data.Models.DataTypes.DeviceConsistency.Virtual: // NOTE: doesn't happen, we don't validate virtual devices
                     return null;
                 // Any value not listed, Unknown included, becomes an error with the placeholder
                 // "-" rather than a translated message.
@@ -91,7 +90,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.BuildSystemWizard {
         /// </summary>
         public static ValidationItem ValidateDevice(ChildDeviceViewModel device, bool requireChildDevicesUniqueID) {
             Debug.Assert(device != null);
-            if (device.Consistency == Data.Models.DataTypes.DeviceConsistency.Unknown || device.Consistency == Data.Models.DataTypes.DeviceConsistency.UniqueIDUnknown) {
+            if (device.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeAssociatedWithoutSN || device.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeAssociatedWithSN) {
                 return new ValidationItem(device) {
                     Severity = Data.Models.DataTypes.Severity.Error,
                     Result = Data.Models.DataTypes.ValidationResult.Green,

@@ -34,7 +34,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.ReplaceDeviceWizard
                 Device.Properties.NeedLink = true;   // lock with HW !
             }
 
-            _designVM.UpdateChildDevice(Device, processOnlyLabel: true);
+            _designVM.UpdateChildDevice(Device, notifyCollections: false);
 
             // The network device is flagged only when this replacement set NeedLink, not when the
             // child already needed a link.
@@ -42,7 +42,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.ReplaceDeviceWizard
             {
                 var network = _designVM.GetNetworkDevice(Device.NetworkDeviceID.Value);
                 network.Properties.NeedProgramming = true;  // lock consistency
-                _designVM.UpdateNetworkDevice(network, processOnlyLabel: true);
+                _designVM.UpdateNetworkDevice(network, notifyCollections: false);
             }
 
             if (hasNetworkDevice)

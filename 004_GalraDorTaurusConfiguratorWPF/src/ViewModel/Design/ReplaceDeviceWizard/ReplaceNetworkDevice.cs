@@ -44,7 +44,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.ReplaceDeviceWizard
             if (DeviceIdentifierHelper.IsCoordinator(Device.Identifier))
             {
                 Device.Properties.ConnectWithPasspartout = true;
-                _designVM.UpdateNetworkDevice(Device, processOnlyLabel: false);
+                _designVM.UpdateNetworkDevice(Device, notifyCollections: true);
             }
 
             // Clearing the checksum makes the next read compare nothing and read the whole system.
@@ -155,7 +155,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design.ReplaceDeviceWizard
             if (DeviceIdentifierHelper.IsCoordinator(Device.Identifier))
             {
                 Device.Properties.ConnectWithPasspartout = true;
-                _designVM.UpdateNetworkDevice(Device, processOnlyLabel: false);
+                _designVM.UpdateNetworkDevice(Device, notifyCollections: true);
             }
 
             _designVM.CurrentSystem.LastChecksum = null;    // Force full reading after wizard
