@@ -224,20 +224,20 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
             {
                 ChildDeviceLinkMode linkMode;
 
-                // Expander number 1 selects the slave link modes, and every other number selects
-                // the TLC modes. `wakeup` picks the first-time wakeup variant over the plain
-                // first-time link.
+                // Expander number 1 selects the link modes on the coordinator, and every other
+                // number selects those on an expander. `wakeup` picks the wake-up variant over the
+                // switch-on link.
                 if (wakeup)
                 {
                     linkMode = (childDevice.ExpanderNumber == 1
-                        ? ChildDeviceLinkMode.SlaveFirstTimeWakeup
-                        : ChildDeviceLinkMode.TlcFirstTimeWakeup);
+                        ? ChildDeviceLinkMode.WakeUpOnCoordinator
+                        : ChildDeviceLinkMode.WakeUpOnExpander);
                 }
                 else
                 {
                     linkMode = (childDevice.ExpanderNumber == 1
-                        ? ChildDeviceLinkMode.SlaveFirstTimeLink
-                        : ChildDeviceLinkMode.TlcFirstTimeLink);
+                        ? ChildDeviceLinkMode.SwitchOnCoordinator
+                        : ChildDeviceLinkMode.SwitchOnExpander);
                 }
 
                 IBackgroundTask task = new LinkChildDeviceTask(childDevice, linkMode, channel, _application);

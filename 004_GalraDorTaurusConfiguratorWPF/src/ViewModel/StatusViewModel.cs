@@ -6,7 +6,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services;
-using GalraDor.TaurusConfigurator.Services.KnowledgeBase;
+using FirmwareFeatureHelper = GalraDor.TaurusConfigurator.Services.KnowledgeBase.FirmwareFeatureHelper;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 using Autofac;
@@ -363,13 +363,13 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
             if (DeviceConsistencyHelper.IsToBeAssociated(device.Consistency))
                 return false;
             var coordinator = GetCoordinator();
-            if (!FirmwareFeatureHelper.HasFeature(coordinator, FirmwareFeature.ApplicationMessageBroadcast))
+            if (!FirmwareFeatureHelper.HasFeature(coordinator, FirmwareFeature.Feature_NetworkDevice_LinkQualityAnalysis))
                 return false;
-            // A network device must support the broadcast feature itself.
+            // A network device must support the link quality analysis itself.
             if (DeviceIdentifierHelper.IsNetworkDevice(device.Identifier))
             {
                 var deviceAsNetworkDevice = device as NetworkDeviceViewModel;
-                if (!FirmwareFeatureHelper.HasFeature(deviceAsNetworkDevice, FirmwareFeature.ApplicationMessageBroadcast))
+                if (!FirmwareFeatureHelper.HasFeature(deviceAsNetworkDevice, FirmwareFeature.Feature_NetworkDevice_LinkQualityAnalysis))
                     return false;
             }
             // A child device depends on its parent network device, which is found by the expander
@@ -377,7 +377,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
             if (DeviceIdentifierHelper.IsChildDevice(device.Identifier))
             {
                 var parentNetworkDevice = GetNetworkDevice(device.Address.ExpanderNumber);
-                if (!FirmwareFeatureHelper.HasFeature(parentNetworkDevice, FirmwareFeature.ApplicationMessageBroadcast))
+                if (!FirmwareFeatureHelper.HasFeature(parentNetworkDevice, FirmwareFeature.Feature_NetworkDevice_LinkQualityAnalysis))
                     return false;
             }
             if (IsConnectedToRedundantSlave)
@@ -392,7 +392,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
         }
         /// <summary>
         /// Commands are limited to child devices and coordinators. Of the coordinators, only
-        /// TaurusBsmV1Series qualifies.
+        /// VegaTranslatorMark2 qualifies.
         /// </summary>
         private bool _ShowDeviceCommands_CanExecute(DeviceViewModel device)
         {
@@ -404,7 +404,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
                 return false;
             if (DeviceConsistencyHelper.IsToBeAssociated(device.Consistency))
                 return false;
-            if (DeviceIdentifierHelper.IsCoordinator(device.Identifier) && device.Identifier != DeviceIdentifier.TaurusBsmV1Series)
+            if (DeviceIdentifierHelper.IsCoordinator(device.Identifier) && device.Identifier != DeviceIdentifier.NetworkDevice_VegaTranslatorMark2)
             {
                 return false;
             }
@@ -594,7 +594,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
                     UpdateSelectableNetworkDevices();
                 }
             };
-            NetworkDevices.CollectionChanged += (s, e) =>
+            ((System.Collections.Specialized.INotifyCollectionChanged)NetworkDevices).CollectionChanged += (s, e) =>
             {
                 UpdateSelectableNetworkDevices();
             };

@@ -103,7 +103,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             var command = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.SERVICE_WRITE_REQ,
+                Type = ChildRadioMessage.MessageType.CMD,
                 cmdOrAddress = (byte)SelectedCommand,
                 paramOrValue = (byte)SelectedParameter
             };

@@ -6,7 +6,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
-using GalraDor.TaurusConfigurator.Services.KnowledgeBase;
+using FirmwareFeatureHelper = GalraDor.TaurusConfigurator.Services.KnowledgeBase.FirmwareFeatureHelper;
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Collections.Generic;
@@ -61,7 +61,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
                 if (!_networkDeviceHasGreenLedTest)
                     return false;
                 if (CurrentDevice is ChildDeviceViewModel device)
-                    return FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.GreenLedTest);
+                    return FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.Feature_ChildDevice_GreenLedTest);
                 return false;
             }
         }
@@ -126,7 +126,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             // The green LED test is offered only when every network device of this system reports
             // the feature; one device without it turns the test off. An empty list counts zero
             // negatives and so enables it.
-            int countGreenLedNegatives = networkDevices.Count(nd => !FirmwareFeatureHelper.HasFeature(nd, FirmwareFeature.GreenLedTest));
+            int countGreenLedNegatives = networkDevices.Count(nd => !FirmwareFeatureHelper.HasFeature(nd, FirmwareFeature.Feature_ChildDevice_GreenLedTest));
             // Computed once here, so later firmware changes on network devices are not seen by
             // this instance.
             _networkDeviceHasGreenLedTest = countGreenLedNegatives == 0;
@@ -183,8 +183,8 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (byte)ChildRadioMessage.CommandType.ActivateOutput,
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (byte)ChildRadioMessage.CommandType.OUTPUT,
                 paramOrValue = tone
             };
 
@@ -198,9 +198,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.Reset,
-                paramOrValue = (int)ChildRadioMessage.ResetType.Physical
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.RESET,
+                paramOrValue = 0 // GENERAL RESET
             };
 
             RequestSendMessageToChild?.Invoke(this, childRadioMessage);
@@ -212,9 +212,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.Reset,
-                paramOrValue = (int)ChildRadioMessage.ResetType.System
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.RESET,
+                paramOrValue = 0 // GENERAL RESET
             };
 
             RequestSendMessageToChild?.Invoke(this, childRadioMessage);
@@ -223,9 +223,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         public RelayCommand SendResetToManyChilden { get; private set; }
         private void _SendResetToManyChildren()
         {
-            // Sent with this device's own address and the AllButSelf reset type, so this device is
-            // not reset itself.
-            _SendCommandToManyChildren(CurrentDevice.Address, ChildRadioMessage.CommandType.Reset, (int)ChildRadioMessage.ResetType.AllButSelf);
+            // Sent with this device's own address; the RESET command has no parameter that leaves
+            // the sender out, so the general reset is sent.
+            _SendCommandToManyChildren(CurrentDevice.Address, ChildRadioMessage.CommandType.RESET, 0 /* GENERAL RESET */);
         }
 
         public RelayCommand SendPhysicalResetToManyChildren { get; private set; }
@@ -233,7 +233,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         {
             // Uses the empty address together with a physical reset, unlike the reset above, which
             // passes the current device's address.
-            _SendCommandToManyChildren(DeviceAddress.Empty, ChildRadioMessage.CommandType.Reset, (int)ChildRadioMessage.ResetType.Physical);
+            _SendCommandToManyChildren(DeviceAddress.Empty, ChildRadioMessage.CommandType.RESET, 0 /* GENERAL RESET */);
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
+                Type = ChildRadioMessage.MessageType.CMD,
                 cmdOrAddress = (byte)commandType,
                 paramOrValue = parameter
             };
@@ -280,8 +280,8 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.SetWULModes,
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.SET_WUL,
                 paramOrValue = 0 //Future use
             };
 
@@ -301,16 +301,16 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         }
 
         /// <summary>
-        /// Enter and exit share the SelfTest command and differ only in the parameter byte.
+        /// Enter and exit share the TEST command and differ only in the parameter byte.
         /// </summary>
         private ChildRadioMessage _CreateTestModeMessage(bool enter)
         {
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.SelfTest,
-                paramOrValue = (byte)(enter ? ChildRadioMessage.TestParams.Enter : ChildRadioMessage.TestParams.Exit)
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.TEST,
+                paramOrValue = (byte)(enter ? 1 : 0) // SWITCH ON / SWITCH OFF TEST MODE
             };
 
             return childRadioMessage;
@@ -322,9 +322,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.SelfTest,
-                paramOrValue = (byte)ChildRadioMessage.TestParams.RedLed
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.SET_LED,
+                paramOrValue = 2 // RED
             };
 
             RequestSendMessageToChild?.Invoke(this, childRadioMessage);
@@ -336,9 +336,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (int)ChildRadioMessage.CommandType.SelfTest,
-                paramOrValue = (byte)ChildRadioMessage.TestParams.WhiteLed
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (int)ChildRadioMessage.CommandType.TEST,
+                paramOrValue = 1 // SWITCH ON TEST MODE
             };
 
             RequestSendMessageToChild?.Invoke(this, childRadioMessage);
@@ -365,7 +365,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
 
         /// <summary>
         /// Test mode is allowed only for children whose coordinator exists and is not a
-        /// T300_Coordinator.
+        /// VegaTranslatorMark2.
         /// </summary>
         private bool _SendTestMessageCanExecute()
         {
@@ -374,7 +374,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             {
                 CoordinatorViewModel coordinator = _statusVM.GetCoordinator(device.System);
                 // A missing coordinator (null) fails this pattern, so the command stays disabled.
-                if (coordinator is {Identifier: not DeviceIdentifier.T300_Coordinator})
+                if (coordinator is {Identifier: not DeviceIdentifier.NetworkDevice_VegaTranslatorMark2})
                     result = true;
             }
 
@@ -392,7 +392,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         private bool _SendSetWULmode_CanExecute()
         {
             bool result = false;
-            if (CurrentDevice is ChildDeviceViewModel device && FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.WULModes))
+            if (CurrentDevice is ChildDeviceViewModel device && FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.Feature_20241001_ChildDevice_EnterWakeUpLinkCommand))
             {
                 result = true;
             }
@@ -407,7 +407,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
 
         /// <summary>
         /// Same coordinator rule as the test mode commands: a child under a coordinator that is
-        /// present and not a T300_Coordinator.
+        /// present and not a VegaTranslatorMark2.
         /// </summary>
         private bool _SendOutputCommand_CanExecute()
         {
@@ -415,7 +415,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             if (CurrentDevice is ChildDeviceViewModel device)
             {
                 CoordinatorViewModel coordinator = _statusVM.GetCoordinator(device.System);
-                if (coordinator is {Identifier: not DeviceIdentifier.T300_Coordinator})
+                if (coordinator is {Identifier: not DeviceIdentifier.NetworkDevice_VegaTranslatorMark2})
                     result = true;
             }
 
@@ -428,18 +428,18 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         }
 
         /// <summary>
-        /// Both LED commands are SelfTest messages; activate selects blink, otherwise off.
+        /// Both LED commands are SET_LED messages; activate selects green, otherwise off.
         /// </summary>
         private ChildRadioMessage _CreateLedMessage(bool activate)
         {
             ChildRadioMessage childRadioMessage = new ChildRadioMessage
             {
                 DeviceAddress = CurrentDevice.Address,
-                Type = ChildRadioMessage.MessageType.ChildCommand,
-                cmdOrAddress = (byte)ChildRadioMessage.CommandType.SelfTest,
+                Type = ChildRadioMessage.MessageType.CMD,
+                cmdOrAddress = (byte)ChildRadioMessage.CommandType.SET_LED,
                 paramOrValue = activate
-                    ? (byte)ChildRadioMessage.TestParams.GreenLedBlink
-                    : (byte)ChildRadioMessage.TestParams.GreenLedOff
+                    ? (byte)1 // GREEN
+                    : (byte)0 // OFF
             };
 
             return childRadioMessage;
@@ -459,17 +459,17 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
 
         /// <summary>
         /// This is the reverse of the output and test mode rules: the LED commands need a
-        /// T300_Coordinator and a child whose firmware has the GreenLedTest feature.
+        /// VegaTranslatorMark2 and a child whose firmware has the GreenLedTest feature.
         /// </summary>
         private bool _SendLedCommand_CanExecute()
         {
             bool result = false;
             if (CurrentDevice is ChildDeviceViewModel device)
             {
-                if (FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.GreenLedTest))
+                if (FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.Feature_ChildDevice_GreenLedTest))
                 {
                     CoordinatorViewModel coordinator = _statusVM.GetCoordinator(device.System);
-                    if (coordinator is {Identifier: DeviceIdentifier.T300_Coordinator})
+                    if (coordinator is {Identifier: DeviceIdentifier.NetworkDevice_VegaTranslatorMark2})
                     {
                         result = true;
                     }

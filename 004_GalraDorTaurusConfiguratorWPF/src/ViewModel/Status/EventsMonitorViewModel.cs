@@ -5,6 +5,7 @@ using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 

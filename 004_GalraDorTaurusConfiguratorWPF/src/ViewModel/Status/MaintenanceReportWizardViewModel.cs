@@ -2,6 +2,7 @@ using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status;
 
