@@ -6,14 +6,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
-using GalraDor.TaurusConfigurator.DIL.Utilities;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
-using GalraDor.TaurusConfigurator.Services.Communication.BaseInterface;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface.Procedures.UpdateChildDevice;
-using GalraDor.TaurusConfigurator.Services.Tasks.Parameters;
 
 namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 {
@@ -81,7 +78,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 
 				_programmingContext.ProgressMessage = GettextHelper.Catalog.GetString("Checking identification data...");
 				_dbgUtils.PrintInfo("GUI: " + _programmingContext.ProgressMessage);
-				IdentificationData idData = CheckIdentificationData(checkSystemIdentifier: 1, controlCoordinatorEnabled: true);
+				IdentificationData idData = CheckIdentificationData(requiredNumber: 1, checkDeviceNumber: true);
 
 				// Other running procedures are aborted so the per-device update procedures below
 				// do not run alongside them on the same channel.
@@ -131,7 +128,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 							device.Properties.LinkFaultTimeout, device.Properties.RawLedConfiguration,
 							device.Properties.RawSpecificParameters, device.VirtualAddress);
 						var result = (ProcedureStateData_UpdateChildDevice)CommunicationChannel.WaitUntilProcedureStep(ProcedureID.UpdateChildDevice, CancellationToken,
-							stepCallback: (psd) =>
+							internalStateChangedCallback: (psd) =>
 							{
 								var pspd = psd as ProcedureStateData_UpdateChildDevice;
 								if (pspd != null && pspd.InternalState != lastState)
@@ -151,7 +148,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 						PlatformServices.Dispatcher.InvokeOnUI(() =>
 						{
 							device.Properties.NeedUpdate = false;
-							_dataContext.UpdateChildDevice(device, updateDatabaseProperties: true, touchModificationDate: true);
+							_dataContext.UpdateChildDevice(device, notifyCollections: true, updateSiteTimestamp: true);
 						});
 						atLeastOneProgrammed = true;
 					}
@@ -185,10 +182,10 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 					{
 						_programmingContext.Coordinator.Properties.NeedProgramming = false;
 						_dataContext.UpdateNetworkDevice(_programmingContext.Coordinator,
-							updateDatabaseProperties: true, touchModificationDate: true);
+							notifyCollections: true, updateSiteTimestamp: true);
 					});
 					ProgramLocalNetworkDevice(_programmingContext.Coordinator, idData,
-						updateDatabaseProperties: true);
+						updateLastModifications: true);
 				}
 
 				#endregion programming coordinator

@@ -9,7 +9,6 @@
  * are shown as warnings.
  */
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.DataTypes.Errors;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
@@ -81,7 +80,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
         //-------------------------------------------------------------------------------------------------
 
         public LinkChildDeviceTask(ChildDeviceViewModel device, ChildDeviceLinkMode linkMode,
-                                   Channels.Channel communicationChannel, IApplicationParameters applicationParams) :
+                                   Communication.Channels.Channel communicationChannel, IApplicationParameters applicationParams) :
             base(communicationChannel, applicationParams,
                  ConnectionMode.FailOnMissingConnection, device.System, null)
         {
@@ -110,8 +109,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
             // Progress is reported in seven steps. Step 4 is repeated for every state change of
             // the procedure.
             TryReportProgress(1, 7, GettextHelper.Catalog.GetString("Checking identification data..."));
-            CheckIdentificationData(networkDeviceCount: 1,
-                                    checkValidity: true);
+            CheckIdentificationData(requiredNumber: 1,
+                                    checkDeviceNumber: true);
             AbortOtherProcedures();
 
             var system = _device.System;
@@ -169,8 +168,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 
                 // wait until procedure done
                 ProcedureStateData state = CommunicationChannel.WaitUntilProcedureStep(
-                     _procedureID, CancellationToken, parentProcedureCanEnd: false,
-                     actionOnProcedureStateChanged: (psd) =>
+                     _procedureID, CancellationToken, isResetAllowed: false,
+                     internalStateChangedCallback: (psd) =>
                      {
                          // Each state change is shown as step 4 using the procedure's own message.
                          // In the two switch modes, the WaitLinkStarted state adds the dip-switch
@@ -230,7 +229,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
                         // On the UI thread, the view model is refilled from the two rows and
                         // saved, which changes _device.UniqueIDString for the checks below.
                         _device.SetData(indexData, detailsData);
-                        _dataContext.UpdateChildDevice(_device, notifyUser: true, askUserConfirmation: true);
+                        _dataContext.UpdateChildDevice(_device, notifyCollections: true);
                     });
 
                     // check that the uniqueID did not change
@@ -267,7 +266,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
             finally
             {
                 // update last modification dates
-                UpdateLastModifications(system, checkConnection: true);
+                UpdateLastModifications(system, isConfigurationStateActive: true);
 
                 // restore operating mode
                 CommunicationChannel.EnterOperatingState();

@@ -1,11 +1,8 @@
-using GalraDor.TaurusConfigurator.Constants;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
-using GalraDor.TaurusConfigurator.Services.ServicesInterfaces;
 using GetText;
-using GetText.Fluent;
 using System.Windows;
 
 namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
@@ -63,7 +60,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                     _dataContext.UpdateNetworkDevice(Coordinator, false, true);
                 });
 
-                UpdateLastModifications(_currentSystem);
+                UpdateLastModifications(_currentSystem, isConfigurationStateActive: false);
             }
             else
             {
