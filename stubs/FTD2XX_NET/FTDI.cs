@@ -1,7 +1,12 @@
 // Stand-in for FTDI's managed D2XX wrapper (FTD2XX_NET.dll, not served here): the members that the
 // FTDI adapter and discovery service call. There is no ftd2xx driver and no USB chip here: the
-// device list is empty, and opening by serial number fails with FT_DEVICE_NOT_FOUND, as the driver
-// answers when nothing is plugged in. Calls that need an open device answer FT_DEVICE_NOT_OPENED.
+// device list holds the devices that the device stand-in attaches by USB (none unless its setting
+// names some), and opening by serial number fails with FT_DEVICE_NOT_FOUND for any other, as the
+// driver answers when nothing is plugged in. Calls that need an open device answer
+// FT_DEVICE_NOT_OPENED.
+using System.Linq;
+using DeviceStandIn;
+
 namespace FTD2XX_NET;
 
 public class FTDI
@@ -44,15 +49,19 @@ public class FTDI
         public string Description;
     }
 
+    private UsbLine _line;
+
     /// <summary>
-    /// The devices attached to this machine, as the driver lists them: none.
+    /// The devices attached to this machine, as the driver lists them.
     /// </summary>
     private static FT_DEVICE_INFO_NODE[] AttachedDevices()
     {
-        return new FT_DEVICE_INFO_NODE[0];
+        return DeviceStandIn.AttachedDevices.UsbSerialNumbers()
+            .Select(s => new FT_DEVICE_INFO_NODE { Type = FT_DEVICE.FT_DEVICE_X_SERIES, SerialNumber = s, Description = "Taurus device stand-in" })
+            .ToArray();
     }
 
-    public bool IsOpen => false;
+    public bool IsOpen => _line != null;
 
     public FT_STATUS GetNumberOfDevices(ref uint devcount)
     {
@@ -76,14 +85,20 @@ public class FTDI
     }
 
     /// <summary>
-    /// The driver opens only a device that it lists, and it lists none here.
+    /// The driver opens only a device that it lists.
     /// </summary>
     public FT_STATUS OpenBySerialNumber(string serialnumber)
     {
-        return FT_STATUS.FT_DEVICE_NOT_FOUND;
+        _line = DeviceStandIn.AttachedDevices.OpenUsb(serialnumber);
+        return _line == null ? FT_STATUS.FT_DEVICE_NOT_FOUND : FT_STATUS.FT_OK;
     }
 
-    public FT_STATUS Close() => NotOpened();
+    public FT_STATUS Close()
+    {
+        FT_STATUS status = NotOpened();
+        _line = null;
+        return status;
+    }
 
     public FT_STATUS SetBaudRate(uint BaudRate) => NotOpened();
 
@@ -93,22 +108,41 @@ public class FTDI
 
     public FT_STATUS SetTimeouts(uint ReadTimeout, uint WriteTimeout) => NotOpened();
 
-    public FT_STATUS Purge(uint purgemask) => NotOpened();
+    public FT_STATUS Purge(uint purgemask)
+    {
+        _line?.Purge(purgemask);
+        return NotOpened();
+    }
 
-    public FT_STATUS GetRxBytesAvailable(ref uint RxQueue) => NotOpened();
+    public FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
+    {
+        RxQueue = (uint)(_line?.BytesAvailable ?? 0);
+        return NotOpened();
+    }
 
-    public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten) => NotOpened();
+    public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
+    {
+        _line?.Write(dataBuffer, numBytesToWrite);
+        numBytesWritten = _line == null ? 0 : (uint)numBytesToWrite;
+        return NotOpened();
+    }
 
-    public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead) => NotOpened();
+    public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
+    {
+        numBytesRead = (uint)(_line?.Read(dataBuffer, (int)numBytesToRead) ?? 0);
+        return NotOpened();
+    }
 
     public FT_STATUS Read(out string dataBuffer, uint numBytesToRead, ref uint numBytesRead)
     {
-        dataBuffer = string.Empty;
+        var bytes = new byte[numBytesToRead];
+        numBytesRead = (uint)(_line?.Read(bytes, (int)numBytesToRead) ?? 0);
+        dataBuffer = System.Text.Encoding.ASCII.GetString(bytes, 0, (int)numBytesRead);
         return NotOpened();
     }
 
     /// <summary>
-    /// No device can be opened here, so every call that needs one fails.
+    /// Every call that needs an open device fails when none is.
     /// </summary>
-    private FT_STATUS NotOpened() => FT_STATUS.FT_DEVICE_NOT_OPENED;
+    private FT_STATUS NotOpened() => _line == null ? FT_STATUS.FT_DEVICE_NOT_OPENED : FT_STATUS.FT_OK;
 }
