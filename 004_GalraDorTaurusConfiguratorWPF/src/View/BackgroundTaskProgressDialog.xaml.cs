@@ -1,4 +1,5 @@
 using System.Windows;
+using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 
 namespace GalraDor.TaurusConfigurator.WPF.View

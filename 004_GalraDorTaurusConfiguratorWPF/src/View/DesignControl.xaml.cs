@@ -361,10 +361,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View
 						return;
 					}
 
-					// Writes to the device (readOnly: false) on the endpoint just resolved,
-					// without discovery or a device search. Passpartout use follows the device's
-					// own properties.
-					this._taskService.UpdateNetworkDeviceProperties_Local(device, targetEndpointInfo, connectWithDiscovery: false, readOnly: false, findDevices: false, connectWithPasspartout: device.Properties.ConnectWithPasspartout);
+					// Writes to the device on the endpoint just resolved, with no reset and the
+					// consistency check kept. Passpartout use follows the device's own properties.
+					this._taskService.UpdateNetworkDeviceProperties_Local(device, targetEndpointInfo, connectOnlyWithSystemParams: false, reset: false, ignoreConsistencyCheck: false, connectWithPasspartout: device.Properties.ConnectWithPasspartout);
 				}
 			}
 			catch (TargetEndpointException ex)
@@ -478,10 +477,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View
 						return;
 					}
 
-					// useWakeUp is named in its own position, which lets the positional
+					// wakeup is named in its own position, which lets the positional
 					// targetEndpointInfo follow it. Reordering the parameters of LinkChildDevice
 					// would break this call.
-					this._taskService.LinkChildDevice(device, useWakeUp: false, targetEndpointInfo);
+					this._taskService.LinkChildDevice(device, wakeup: false, targetEndpointInfo);
 				}
 			}
 			catch (TargetEndpointException ex)
@@ -506,7 +505,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View
 						return;
 					}
 
-					this._taskService.LinkChildDevice(device, useWakeUp: true, targetEndpointInfo);
+					this._taskService.LinkChildDevice(device, wakeup: true, targetEndpointInfo);
 				}
 			}
 			catch (TargetEndpointException ex)

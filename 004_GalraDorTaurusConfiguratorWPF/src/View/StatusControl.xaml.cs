@@ -151,9 +151,9 @@ public partial class StatusControl : AdaptableUserControl
         Debug.WriteLine("StatusControl: Status_RequestShowNetworkMap()");
 
         AdaptableDialog dialog;
-        // Firmware with the RSSI network map feature gets the link quality dialog; all other
+        // Firmware with the link quality analysis feature gets the link quality dialog; all other
         // devices get the logical diagram.
-        if (FirmwareFeatureHelper.HasFeature(device, FirmwareFeature.RssiNetworkMap))
+        if (device.HasFeature(FirmwareFeature.Feature_NetworkDevice_LinkQualityAnalysis))
         {
             dialog = new NetworkLinkQualityDialog(_statusVM);
         }

@@ -164,7 +164,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
                 VerticalAlignment = VerticalAlignment.Top,
                 TextHorizontalAlignment = TextAlignment.Center,
                 Offset = new Point(0.0, 0.0),
-                Highlight = isValidVirtualAddress ? Highlight.None : Highlight.Red,
+                Highlight = isValidVirtualAddress ? Highlight.None : Highlight.Error,
                 Constraints = DEFAULT_ANNOTATION_CONSTRAINTS
             };
 

@@ -76,8 +76,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
         {
             Shape shape = null;
 
-            // Network devices map only the listed Online states and child devices only the listed
-            // Offline states; any other state leaves shape null and the icon blank.
+            // Shapes follow the legend: triangle to be discovered or linked, ellipse to be updated,
+            // diamond to be aligned or associated, rectangle consistent.
             if (_device is NetworkDeviceViewModel net)
             {
                 // The same converter returns either the fill or the stroke, depending on the
@@ -87,18 +87,18 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
 
                 switch (net.Consistency)
                 {
-                    case DeviceConsistency.OnlineApproved: // Зелёный треугольник
-                    case DeviceConsistency.OnlineNotApproved: // Красный треугольник
+                    case DeviceConsistency.ToBeDiscoveredWithoutSN:
+                    case DeviceConsistency.ToBeDiscoveredWithSN:
                         shape = IconShapeHelper.CreateTriangle(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OnlineNetworkNotConfigured: // Белый четырёхугольник
+                    case DeviceConsistency.Consistent:
                         shape = IconShapeHelper.CreateRectangle(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OnlineNetworkUnknown: // Розовый круг
-                    case DeviceConsistency.Online: // Серый круг
+                    case DeviceConsistency.ToBeUpdatedWithoutSN:
+                    case DeviceConsistency.ToBeUpdatedWithSN:
                         shape = IconShapeHelper.CreateEllipse(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OfflineCreated: // Чёрный ромб
+                    case DeviceConsistency.ToBeRedundancyAligned:
                         shape = IconShapeHelper.CreateDiamond(this, fill, stroke);
                         break;
                 }
@@ -110,19 +110,19 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
 
                 switch (child.Consistency)
                 {
-                    case DeviceConsistency.OfflineApproved: // Зелёный ромб
-                    case DeviceConsistency.OfflineNotApproved: // Красный ромб
+                    case DeviceConsistency.ToBeAssociatedWithoutSN:
+                    case DeviceConsistency.ToBeAssociatedWithSN:
                         shape = IconShapeHelper.CreateDiamond(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OfflineSynchronizationFailed: // Жёлтый треугольник
-                    case DeviceConsistency.OfflinePreparedForSynchronization: // Синий треугольник
+                    case DeviceConsistency.ToBeLinkedWithoutSN:
+                    case DeviceConsistency.ToBeLinkedWithSN:
                         shape = IconShapeHelper.CreateTriangle(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OfflineNetworkNotConfigured: // Белый четырёхугольник
+                    case DeviceConsistency.Consistent:
                         shape = IconShapeHelper.CreateRectangle(this, fill, stroke);
                         break;
-                    case DeviceConsistency.OfflineNetworkUnknown: // Розовый круг
-                    case DeviceConsistency.Offline: // Серый круг
+                    case DeviceConsistency.ToBeUpdatedWithoutSN:
+                    case DeviceConsistency.ToBeUpdatedWithSN:
                         shape = IconShapeHelper.CreateEllipse(this, fill, stroke);
                         break;
                 }

@@ -171,7 +171,7 @@ internal static class FloorDiagramControlHelper
         return linkVM;
     }
 
-    internal static QuickCommandViewModel CreateQuickCommand(this SfDiagram diagram, bool isInternal, bool isOEMVariant = false)
+    internal static QuickCommandViewModel CreateQuickCommand(this SfDiagram diagram, bool isInternal = false, bool isOEMVariant = false)
     {
         Debug.Assert(diagram is not null);
 

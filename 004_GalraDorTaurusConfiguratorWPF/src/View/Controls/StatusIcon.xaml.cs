@@ -105,17 +105,14 @@ public partial class StatusIcon
             var fillBrush      = (System.Windows.Media.Brush)_statusLQConverter.Convert(_device, typeof(System.Windows.Media.Brush), ConverterOutputType.FillBrush, CultureInfo.CurrentUICulture);
             var linkQualityStr = (string)_linkQualityConverter.Convert(_device.SimplifiedLinkQuality, typeof(string), ConverterOutputType.Text, CultureInfo.CurrentUICulture);
 
-            // The shape encodes the status group as well as the colour. For example, Failed and
-            // Failing share the triangle.
+            // The shape encodes the status group as well as the colour. For example, Failed is the
+            // triangle.
             switch (_device.SimplifiedStatus)
             {
-                case SimplifiedDeviceStatus.StartingUp:
                 case SimplifiedDeviceStatus.Failed:
-                case SimplifiedDeviceStatus.Failing:
                     shape = IconShapeHelper.CreateTriangle(this, fillBrush, null);
                     break;
 
-                case SimplifiedDeviceStatus.Diagnosing:
                 case SimplifiedDeviceStatus.Offline:
                     shape = IconShapeHelper.CreateEllipse(this, fillBrush, null);
                     break;

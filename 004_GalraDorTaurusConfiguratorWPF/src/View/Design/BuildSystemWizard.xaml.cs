@@ -440,7 +440,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                 else if (e.OldPage.Name == NETWORK_DISCOVERY_TOPOLOGY_DEFINITION_PAGE_NAME && e.NewPage.Name == NETWORK_DISCOVERY_TOPOLOGY_PROGRAMMING_PAGE_NAME)
                 {
                     string message = Catalog.GetString("Are you sure you want to accept the proposed network topology?");
-                    bool ok = _dialogService.AskQuestion(message, "", DialogButtons.OkCancel, DialogImage.Question);
+                    bool ok = _dialogService.AskQuestion(message, "", DialogButtons.OKCancel, DialogImage.Question);
                     if (ok)
                     {
                         // The routing tables are generated before UserActionCompleted is
@@ -733,10 +733,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
             foreach (ChildDeviceViewModel childDevice in childDevices)
             {
-                // Lists both the devices marked for programming and the ExtraMark2 devices, which
+                // Lists both the devices to be linked and the devices to be updated, which
                 // cover the wake-up link step and the update step together.
-                if ((childDevice.Consistency == Data.Models.DataTypes.DeviceConsistency.Marked_for_Programming) ||
-                    (childDevice.Consistency == Data.Models.DataTypes.DeviceConsistency.ExtraMark2))
+                if ((childDevice.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeLinkedWithSN) ||
+                    (childDevice.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeUpdatedWithSN))
                 {
                     DeviceListItem item = new DeviceListItem(childDevice);
 
@@ -1226,9 +1226,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
             CoordinatorViewModel coordinator = _designVM.GetCoordinator();
 
-            // Wake-up link covers only devices marked for programming. Where is deferred, so
+            // Wake-up link covers only devices to be linked. Where is deferred, so
             // Consistency is tested whenever the sequence is enumerated, not at this point.
-            IEnumerable<ChildDeviceViewModel> childDevices = _designVM.GetChildDevices().Where(d => d.Consistency == Data.Models.DataTypes.DeviceConsistency.Marked_for_Programming);
+            IEnumerable<ChildDeviceViewModel> childDevices = _designVM.GetChildDevices().Where(d => d.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeLinkedWithSN);
 
             // Parent network devices come from the filtered child list, so they follow the same
             // deferred filter.
@@ -1266,9 +1266,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
             CoordinatorViewModel coordinator = _designVM.GetCoordinator();
 
-            // The update step covers only ExtraMark2 devices. The filter is deferred, as in the
+            // The update step covers only devices to be updated. The filter is deferred, as in the
             // wake-up link pages.
-            IEnumerable<ChildDeviceViewModel> childDevices = _designVM.GetChildDevices().Where(d => d.Consistency == Data.Models.DataTypes.DeviceConsistency.ExtraMark2);
+            IEnumerable<ChildDeviceViewModel> childDevices = _designVM.GetChildDevices().Where(d => d.Consistency == Data.Models.DataTypes.DeviceConsistency.ToBeUpdatedWithSN);
 
             IEnumerable<NetworkDeviceViewModel> parentNetworkDevices = _designVM.GetParentNetworkDevices(childDevices);
 
@@ -1328,7 +1328,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                             // exit. The question can appear again each time LqVM_PropertyChanged
                             // calls this method with the same data.
                             string message = Catalog.GetString("No valid double paths available.\nDo you accept single paths only?");
-                            bool ok = _dialogService.AskQuestion(message, "", DialogButtons.OkCancel, DialogImage.Question);
+                            bool ok = _dialogService.AskQuestion(message, "", DialogButtons.OKCancel, DialogImage.Question);
                             if (ok)
                             {
                                 page.NextEnabled = true;

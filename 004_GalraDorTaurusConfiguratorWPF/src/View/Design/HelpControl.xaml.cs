@@ -41,7 +41,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
       // non-Brush result, while null passes through unchanged.
       Brush                      toBeDiscoveredFillBrush   =(Brush)deviceConsistencyConverter
                                                                                       .Convert(value: DataObjects.DeviceConsistency
-                                                                                                                 .TO_BE_DISCOVERED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                                                 .ToBeDiscoveredWithoutSN,
                                                                                                targetType: typeof(Brush),
                                                                                                parameter: ConverterOutputType.FillBrush,
                                                                                                culture: CultureInfo.CurrentUICulture);
@@ -49,71 +49,71 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
       // the colours of two states.
       Brush toBeDiscoveredStrokeBrush=(Brush)deviceConsistencyConverter
                                                                              .Convert(value: DataObjects.DeviceConsistency
-                                                                                                        .TO_BE_DISCOVERED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                                        .ToBeDiscoveredWithoutSN,
                                                                                       targetType: typeof(Brush),
                                                                                       parameter: ConverterOutputType.StrokeBrush,
                                                                                       culture: CultureInfo.CurrentUICulture);
       // A triangle marks both discovery rows and also both child "requires programming" rows, so
       // only the brushes tell those four icons apart.
-      ndToBeDiscoveredWithoutUID.Child=IconShapeHelper.CreateTriangle(mplBorder: ndToBeDiscoveredWithoutUID,
+      ndToBeDiscoveredWithoutUID.Child=IconShapeHelper.CreateTriangle(control: ndToBeDiscoveredWithoutUID,
                                                                       fillBrush: toBeDiscoveredFillBrush,
                                                                       strokeBrush: toBeDiscoveredStrokeBrush);
 
       // This row differs from the one above only in consistency value, since both are triangles.
-      // DISCOVERED_WITH_DEVICE_UID alone gives it its colours.
+      // ToBeDiscoveredWithSN alone gives it its colours.
       Brush discoveredWithDeviceUIDFillBrush=(Brush)deviceConsistencyConverter
                                                                              .Convert(value: DataObjects.DeviceConsistency
-                                                                                                        .DISCOVERED_WITH_DEVICE_UID,
+                                                                                                        .ToBeDiscoveredWithSN,
                                                                                       targetType: typeof(Brush),
                                                                                       parameter: ConverterOutputType.FillBrush,
                                                                                       culture: CultureInfo.CurrentUICulture);
       Brush discoveredWithDeviceUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                                .Convert(value: DataObjects.DeviceConsistency
-                                                                                                          .DISCOVERED_WITH_DEVICE_UID,
+                                                                                                          .ToBeDiscoveredWithSN,
                                                                                         targetType: typeof(Brush),
                                                                                         parameter: ConverterOutputType.StrokeBrush,
                                                                                         culture: CultureInfo.CurrentUICulture);
       // The Border is passed in as well as receiving the result as its Child, so the shape is
       // built for this exact Border.
-      ndToBeDiscoveredWithUID.Child=IconShapeHelper.CreateTriangle(mplBorder: ndToBeDiscoveredWithUID,
+      ndToBeDiscoveredWithUID.Child=IconShapeHelper.CreateTriangle(control: ndToBeDiscoveredWithUID,
                                                                    fillBrush: discoveredWithDeviceUIDFillBrush,
                                                                    strokeBrush: discoveredWithDeviceUIDStrokeBrush);
 
       // Update rows use an ellipse. The without-UID row takes the network-device-reference value,
-      // and the with-UID row below takes UPDATED_WITH_DEVICE_UID.
+      // and the with-UID row below takes ToBeUpdatedWithSN.
       Brush toBeUpdatedFillBrush=(Brush)deviceConsistencyConverter
                                                                   .Convert(value: DataObjects.DeviceConsistency
-                                                                                             .TO_BE_UPDATED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                             .ToBeUpdatedWithoutSN,
                                                                            targetType: typeof(Brush),
                                                                            parameter: ConverterOutputType.FillBrush,
                                                                            culture: CultureInfo.CurrentUICulture);
       Brush toBeUpdatedStrokeBrush=(Brush)deviceConsistencyConverter
                                                               .Convert(value: DataObjects.DeviceConsistency
-                                                                                         .TO_BE_UPDATED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                         .ToBeUpdatedWithoutSN,
                                                                        targetType: typeof(Brush),
                                                                        parameter: ConverterOutputType.StrokeBrush,
                                                                        culture: CultureInfo.CurrentUICulture);
       // The caption for this row has three Runs (netLine5 to netLine7), one more than its
       // neighbours.
-      ndToBeUpdatedWithoutUID.Child=IconShapeHelper.CreateEllipse(mplBorder: ndToBeUpdatedWithoutUID,
+      ndToBeUpdatedWithoutUID.Child=IconShapeHelper.CreateEllipse(control: ndToBeUpdatedWithoutUID,
                                                                   fillBrush: toBeUpdatedFillBrush,
                                                                   strokeBrush: toBeUpdatedStrokeBrush);
 
-      // UPDATED_WITH_DEVICE_UID is requested again for cdToBeUpdated, so the network and child
+      // ToBeUpdatedWithSN is requested again for cdToBeUpdated, so the network and child
       // update rows always share one consistency value and one shape.
       Brush updatedWithDeviceUIDFillBrush=(Brush)deviceConsistencyConverter
                                                                             .Convert(value: DataObjects.DeviceConsistency
-                                                                                                       .UPDATED_WITH_DEVICE_UID,
+                                                                                                       .ToBeUpdatedWithSN,
                                                                                      targetType: typeof(Brush),
                                                                                      parameter: ConverterOutputType.FillBrush,
                                                                                      culture: CultureInfo.CurrentUICulture);
       Brush updatedWithDeviceUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                               .Convert(value: DataObjects.DeviceConsistency
-                                                                                                         .UPDATED_WITH_DEVICE_UID,
+                                                                                                         .ToBeUpdatedWithSN,
                                                                                        targetType: typeof(Brush),
                                                                                        parameter: ConverterOutputType.StrokeBrush,
                                                                                        culture: CultureInfo.CurrentUICulture);
-      ndToBeUpdatedWithUID.Child=IconShapeHelper.CreateEllipse(mplBorder: ndToBeUpdatedWithUID,
+      ndToBeUpdatedWithUID.Child=IconShapeHelper.CreateEllipse(control: ndToBeUpdatedWithUID,
                                                                fillBrush: updatedWithDeviceUIDFillBrush,
                                                                strokeBrush: updatedWithDeviceUIDStrokeBrush);
 
@@ -121,136 +121,136 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
       // what separates them.
       Brush toBeRedundancyAlignedFillBrush=(Brush)deviceConsistencyConverter
                                                                   .Convert(value: DataObjects.DeviceConsistency
-                                                                                             .TO_BE_REDUNDANCY_ALIGNED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                             .ToBeRedundancyAligned,
                                                                            targetType: typeof(Brush),
                                                                            parameter: ConverterOutputType.FillBrush,
                                                                            culture: CultureInfo.CurrentUICulture);
       Brush toBeRedundancyAlignedStrokeBrush=(Brush)deviceConsistencyConverter
                                                                       .Convert(value: DataObjects.DeviceConsistency
-                                                                                                 .TO_BE_REDUNDANCY_ALIGNED_WITH_NETWORK_DEVICE_REFERENCE,
+                                                                                                 .ToBeRedundancyAligned,
                                                                                targetType: typeof(Brush),
                                                                                parameter: ConverterOutputType.StrokeBrush,
                                                                                culture: CultureInfo.CurrentUICulture);
-      ndToBeRedundancyAligned.Child=IconShapeHelper.CreateDiamond(mplBorder: ndToBeRedundancyAligned,
+      ndToBeRedundancyAligned.Child=IconShapeHelper.CreateDiamond(control: ndToBeRedundancyAligned,
                                                                   fillBrush: toBeRedundancyAlignedFillBrush,
                                                                   strokeBrush: toBeRedundancyAlignedStrokeBrush);
 
-      // PROGRAMMED is requested again for cdProgrammed, so both programmed rows use the same value
+      // Consistent is requested again for cdProgrammed, so both programmed rows use the same value
       // and the same rectangle shape.
-      Brush netProgrammedFillBrush=(Brush)deviceConsistencyConverter.Convert(value: DataObjects.DeviceConsistency.PROGRAMMED,
+      Brush netProgrammedFillBrush=(Brush)deviceConsistencyConverter.Convert(value: DataObjects.DeviceConsistency.Consistent,
                                                                              targetType: typeof(Brush),
                                                                              parameter: ConverterOutputType.FillBrush,
                                                                              culture: CultureInfo.CurrentUICulture);
       Brush netProgrammedStrokeBrush=(Brush)deviceConsistencyConverter
-                                                              .Convert(value: DataObjects.DeviceConsistency.PROGRAMMED,
+                                                              .Convert(value: DataObjects.DeviceConsistency.Consistent,
                                                                        targetType: typeof(Brush),
                                                                        parameter: ConverterOutputType.StrokeBrush,
                                                                        culture: CultureInfo.CurrentUICulture);
       // The rectangle is used only for the two programmed rows.
-      ndProgrammed.Child=IconShapeHelper.CreateRectangle(mplBorder: ndProgrammed,
+      ndProgrammed.Child=IconShapeHelper.CreateRectangle(control: ndProgrammed,
                                                          fillBrush: netProgrammedFillBrush,
                                                          strokeBrush: netProgrammedStrokeBrush);
 
       // Child-device rows start here and fill the Borders under childDevTB. The association rows
-      // use TO_BE_ASSOCIATED_WITH_NETWORK_DEVICE without a UID and
-      // TO_BE_ASSOCIATED_WITH_DEVICE_UID with one.
+      // use ToBeAssociatedWithoutSN without a UID and
+      // ToBeAssociatedWithSN with one.
       Brush toBeAssociatedWithoutUIDFillBrush=(Brush)deviceConsistencyConverter
-                                                 .Convert(value: DataObjects.DeviceConsistency.TO_BE_ASSOCIATED_WITH_NETWORK_DEVICE,
+                                                 .Convert(value: DataObjects.DeviceConsistency.ToBeAssociatedWithoutSN,
                                                           targetType: typeof(Brush),
                                                           parameter: ConverterOutputType.FillBrush,
                                                           culture: CultureInfo.CurrentUICulture);
       Brush toBeAssociatedWithoutUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                                    .Convert(value: DataObjects.DeviceConsistency
-                                                                                                              .TO_BE_ASSOCIATED_WITH_NETWORK_DEVICE,
+                                                                                                              .ToBeAssociatedWithoutSN,
                                                                                             targetType: typeof(Brush),
                                                                                             parameter: ConverterOutputType.StrokeBrush,
                                                                                             culture: CultureInfo.CurrentUICulture);
       // This diamond has the same shape as the redundancy row, so only its brushes distinguish it.
-      cdToBeAssociatedWithoutUID.Child=IconShapeHelper.CreateDiamond(mplBorder: cdToBeAssociatedWithoutUID,
+      cdToBeAssociatedWithoutUID.Child=IconShapeHelper.CreateDiamond(control: cdToBeAssociatedWithoutUID,
                                                                      fillBrush: toBeAssociatedWithoutUIDFillBrush,
                                                                      strokeBrush: toBeAssociatedWithoutUIDStrokeBrush);
 
       Brush toBeAssociatedWithUIDFillBrush=(Brush)deviceConsistencyConverter
                                                       .Convert(value: DataObjects.DeviceConsistency
-                                                                                 .TO_BE_ASSOCIATED_WITH_DEVICE_UID,
+                                                                                 .ToBeAssociatedWithSN,
                                                                targetType: typeof(Brush),
                                                                parameter: ConverterOutputType.FillBrush,
                                                                culture: CultureInfo.CurrentUICulture);
       Brush toBeAssociatedWithUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                        .Convert(value: DataObjects.DeviceConsistency
-                                                                                                  .TO_BE_ASSOCIATED_WITH_DEVICE_UID,
+                                                                                                  .ToBeAssociatedWithSN,
                                                                                 targetType: typeof(Brush),
                                                                                 parameter: ConverterOutputType.StrokeBrush,
                                                                                 culture: CultureInfo.CurrentUICulture);
-      cdToBeAssociatedWithUID.Child=IconShapeHelper.CreateDiamond(mplBorder: cdToBeAssociatedWithUID,
+      cdToBeAssociatedWithUID.Child=IconShapeHelper.CreateDiamond(control: cdToBeAssociatedWithUID,
                                                                   fillBrush: toBeAssociatedWithUIDFillBrush,
                                                                   strokeBrush: toBeAssociatedWithUIDStrokeBrush);
 
-      // The without-UID programming row uses plain TO_BE_PROGRAMMED. The with-UID row below uses
-      // TO_BE_PROGRAMMED_WITH_DEVICE_UID.
+      // The without-UID programming row uses plain ToBeLinkedWithoutSN. The with-UID row below uses
+      // ToBeLinkedWithSN.
       Brush toBeProgrammedWithoutUIDFillBrush=(Brush)deviceConsistencyConverter
-                                                .Convert(value: DataObjects.DeviceConsistency.TO_BE_PROGRAMMED,
+                                                .Convert(value: DataObjects.DeviceConsistency.ToBeLinkedWithoutSN,
                                                          targetType: typeof(Brush),
                                                          parameter: ConverterOutputType.FillBrush,
                                                          culture: CultureInfo.CurrentUICulture);
       Brush toBeProgrammedWithoutUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                                   .Convert(value: DataObjects.DeviceConsistency
-                                                                                                             .TO_BE_PROGRAMMED,
+                                                                                                             .ToBeLinkedWithoutSN,
                                                                                            targetType: typeof(Brush),
                                                                                            parameter: ConverterOutputType.StrokeBrush,
                                                                                            culture: CultureInfo.CurrentUICulture);
       // This is a triangle like the discovery rows. Its three-line caption (chLine5 to chLine7)
       // separates it in text.
-      cdToBeProgrammedWithoutUID.Child=IconShapeHelper.CreateTriangle(mplBorder: cdToBeProgrammedWithoutUID,
+      cdToBeProgrammedWithoutUID.Child=IconShapeHelper.CreateTriangle(control: cdToBeProgrammedWithoutUID,
                                                                       fillBrush: toBeProgrammedWithoutUIDFillBrush,
                                                                       strokeBrush: toBeProgrammedWithoutUIDStrokeBrush);
 
       Brush toBeProgrammedWithUIDFillBrush=(Brush)deviceConsistencyConverter
-                                                    .Convert(value: DataObjects.DeviceConsistency.TO_BE_PROGRAMMED_WITH_DEVICE_UID,
+                                                    .Convert(value: DataObjects.DeviceConsistency.ToBeLinkedWithSN,
                                                              targetType: typeof(Brush),
                                                              parameter: ConverterOutputType.FillBrush,
                                                              culture: CultureInfo.CurrentUICulture);
       Brush toBeProgrammedWithUIDStrokeBrush=(Brush)deviceConsistencyConverter
                                                                     .Convert(value: DataObjects.DeviceConsistency
-                                                                                               .TO_BE_PROGRAMMED_WITH_DEVICE_UID,
+                                                                                               .ToBeLinkedWithSN,
                                                                              targetType: typeof(Brush),
                                                                              parameter: ConverterOutputType.StrokeBrush,
                                                                              culture: CultureInfo.CurrentUICulture);
-      cdToBeProgrammedWithUID.Child=IconShapeHelper.CreateTriangle(mplBorder: cdToBeProgrammedWithUID,
+      cdToBeProgrammedWithUID.Child=IconShapeHelper.CreateTriangle(control: cdToBeProgrammedWithUID,
                                                                    fillBrush: toBeProgrammedWithUIDFillBrush,
                                                                    strokeBrush: toBeProgrammedWithUIDStrokeBrush);
 
-      // The child "requires updating" row reuses UPDATED_WITH_DEVICE_UID, the same value as the
+      // The child "requires updating" row reuses ToBeUpdatedWithSN, the same value as the
       // network with-UID update row.
       Brush toBeUpdatedChildDeviceFillBrush=(Brush)deviceConsistencyConverter
-                                                     .Convert(value: DataObjects.DeviceConsistency.UPDATED_WITH_DEVICE_UID,
+                                                     .Convert(value: DataObjects.DeviceConsistency.ToBeUpdatedWithSN,
                                                               targetType: typeof(Brush),
                                                               parameter: ConverterOutputType.FillBrush,
                                                               culture: CultureInfo.CurrentUICulture);
       Brush toBeUpdatedChildDeviceStrokeBrush=(Brush)deviceConsistencyConverter
                                                                             .Convert(value: DataObjects.DeviceConsistency
-                                                                                                       .UPDATED_WITH_DEVICE_UID,
+                                                                                                       .ToBeUpdatedWithSN,
                                                                                      targetType: typeof(Brush),
                                                                                      parameter: ConverterOutputType.StrokeBrush,
                                                                                      culture: CultureInfo.CurrentUICulture);
       // The ellipse matches the network update rows, so a child awaiting update looks like a
       // network device with a UID awaiting update.
-      cdToBeUpdated.Child=IconShapeHelper.CreateEllipse(mplBorder: cdToBeUpdated,
+      cdToBeUpdated.Child=IconShapeHelper.CreateEllipse(control: cdToBeUpdated,
                                                         fillBrush: toBeUpdatedChildDeviceFillBrush,
                                                         strokeBrush: toBeUpdatedChildDeviceStrokeBrush);
 
-      // This repeats the PROGRAMMED request made for ndProgrammed. The two rectangles differ only
+      // This repeats the Consistent request made for ndProgrammed. The two rectangles differ only
       // in which section they sit under.
-      Brush childProgrammedFillBrush=(Brush)deviceConsistencyConverter.Convert(value: DataObjects.DeviceConsistency.PROGRAMMED,
+      Brush childProgrammedFillBrush=(Brush)deviceConsistencyConverter.Convert(value: DataObjects.DeviceConsistency.Consistent,
                                                                                targetType: typeof(Brush),
                                                                                parameter: ConverterOutputType.FillBrush,
                                                                                culture: CultureInfo.CurrentUICulture);
       Brush childProgrammedStrokeBrush=(Brush)deviceConsistencyConverter
-                                                                .Convert(value: DataObjects.DeviceConsistency.PROGRAMMED,
+                                                                .Convert(value: DataObjects.DeviceConsistency.Consistent,
                                                                          targetType: typeof(Brush),
                                                                          parameter: ConverterOutputType.StrokeBrush,
                                                                          culture: CultureInfo.CurrentUICulture);
-      cdProgrammed.Child=IconShapeHelper.CreateRectangle(mplBorder: cdProgrammed,
+      cdProgrammed.Child=IconShapeHelper.CreateRectangle(control: cdProgrammed,
                                                          fillBrush: childProgrammedFillBrush,
                                                          strokeBrush: childProgrammedStrokeBrush);
     }

@@ -76,7 +76,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
             CoordinatorViewModel coordinator = vm.DesignViewModel.GetCoordinator();
             NetworkDeviceViewModel networkDevice = (NetworkDeviceViewModel)vm.Device;
 
-            TargetEndpointInfo? targetEndpointInfo = CommunicationDeviceHelper.GetTargetEndpointInfo(_communicationService, coordinator, out TargetEndpointResult targetEndpointResult);
+            TargetEndpointInfo? targetEndpointInfo = CommunicationDeviceHelperWpf.GetTargetEndpointInfo(_communicationService, coordinator, out TargetEndpointResult targetEndpointResult);
 
             if (targetEndpointInfo == null)
             {
@@ -87,7 +87,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
             {
                 // Replacement is refused unless the coordinator endpoint is reached over USB. The
                 // message names only the coordinator, and the expander step reuses it.
-                if (targetEndpointInfo.ChannelInfo.ChannelType != ChannelType.Usb)
+                if (targetEndpointInfo.ChannelInfo.ChannelType != ChannelType.NetworkDeviceUSB)
                 {
                     string msg = GettextHelper.Catalog.GetString("Replace operation is allowed only when directly connected to coordinator device with USB cable");
                     DialogHelper.ShowError(msg, "");
@@ -100,7 +100,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
                     // The new ID is written into the network device view model before the
                     // coordinator update is issued, so that update runs with the device already
                     // holding it.
-                    networkDevice.UniqueIDString = vm.NewUniqueID;
+                    networkDevice.Properties.UniqueIDString = vm.NewUniqueID;
                     bool result = _taskService.UpdateNetworkDeviceProperties_Local(coordinator, targetEndpointInfo, true, false, false, false);
                     if (result)
                     {
@@ -124,7 +124,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
             ExpanderReplacerViewModel vm = (ExpanderReplacerViewModel)DataContext;
             NetworkDeviceViewModel networkDevice = (NetworkDeviceViewModel)vm.Device;
 
-            TargetEndpointInfo? targetEndpointInfo = CommunicationDeviceHelper.GetTargetEndpointInfo(_communicationService, networkDevice, out TargetEndpointResult targetEndpointResult);
+            TargetEndpointInfo? targetEndpointInfo = CommunicationDeviceHelperWpf.GetTargetEndpointInfo(_communicationService, networkDevice, out TargetEndpointResult targetEndpointResult);
 
             if (targetEndpointInfo == null)
             {
@@ -133,7 +133,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
             }
             else
             {
-                if (targetEndpointInfo.ChannelInfo.ChannelType != ChannelType.Usb)
+                if (targetEndpointInfo.ChannelInfo.ChannelType != ChannelType.NetworkDeviceUSB)
                 {
                     string msg = GettextHelper.Catalog.GetString("Replace operation is allowed only when directly connected to coordinator device with USB cable");
                     DialogHelper.ShowError(msg, "");

@@ -91,16 +91,16 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Settings
         {
             switch(channelType)
             {
-                case ChannelType.ViaNetUSB:
+                case ChannelType.NetworkDeviceUSB:
                     networkDeviceUSBRadioButton.IsChecked = true;
                     break;
-                case ChannelType.ViaUsb:
+                case ChannelType.DongleUSB:
                     dongleUSBRadioButton.IsChecked = true;
                     break;
-                case ChannelType.ViaBLE:
+                case ChannelType.DongleBLE:
                     dongleBLERadioButton.IsChecked = true;
                     break;
-                case ChannelType.ViaNetBLE:
+                case ChannelType.NetworkDeviceBLE:
                     networkDeviceBLERadioButton.IsChecked = true;
                     break;
             }
@@ -175,19 +175,19 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Settings
             {
                 if (sender == networkDeviceUSBRadioButton)
                 {
-                    viewModel.SelectedChannelType = ChannelType.ViaNetUSB;
+                    viewModel.SelectedChannelType = ChannelType.NetworkDeviceUSB;
                 }
                 else if (sender == dongleUSBRadioButton)
                 {
-                    viewModel.SelectedChannelType = ChannelType.ViaUsb;
+                    viewModel.SelectedChannelType = ChannelType.DongleUSB;
                 }
                 else if (sender == dongleBLERadioButton)
                 {
-                    viewModel.SelectedChannelType = ChannelType.ViaBLE;
+                    viewModel.SelectedChannelType = ChannelType.DongleBLE;
                 }
                 else if (sender == networkDeviceBLERadioButton)
                 {
-                    viewModel.SelectedChannelType = ChannelType.ViaNetBLE;
+                    viewModel.SelectedChannelType = ChannelType.NetworkDeviceBLE;
                 }
             }
         }

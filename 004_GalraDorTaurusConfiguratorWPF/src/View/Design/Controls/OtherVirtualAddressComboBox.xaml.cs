@@ -48,7 +48,7 @@ public partial class OtherVirtualAddressComboBox
         {
             newProperties.PropertyChanged += Properties_PropertyChanged;
 
-            _virtualAddresses = _virtualAddressesProvider.GetVirtualAddresses(newProperties.SystemID);
+            _virtualAddresses = _virtualAddressesProvider.GetVirtualAddresses(newProperties.SystemID, newProperties.NetworkDeviceID);
             virtualAddressSelector.ItemsSource = _virtualAddresses;
             if (_virtualAddresses != null)
             {

@@ -30,7 +30,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 
         /// <summary>
         /// Resizes only when the DataContext is a ChildDevicePropertiesEditorViewModel whose
-        /// NewDevice is a ChildDeviceViewModel.
+        /// CurrentDevice is a ChildDeviceViewModel.
         /// </summary>
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -40,7 +40,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
                 ChildDevicePropertiesEditorViewModel? vm = adaptableControl.DataContext as ChildDevicePropertiesEditorViewModel;
                 if (vm != null)
                 {
-                    ChildDeviceViewModel? newDevice = vm.NewDevice as ChildDeviceViewModel;
+                    ChildDeviceViewModel? newDevice = vm.CurrentDevice as ChildDeviceViewModel;
                     if (newDevice != null)
                     {
                         double gridHeight = DEFAULT_GRID_HEIGHT;

@@ -49,7 +49,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 
             if (this.DataContext is DevicePropertiesEditorViewModel vm)
             {
-                var vmDevice = vm.NewDevice;
+                var vmDevice = vm.CurrentDevice;
                 // Every data-context change starts again from the full height.
                 int height = DEFAULT_HEIGHT;
 

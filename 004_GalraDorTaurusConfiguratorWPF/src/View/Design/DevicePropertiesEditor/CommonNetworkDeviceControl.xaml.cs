@@ -54,9 +54,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
                 // Resetting to the full height first keeps earlier subtractions from piling up
                 // when the data context changes again.
                 Height = DEFAULT_HEIGHT;
-                // The cast throws InvalidCastException unless NewDevice is a
+                // The cast throws InvalidCastException unless CurrentDevice is a
                 // NetworkDeviceViewModel.
-                var vmDevice = (NetworkDeviceViewModel)vm.NewDevice;
+                var vmDevice = (NetworkDeviceViewModel)vm.CurrentDevice;
 
                 // All three FCP rows start hidden. A device that is neither a coordinator nor a
                 // BRIDGE+MCU coordinator ends at 322 − 72 − 24 = 226.
@@ -69,7 +69,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 
                 // Both channel lists depend on the site and on this device, so they are rebuilt
                 // for every device.
-                _designVM.GetFieldChannels(vmDevice.System.Site, vmDevice, out IEnumerable<RadioChannelSelectionItem> fieldChannelsA, out IEnumerable<RadioChannelSelectionItem> fieldChannelsB);
+                _designVM.GetFieldChannels(vmDevice.System.Site, vmDevice.Properties.FieldChannelA, out IEnumerable<RadioChannelSelectionItem> fieldChannelsA, out IEnumerable<RadioChannelSelectionItem> fieldChannelsB);
                 fieldChannelASelector.ItemsSource = fieldChannelsA;
                 fieldChannelBSelector.ItemsSource = fieldChannelsB;
 
@@ -88,7 +88,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
                     // These bindings are only set for coordinators, and their source is the device
                     // itself rather than the DataContext.
                     fcpNumberNumericTextBox.SetBinding(Syncfusion.Windows.Shared.DoubleTextBox.ValueProperty, new Binding("FCPNumber") { Source = vmDevice, Converter = uint16Converter });
-                    if ((DeviceIdentifier)vmDevice.Identifier != DeviceIdentifier.Vega_Coordinator_MCU)
+                    if ((DeviceIdentifier)vmDevice.Identifier != DeviceIdentifier.NetworkDevice_VegaTranslator)
                     {
                         fcpLoopNumberNumericTextBox.SetBinding(Syncfusion.Windows.Shared.DoubleTextBox.ValueProperty, new Binding("FCPLoopNumber") { Source = vmDevice, Converter = uint16Converter });
                     }
@@ -100,7 +100,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
 
                     // Unlike the FCP bindings, this path is resolved against the DataContext,
                     // which is the editor view model.
-                    tonesPeriodUpDown.SetBinding(Syncfusion.Windows.Shared.UpDown.ValueProperty, "NewDevice.TonesPeriod");
+                    tonesPeriodUpDown.SetBinding(Syncfusion.Windows.Shared.UpDown.ValueProperty, "CurrentDevice.TonesPeriod");
                 }
                 else
                 {

@@ -40,15 +40,15 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
 		}
 
 		/// <summary>
-		/// The child device link gets its ID from the child device and always starts at the node of
-		/// its network device.
+		/// The child device link always starts at the node of its network device and ends at the
+		/// child device's node.
 		/// </summary>
 		protected override LinkViewModel CreateChildDeviceLinkVM(ChildDeviceViewModel childDevice, string networkDeviceNodeID)
 		{
 			var linkVM = FloorDiagramControlHelper.CreateStatusFieldLink(null,
-				ID: FloorDiagramControlHelper.GetNodeID(childDevice),
-				sourceID: networkDeviceNodeID,
-				childDeviceVM: childDevice);
+				sourceNodeID: networkDeviceNodeID,
+				targetNodeID: FloorDiagramControlHelper.GetNodeID(childDevice),
+				device: childDevice);
 
 			return linkVM;
 		}
@@ -69,9 +69,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
 			{
 				// ChildDevices of CollectorType=Cable for example do not have a Node
 				linkVM = FloorDiagramControlHelper.CreateStatusNetworkLink(null,
-				sourceID: sourceID,
-				targetID: targetID,
-				networkLinkVM: link);
+				sourceNodeID: sourceID,
+				targetNodeID: targetID,
+				linkVM: link);
 			}
 
 			return linkVM;

@@ -26,8 +26,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
             switch (subtype)
             {
-                case DeviceSubtype_AudioVisual_NonSynchronized.Combi: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_NonSynchronized.Speaker: { return new DefaultChildDeviceControl(); }
                 default: { return new DefaultChildDeviceControl(); }
             }
         }
@@ -35,12 +33,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
             switch (subtype)
             {
-                case DeviceSubtype_AudioVisual_Synchronized.Combi: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_Synchronized.CombiWAlarmRepeater: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_Synchronized.CombiWFireSigner: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_Synchronized.Speaker: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_Synchronized.SpeakerWAlarmRepeater: { return new DefaultChildDeviceControl(); }
-                case DeviceSubtype_AudioVisual_Synchronized.SpeakerWFireSigner: { return new DefaultChildDeviceControl(); }
                 default: { return new DefaultChildDeviceControl(); }
             }
         }
@@ -52,7 +44,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
             switch (subtype)
             {
-                case DeviceSubtype_CallPoint.ApartmentCallpoint:
+                case DeviceSubtype_CallPoint.Weatherproof:
                 case DeviceSubtype_CallPoint.Callpoint: { return new CallPointControl(); }
 
                 default: { return new DefaultChildDeviceControl(); }
@@ -67,19 +59,20 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
             }
         }
         /// <summary>
-        /// All six detector subtypes share FireDetectorControl. A new detector subtype gets the
+        /// All detector subtypes share FireDetectorControl. A new detector subtype gets the
         /// generic panel until it is added to this list.
         /// </summary>
         private static UserControl _GetControl_FireDetector(DeviceSubtype_FireDetector subtype)
         {
             switch (subtype)
             {
-                case DeviceSubtype_FireDetector.FireDetector_Gas:
-                case DeviceSubtype_FireDetector.FireDetector_Heat:
-                case DeviceSubtype_FireDetector.FireDetector_HeatSensorZSeries:
-                case DeviceSubtype_FireDetector.FireDetector_Optical:
-                case DeviceSubtype_FireDetector.FireDetector_Optical_IRIS:
-                case DeviceSubtype_FireDetector.FireDetector_Optical_Multipoint:
+                case DeviceSubtype_FireDetector.Optical:
+                case DeviceSubtype_FireDetector.Thermal_Link:
+                case DeviceSubtype_FireDetector.MultiCriteria:
+                case DeviceSubtype_FireDetector.MultiCriteriaWithCO:
+                case DeviceSubtype_FireDetector.Thermal_RoR:
+                case DeviceSubtype_FireDetector.Thermal_Static:
+                case DeviceSubtype_FireDetector.Thermal_HT:
                     {
                         return new FireDetectorControl();
                     }
@@ -122,19 +115,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
             switch (subtype)
             {
-                case DeviceSubtype_NetworkDevice.Repeater: { return null; }
-                case DeviceSubtype_NetworkDevice.NetworkSwitch: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus_A: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus_B: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus_Wireless: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus_Wireless_A: { return null; }
-                case DeviceSubtype_NetworkDevice.InterfaceModuleCANbus_Wireless_B: { return null; }
-                case DeviceSubtype_NetworkDevice.PowerBooster: { return null; }
-                case DeviceSubtype_NetworkDevice.PowerSupply_Advanced:
-                case DeviceSubtype_NetworkDevice.PowerSupply_Interconnect:
-                case DeviceSubtype_NetworkDevice.PowerSupply_Modular:
-                case DeviceSubtype_NetworkDevice.PowerSupply_Standard: { return null; }
                 default: { return null; }
             }
         }
@@ -142,9 +122,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
             switch (subtype)
             {
-                // The DALI variant shares the same panel as the plain output module.
-                case DeviceSubtype_OutputModule.OutputModule: { return new OutputModuleControl(); }
-                case DeviceSubtype_OutputModule.OutputModuleDali: { return new OutputModuleControl(); }
+                // The 24 V and 220 V output modules share the same panel.
+                case DeviceSubtype_OutputModule.Out24V: { return new OutputModuleControl(); }
+                case DeviceSubtype_OutputModule.Out220V: { return new OutputModuleControl(); }
                 default: { return new DefaultChildDeviceControl(); }
             }
         }
@@ -171,7 +151,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         }
         /// <summary>
         /// Here the panel is chosen by subtype group, not by the individual subtype. Only the two
-        /// WBE groups get SmartEvacuationLightControl. Every other group gets the generic panel.
+        /// light groups get SmartEvacuationLightControl. Every other group gets the generic panel.
         /// </summary>
         private static UserControl _GetControl_SmartEvacuationLight_Synchronized(DeviceSubtype_SmartEvacuationLight_Synchronized subtype)
         {
@@ -181,8 +161,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
 
             switch (group)
             {
-                case DeviceSubtype_SmartEvacuationLight_Group.SmartEvacuationLightWBEMaintained:
-                case DeviceSubtype_SmartEvacuationLight_Group.SmartEvacuationLightWBENonMaintained:
+                case DeviceSubtype_SmartEvacuationLight_Group.Dimmable:
+                case DeviceSubtype_SmartEvacuationLight_Group.NotDimmable:
                     {
                         return new SmartEvacuationLightControl();
                     }

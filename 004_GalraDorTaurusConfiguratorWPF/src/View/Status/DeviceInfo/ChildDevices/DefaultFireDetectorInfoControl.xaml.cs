@@ -105,9 +105,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
                     }
 
                     // Thermal + RoR
-                    if (subtype_FireDetector == DeviceSubtype_FireDetector.ThermalTemperatureDetector ||
-                        subtype_FireDetector == DeviceSubtype_FireDetector.ThermalCOPECDetector ||
-                        subtype_FireDetector == DeviceSubtype_FireDetector.WeatherResistant ||
+                    if (subtype_FireDetector == DeviceSubtype_FireDetector.Thermal_Static ||
+                        subtype_FireDetector == DeviceSubtype_FireDetector.Thermal_RoR ||
+                        subtype_FireDetector == DeviceSubtype_FireDetector.Thermal_HT ||
                         subtype_FireDetector == DeviceSubtype_FireDetector.MultiSensorDetector)
                     {
                         // Multi-sensor detectors are in both groups and keep all five optional
