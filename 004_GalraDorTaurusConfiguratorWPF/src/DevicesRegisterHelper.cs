@@ -27,8 +27,8 @@ namespace GalraDor.TaurusConfigurator.WPF
             Debug.Assert(register != null);
 
             // Same pair as the network fallback set in RegisterCommonDevices. The other basic
-            // coordinator, BasicRcAlt, has its own editor.
-            var coordinatorRecord = new DeviceRecord(DeviceIdentifier.BasicRc)
+            // coordinator, NetworkDevice_BasicCoordinator, has its own editor.
+            var coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_VegaProximityDetector)
             {
                 PropertiesEditorControlType = typeof(UnknownNetworkDevicePropertiesEditorControl),
                 InfoControlType = typeof(BasicCoordinatorInfoControl)
@@ -37,40 +37,40 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // Pairs an expander editor with the coordinator status view; editor and view are
             // chosen independently for each identifier.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.DefaultRc)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_ConventionalExpander)
             {
                 PropertiesEditorControlType = typeof(ConventionalExpanderPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCoordinatorInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            // DefaultExp, DefaultRcAlt, DefaultRcAlt2 and DefaultRcAlt3 all use the default
+            // NetworkDevice_Expander, NetworkDevice_EvmeriaExpander, NetworkDevice_EvacuationExpander_Vega and NetworkDevice_EvacuationExpander_Evmeria all use the default
             // expander pair, so a change to that pair has to be made on all four.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.DefaultExp)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_Expander)
             {
                 PropertiesEditorControlType = typeof(DefaultExpanderPropertiesEditorControl),
                 InfoControlType = typeof(DefaultExpanderInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            // VegaTranslator shares the coordinator status view with the bridge records but has
-            // its own editor. RCTranslator uses the separate Mark2 pair further down.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.VegaTranslator)
+            // NetworkDevice_VegaTranslator shares the coordinator status view with the bridge records but has
+            // its own editor. NetworkDevice_VegaTranslatorMark2 uses the separate Mark2 pair further down.
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_VegaTranslator)
             {
                 PropertiesEditorControlType = typeof(VegaTranslatorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCoordinatorInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            // VegaBridgeMcu, EvmeriaBridgeMcu and VegaBridgeMcuAlt share this pair.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.VegaBridgeMcu)
+            // NetworkDevice_EvmeriaTranslator_Lite, NetworkDevice_EvmeriaTranslator and NetworkDevice_ZenneNo share this pair.
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvmeriaTranslator_Lite)
             {
                 PropertiesEditorControlType = typeof(DefaultBridgeMCUCoordinatorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCoordinatorInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.EvmeriaBridgeMcu)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvmeriaTranslator)
             {
                 PropertiesEditorControlType = typeof(DefaultBridgeMCUCoordinatorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCoordinatorInfoControl)
@@ -79,7 +79,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // Both evacuation hubs show the same status view but use separate Vega and Evmeria
             // editors.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.VegaTranslatorAlt)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvacuationHub_Vega)
             {
                 PropertiesEditorControlType = typeof(VegaEvacuationHubPropertiesEditorControl),
                 InfoControlType = typeof(EvacuationHubInfoControl)
@@ -87,57 +87,57 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.EvmeriaTranslatorAlt)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvacuationHub_Evmeria)
             {
                 PropertiesEditorControlType = typeof(EvmeriaEvacuationHubPropertiesEditorControl),
                 InfoControlType = typeof(EvacuationHubInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.DefaultRcAlt)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvmeriaExpander)
             {
                 PropertiesEditorControlType = typeof(DefaultExpanderPropertiesEditorControl),
                 InfoControlType = typeof(DefaultExpanderInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.DefaultRcAlt2)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvacuationExpander_Vega)
             {
                 PropertiesEditorControlType = typeof(DefaultExpanderPropertiesEditorControl),
                 InfoControlType = typeof(DefaultExpanderInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.DefaultRcAlt3)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_EvacuationExpander_Evmeria)
             {
                 PropertiesEditorControlType = typeof(DefaultExpanderPropertiesEditorControl),
                 InfoControlType = typeof(DefaultExpanderInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.VegaBridgeMcuAlt)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_ZenneNo)
             {
                 PropertiesEditorControlType = typeof(DefaultBridgeMCUCoordinatorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCoordinatorInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.BasicRcAlt)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_BasicCoordinator)
             {
                 PropertiesEditorControlType = typeof(BasicCoordinatorPropertiesEditorControl),
                 InfoControlType = typeof(BasicCoordinatorInfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            // RCTranslator and RCExpander are the only network records with Mark2 controls.
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.RCTranslator)
+            // NetworkDevice_VegaTranslatorMark2 and NetworkDevice_ExpanderMark2 are the only network records with Mark2 controls.
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2)
             {
                 PropertiesEditorControlType = typeof(VegaTranslatorMark2PropertiesEditorControl),
                 InfoControlType = typeof(VegaTranslatorMark2InfoControl)
             };
             register.RegisterDeviceRecord(coordinatorRecord);
 
-            coordinatorRecord = new DeviceRecord(DeviceIdentifier.RCExpander)
+            coordinatorRecord = new DeviceRecord(DeviceIdentifier.NetworkDevice_ExpanderMark2)
             {
                 PropertiesEditorControlType = typeof(ExpanderMark2PropertiesEditorControl),
                 InfoControlType = typeof(ExpanderMark2InfoControl)
@@ -158,23 +158,23 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // Unlike the other optical detectors, this one keeps the generic child status view
             // rather than DefaultFireDetectorInfoControl.
-            var fireDetectorRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultOpticalDetector)
+            var fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_MultiCriteriaWithCO)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            // Only this detector and VegaDefaultOpticalDetectorAlt use the dedicated optical
+            // Only this detector and FireDetector_MultiCriteria use the dedicated optical
             // editor.
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.VegaMultipointOpticalDetector)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_Optical)
             {
                 PropertiesEditorControlType = typeof(OpticalDetectorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultOpticalDetectorAlt)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_MultiCriteria)
             {
                 PropertiesEditorControlType = typeof(OpticalDetectorPropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
@@ -183,37 +183,37 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // The RC optical detectors keep the generic editor but show the fire detector status
             // view.
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.RCOpticalDetector)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_Thermal_Link)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.RCOpticalDetectorAlt)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_Thermal_RoR)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.RCOpticalDetectorAlt2)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_Thermal_Static)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.RCOpticalDetectorAlt3)
+            fireDetectorRecord = new DeviceRecord(DeviceIdentifier.FireDetector_Thermal_HT)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultFireDetectorInfoControl)
             };
             register.RegisterDeviceRecord(fireDetectorRecord);
 
-            // DefaultCallPoint uses the generic status view, while the Vega and RC call points
+            // AncillaryInputDevice_WaterLeakageDetector uses the generic status view, while the Vega and RC call points
             // below use DefaultCallPointInfoControl.
-            var callPointRecord = new DeviceRecord(DeviceIdentifier.DefaultCallPoint)
+            var callPointRecord = new DeviceRecord(DeviceIdentifier.AncillaryInputDevice_WaterLeakageDetector)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -221,7 +221,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(callPointRecord);
 
-            callPointRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultCallPoint)
+            callPointRecord = new DeviceRecord(DeviceIdentifier.CallPoint_Default)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultCallPointInfoControl)
@@ -229,7 +229,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(callPointRecord);
 
-            callPointRecord = new DeviceRecord(DeviceIdentifier.RCCallPoint)
+            callPointRecord = new DeviceRecord(DeviceIdentifier.CallPoint_Weatherproof)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultCallPointInfoControl)
@@ -237,15 +237,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(callPointRecord);
 
-            var fireInputModuleRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultFireInputModule)
-            {
-                PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
-                InfoControlType = typeof(DefaultChildDeviceInfoControl)
-            };
-
-            register.RegisterDeviceRecord(fireInputModuleRecord);
-
-            var generalFireInputModuleRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultGeneralFireInputModule)
+            var generalFireInputModuleRecord = new DeviceRecord(DeviceIdentifier.InputModule_Default)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultInputModuleInfoControl)
@@ -254,8 +246,8 @@ namespace GalraDor.TaurusConfigurator.WPF
             register.RegisterDeviceRecord(generalFireInputModuleRecord);
 
             // Hush buttons are registered through the call point variable and share the call point
-            // status view. Only VegaHushButtonAlt gets its own editor.
-            callPointRecord = new DeviceRecord(DeviceIdentifier.VegaHushButton)
+            // status view. Only InputModule_HushButton gets its own editor.
+            callPointRecord = new DeviceRecord(DeviceIdentifier.InputModule_KeySwitch)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultCallPointInfoControl)
@@ -263,7 +255,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(callPointRecord);
 
-            callPointRecord = new DeviceRecord(DeviceIdentifier.VegaHushButtonAlt)
+            callPointRecord = new DeviceRecord(DeviceIdentifier.InputModule_HushButton)
             {
                 PropertiesEditorControlType = typeof(HushButtonPropertiesEditorControl),
                 InfoControlType = typeof(DefaultCallPointInfoControl)
@@ -271,7 +263,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(callPointRecord);
 
-            var sounderControlModuleRecord = new DeviceRecord(DeviceIdentifier.VegaSounderModule)
+            var sounderControlModuleRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_WallSounderModule_Link)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -279,7 +271,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(sounderControlModuleRecord);
 
-            var deltaSounderModuleRecord = new DeviceRecord(DeviceIdentifier.VegaMiniDeltaSounderModule)
+            var deltaSounderModuleRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_WallSounderModule_Sounder)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -287,7 +279,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(deltaSounderModuleRecord);
 
-            var deltaBeaconRecord = new DeviceRecord(DeviceIdentifier.VegaMiniDeltaSounderBeacon)
+            var deltaBeaconRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_WallSounderModule_SounderBeacon)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -295,7 +287,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(deltaBeaconRecord);
 
-            var echoModuleRecord = new DeviceRecord(DeviceIdentifier.VegaMiniEchoModule)
+            var echoModuleRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_WallSounderModule_Sounder_White)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -303,7 +295,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(echoModuleRecord);
 
-            var echoBeaconRecord = new DeviceRecord(DeviceIdentifier.VegaMiniEchoBeaconRecord)
+            var echoBeaconRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_WallSounderModule_SounderBeacon_White)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -313,13 +305,13 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // Registered inline without a local; the result is the same as for the records built
             // into a variable first.
-            register.RegisterDeviceRecord(new DeviceRecord(DeviceIdentifier.VegaMiniSounderModule)
+            register.RegisterDeviceRecord(new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_Beacon)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
             });
 
-            var eolCounterModuleRecord = new DeviceRecord(DeviceIdentifier.VegaEolCounterModule)
+            var eolCounterModuleRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_BaseSounder)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -327,7 +319,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(eolCounterModuleRecord);
 
-            var rcSounderRecord = new DeviceRecord(DeviceIdentifier.RCSounderExtenderModule)
+            var rcSounderRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_BaseSounderBeacon_Red)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -335,7 +327,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(rcSounderRecord);
 
-            var mcpDetectorModuleRecord = new DeviceRecord(DeviceIdentifier.VegaMcpDetectorModule)
+            var mcpDetectorModuleRecord = new DeviceRecord(DeviceIdentifier.AudioVisual_Synchronized_BaseSounderBeacon_White)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -343,9 +335,9 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(mcpDetectorModuleRecord);
 
-            // VegaDoorHolder uses the generic pair, while VegaDoorHolderAlt below has dedicated
+            // InputOutputModule_Default uses the generic pair, while OutputModule_DoorHolder below has dedicated
             // door holder controls.
-            var doorModuleRecord = new DeviceRecord(DeviceIdentifier.VegaDoorHolder)
+            var doorModuleRecord = new DeviceRecord(DeviceIdentifier.InputOutputModule_Default)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -353,8 +345,8 @@ namespace GalraDor.TaurusConfigurator.WPF
             register.RegisterDeviceRecord(doorModuleRecord);
 
             // This is the only output module with its own editor and status view.
-            // VegaConventionalOutputModuleAlt uses the generic pair.
-            var outputModuleRecord = new DeviceRecord(DeviceIdentifier.VegaOutputModule)
+            // OutputModule_RemoteIndicator uses the generic pair.
+            var outputModuleRecord = new DeviceRecord(DeviceIdentifier.OutputModule_Out24V)
             {
                 PropertiesEditorControlType = typeof(OutputModulePropertiesEditorControl),
                 InfoControlType = typeof(DefaultOutputModuleInfoControl)
@@ -362,7 +354,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(outputModuleRecord);
 
-            var conventionalModuleRecord = new DeviceRecord(DeviceIdentifier.VegaConventionalOutputModuleAlt)
+            var conventionalModuleRecord = new DeviceRecord(DeviceIdentifier.OutputModule_RemoteIndicator)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -370,21 +362,21 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(conventionalModuleRecord);
 
-            var doorModuleRecord2 = new DeviceRecord(DeviceIdentifier.VegaDoorHolderAlt)
+            var doorModuleRecord2 = new DeviceRecord(DeviceIdentifier.OutputModule_DoorHolder)
             {
                 PropertiesEditorControlType = typeof(DoorHolderPropertiesEditorControl),
                 InfoControlType = typeof(DoorHolderInfoControl)
             };
             register.RegisterDeviceRecord(doorModuleRecord2);
 
-            var cau54Record = new DeviceRecord(DeviceIdentifier.EvmeriaCAU)
+            var cau54Record = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_Optical)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
             };
             register.RegisterDeviceRecord(cau54Record);
 
-            var firemansSwitchRecord = new DeviceRecord(DeviceIdentifier.VegaFiremansSwitch)
+            var firemansSwitchRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_Thermal_Link)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -392,7 +384,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(firemansSwitchRecord);
 
-            var controlLOPRecord = new DeviceRecord(DeviceIdentifier.VegaLOPController)
+            var controlLOPRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_MultiCriteria)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -404,7 +396,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // The plain default evacuation light uses the generic child pair. Every other
             // identifier in this region uses the smart evacuation light pair.
-            var evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaDefaultEvacuationLight)
+            var evacuationLightRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_MultiCriteriaWithCO)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -414,7 +406,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             // From here to the end of the region, all records share one pair, so a change to the
             // smart light controls has to be made on each record.
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaJP)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_ControlGearModule_NotDimmable_Link)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -422,7 +414,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaPh)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_ControlGearModule_NotDimmable_Default)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -430,7 +422,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaPh2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RecessedDownLighter_EscapeCorridorLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -438,7 +430,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaPh3)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RecessedDownLighter_AntiPanicLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -446,7 +438,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaEu)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RecessedDownLighter_HighOutputLevelLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -454,7 +446,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaEu2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_SurfaceMountedDownLighter_EscapeCorridorLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -462,7 +454,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaEu3)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_SurfaceMountedDownLighter_AntiPanicLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -470,7 +462,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaEu4)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_SurfaceMountedDownLighter_HighOutputLevelLens)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -478,7 +470,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightFaEu5)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_InstallableConversionLED)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -486,7 +478,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightFaMinni)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_WallSurfaceExitBox)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -494,7 +486,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationREFaMinni2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_WallRecessedExitBox)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -502,7 +494,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightJIS8204)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_CinemaTypeExit_WhiteAlluminiumBody)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -510,7 +502,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightJIS8204Byte)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_CinemaTypeExit_AlluminiumBody)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -518,7 +510,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightJISMinni)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_CeilingExitBox22M)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -526,7 +518,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightJISMinni2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_CeilingExitBox34M)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -534,7 +526,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightEU)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_SurfaceMountedCeilingDSExit)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -542,7 +534,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightEU2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_MultipleMountBladeExitSign)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -550,7 +542,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightEU3)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_AntiPanicFloodLight10W)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -558,7 +550,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightEU4)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_AntiPanicFloodLight30W)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -566,7 +558,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightEU5)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_AntiPanicFloodLight50W)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -574,7 +566,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightEUMinni)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RoundBulkHead_WhiteBase)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -582,7 +574,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightEUMinni2)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RoundBulkHead_WhiteBase_MotionDetector)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -590,7 +582,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLight2JIS8204)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RoundBulkHead_SilverBase)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -598,7 +590,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLight2JIS8204Byte)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_RoundBulkHead_SilverBase_MotionDetector)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -606,7 +598,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightGEN3PlusFaUS)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_IP65ExternalBulkhead)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -614,7 +606,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightGEN3PlusFaEU)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_WhiteDieCastLuminaireWalkways)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -622,7 +614,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightGEN3PluslFaPh)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_AnthraziteDieCastLuminaireWalkways)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -630,7 +622,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightGEN3PlusFaJP)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMND_CompactBulkheadPrismaticDiffuser)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -638,7 +630,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationMonitoredLightGEN3PlusJIS8204)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_IP65FresnelDiffuserBulkhead)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -646,7 +638,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(evacuationLightRecord);
 
-            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.VegaEvacuationLightBasic)
+            evacuationLightRecord = new DeviceRecord(DeviceIdentifier.SmartEvacuationLight_Synchronized_CGMD_PCSingleDoubleSideLegends)
             {
                 PropertiesEditorControlType = typeof(DefaultSmartEvacuationLightPropertiesEditorControl),
                 InfoControlType = typeof(DefaultSmartEvacuationLightInfoControl)
@@ -656,7 +648,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             #endregion Evacuation Lights
 
-            var remote2RepeaterRecord = new DeviceRecord(DeviceIdentifier.VegaRemote2Repeater)
+            var remote2RepeaterRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_Thermal_RoR)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -665,7 +657,7 @@ namespace GalraDor.TaurusConfigurator.WPF
             register.RegisterDeviceRecord(remote2RepeaterRecord);
 
             // Addressable and conventional monitored heads share the generic child pair.
-            var headsAddressableRecord = new DeviceRecord(DeviceIdentifier.VegaHeadsMonitoredAdressable)
+            var headsAddressableRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_Thermal_Static)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -673,7 +665,7 @@ namespace GalraDor.TaurusConfigurator.WPF
 
             register.RegisterDeviceRecord(headsAddressableRecord);
 
-            var headsConventionalRecord = new DeviceRecord(DeviceIdentifier.VegaHeadsMonitoredConventional)
+            var headsConventionalRecord = new DeviceRecord(DeviceIdentifier.FireDetector_AudioVisual_Thermal_HT)
             {
                 PropertiesEditorControlType = typeof(DefaultChildDevicePropertiesEditorControl),
                 InfoControlType = typeof(DefaultChildDeviceInfoControl)
@@ -698,8 +690,8 @@ namespace GalraDor.TaurusConfigurator.WPF
             RegisterCommonChildDevices(register);
 
             // Network devices without a record of their own fall back to this editor and status
-            // view pair. BasicRc is registered with these same two types, but its record carries
-            // them itself, so changing this line does not change BasicRc.
+            // view pair. NetworkDevice_VegaProximityDetector is registered with these same two types, but its record carries
+            // them itself, so changing this line does not change NetworkDevice_VegaProximityDetector.
             register.RegisterNetworkDeviceControls(typeof(UnknownNetworkDevicePropertiesEditorControl), typeof(BasicCoordinatorInfoControl));
             // Loop devices without a record fall back to this pair. Many records in
             // RegisterCommonChildDevices name these same two types explicitly, so they keep them

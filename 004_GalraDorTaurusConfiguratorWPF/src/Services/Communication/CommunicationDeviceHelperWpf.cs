@@ -82,7 +82,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
             ChannelInfo channelInfo = null;
             switch (selectedChannelType)
             {
-            case ChannelType.USB:
+            case ChannelType.NetworkDeviceUSB:
                 string usbSerialNumberString;
                 // Switching on a nullable enum: null options and Device.None both fall to default
                 // and use the device's own serial number.
@@ -108,7 +108,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
             case ChannelType.DongleBLE:
                 channelInfo = DevicesProps.Default.SelectedBLEDongle;
                 break;
-            case ChannelType.BLE:
+            case ChannelType.NetworkDeviceBLE:
                 // For a redundant slave, BLE reaches the partner unit through OtherUniqueID
                 // instead of the device's own UniqueID.
                 if (searchOptions?.ForcedDevice == TargetEndpointSearchOptions.Device.RedundantSlave)
@@ -126,7 +126,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
                 // the likely cause is the wrong unit being connected. That gets its own error
                 // instead of "not found". Zero or two or more unknown channels still report not
                 // found.
-                if (selectedChannelType == ChannelType.USB)
+                if (selectedChannelType == ChannelType.NetworkDeviceUSB)
                 {
                     ChannelInfo[] unknownChannels = communicationService.NetworkDeviceUSB.GetUnknownChannels();
                     if (unknownChannels.Length == 1)
@@ -203,8 +203,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
             // endpoint".
             TargetEndpointSettings remoteSettings = null;
 
-            AppDialogs.NetworkDeviceRemoteCredentialsDialog dialog = new AppDialogs.NetworkDeviceRemoteCredentialsDialog(showAddressField: false, 
-                                                                                                                          acquireNewSystem: acquireNewSystem);
+            AppDialogs.NetworkDeviceRemoteCredentialsDialog dialog = new AppDialogs.NetworkDeviceRemoteCredentialsDialog(showAddress: false, 
+                                                                                                                          showUUID: acquireNewSystem);
             // The address field is hidden, so the address is fixed to 1 before the dialog is
             // shown.
             dialog.ViewModel.Address = 1;
@@ -239,7 +239,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
 
             switch (selectedChannelType)
             {
-            case ChannelType.USB:
+            case ChannelType.NetworkDeviceUSB:
                 channelInfo    = _TryGetUSBDeviceInfo_Coordinator(communicationService.NetworkDeviceUSB);
                 // Direct USB and BLE need no credentials prompt. They use fixed L1 settings
                 // instead of the App's frequency band.
@@ -255,7 +255,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
                 channelInfo    = DevicesProps.Default.SelectedBLEDongle;
                 remoteSettings = _TryGetRemoteTargetEndpointSettings(acquireNewSystem);
                 break;
-            case ChannelType.BLE:
+            case ChannelType.NetworkDeviceBLE:
                 AppDialogs.NetworkDeviceUniqueIDDialog dialog = new AppDialogs.NetworkDeviceUniqueIDDialog();
                 if (dialog.ShowDialog() == true)
                 {
@@ -301,7 +301,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Communication
             TargetEndpointSettings    remoteSettings = null;
 
             // Currently, we're able to recover the assigned serial port only in USB cases 
-            if (selectedChannelType == ChannelType.USB)
+            if (selectedChannelType == ChannelType.NetworkDeviceUSB)
             {
                 channelInfo    = _TryGetUSBDeviceInfo_NetworkDevice(communicationService.NetworkDeviceUSB, deviceNumber);
                 remoteSettings = new TargetEndpointSettings(Data.DataTypes.FrequencyBand.L1);
