@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CommonServiceLocator;
+using GalraDor.TaurusConfigurator.Data.DataTypes;
+using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.ViewModels;
+using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
+using GalraDor.TaurusConfigurator.Localization;
+using GalraDor.TaurusConfigurator.Services;
+using GalraDor.TaurusConfigurator.Services.Communication;
+using GalraDor.TaurusConfigurator.Services.Communication.Channels;
+
+namespace GalraDor.TaurusConfigurator.Tests.Devices
+{
+    /// <summary>
+    /// What the program joins around a task: the service locator with the data context (on a new
+    /// database), the dialogs and the dispatcher; the device stand-in's setting naming a fresh copy
+    /// of one of the device files beside this one; the communication service that opens channels.
+    /// </summary>
+    public class DeviceStandInSetup : IDisposable, IApplicationParameters
+    {
+        private static readonly Dictionary<Type, object> Services = new Dictionary<Type, object>();
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        static DeviceStandInSetup()
+        {
+            GettextHelper.SetCulture(new CultureInfo("en"));
+            Services[typeof(IDispatcherService)] = new Dispatcher();
+            ServiceLocator.SetLocatorProvider(() => new Locator());
+        }
+
+        public DeviceStandInSetup(string deviceFile)
+        {
+            Directory.CreateDirectory(_folder);
+            string copy = Path.Combine(_folder, deviceFile);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Devices", deviceFile), copy);
+            Environment.SetEnvironmentVariable(DeviceStandIn.AttachedDevices.SETTING, copy);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _folder);
+
+            Services[typeof(DataContextViewModel)] = DataContext = new DataContextViewModel(new SQLiteService(FrequencyBand));
+            Services[typeof(IDialogService)] = Dialogs;
+            DataContext.CreateSite();
+            Communication = new CommunicationService((IDispatcherService)Services[typeof(IDispatcherService)]);
+        }
+
+        public DataContextViewModel DataContext { get; }
+
+        public TestDialogs Dialogs { get; } = new TestDialogs();
+
+        public CommunicationService Communication { get; }
+
+        public FrequencyBand FrequencyBand => FrequencyBand.ISM_868_MHz;
+
+        public bool InternalRelease => false;
+
+        public bool UseAlternativeColors => false;
+
+        public int LogSystemID { get; private set; }
+
+        public string LogFilePath { get; private set; }
+
+        public void RefreshLogFilePath(int systemID)
+        {
+            LogSystemID = systemID;
+            LogFilePath = Path.Combine(_folder, "log.db");
+        }
+
+        /// <summary>
+        /// The channel to the device as the program opens it: the network device on USB, or
+        /// through the USB dongle.
+        /// </summary>
+        public Channel GetChannel(NetworkDeviceViewModel device, bool throughDongle = false)
+        {
+            var channelInfo = throughDongle
+                ? Communication.DongleUSB.GetAvailableChannels().Single()
+                : CommunicationDeviceHelper.TryGetUSBDeviceInfo_NetworkDevice(Communication.NetworkDeviceUSB, device.ExpanderNumber.Value);
+            return Communication.GetChannel(CommunicationDeviceHelper.GetTargetEndpointInfo(channelInfo, FrequencyBand, device.System.Model, device.Model));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
+            Environment.SetEnvironmentVariable(DeviceStandIn.AttachedDevices.SETTING, null);
+        }
+
+        private class Locator : ServiceLocatorImplBase
+        {
+            protected override object DoGetInstance(Type serviceType, string key) => Services.TryGetValue(serviceType, out var service) ? service : null;
+
+            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => Services.Values.Where(serviceType.IsInstanceOfType);
+        }
+
+        private class Dispatcher : IDispatcherService
+        {
+            public Thread Thread => Thread.CurrentThread;
+
+            public void InvokeOnUI(Action callback) => callback();
+
+            public void CheckBeginInvokeOnUI(Action callback) => callback();
+
+            public void RunAsyncAndWait(Action callback) => callback();
+        }
+    }
+
+    /// <summary>
+    /// The user at the dialogs: says yes, enters the passwords given, and the errors and warnings
+    /// shown are kept.
+    /// </summary>
+    public class TestDialogs : IDialogService
+    {
+        public ushort PasswordView { get; set; } = 1;
+
+        public ushort PasswordEdit { get; set; } = 2;
+
+        public List<string> Shown { get; } = new List<string>();
+
+        public void ShowMessage(string message, string title = "") => Shown.Add(message);
+
+        public bool AskQuestion(string message, string title = "", DialogButtons buttons = DialogButtons.YesNo, DialogImage image = DialogImage.Question) => true;
+
+        public bool? AskQuestionOptional(string message, string title = "") => true;
+
+        public void ShowWarning(string message, string title = "") => Shown.Add(message);
+
+        public void ShowError(string message, string title = "") => Shown.Add(message);
+
+        public SystemViewModel ShowSelectSystemDialog(IEnumerable<SystemViewModel> systems, string message = null) => systems.First();
+
+        public DeviceIdentifier ShowSelectDeviceBehaviorDialog(IEnumerable<DeviceIdentifier> identifiers) => identifiers.First();
+
+        public bool ShowEnterNetworkDeviceCredentialsDialog(out ushort passwordView, out ushort passwordEdit)
+        {
+            passwordView = PasswordView;
+            passwordEdit = PasswordEdit;
+            return true;
+        }
+
+        public bool ShowEnterNetworkDeviceRemoteCredentialsDialog(byte syscode, string uniqueID, byte radioAddress, RadioChannel channelA, RadioChannel channelB, bool showAddress, bool showUUID, out byte syscodeOut, out string uniqueIDOut, out byte radioAddressOut, out RadioChannel channelAOut, out RadioChannel channelBOut)
+        {
+            syscodeOut = syscode;
+            uniqueIDOut = uniqueID;
+            radioAddressOut = radioAddress;
+            channelAOut = channelA;
+            channelBOut = channelB;
+            return true;
+        }
+
+        public string ShowSavePDFDialog(string initialDirectory, string fileName) => null;
+    }
+}
