@@ -71,8 +71,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
       {
         if (DeviceNodes != null) DeviceNodes.NotificationsEnabled = true;
         if (Links != null) Links.NotificationsEnabled = true;
-        _contextVM.Devices.CollectionChanged += Devices_CollectionChanged;
-        _contextVM.NetworkLinks.CollectionChanged += NetworkLinks_CollectionChanged;
+        ((INotifyCollectionChanged)_contextVM.Devices).CollectionChanged += Devices_CollectionChanged;
+        ((INotifyCollectionChanged)_contextVM.NetworkLinks).CollectionChanged += NetworkLinks_CollectionChanged;
       }
     }
 
@@ -87,15 +87,15 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
         // when it turns on and removed when it turns off.
         if (newValue)
         {
-          _contextVM.Devices.CollectionChanged += Devices_CollectionChanged;
-          _contextVM.NetworkLinks.CollectionChanged += NetworkLinks_CollectionChanged;
+          ((INotifyCollectionChanged)_contextVM.Devices).CollectionChanged += Devices_CollectionChanged;
+          ((INotifyCollectionChanged)_contextVM.NetworkLinks).CollectionChanged += NetworkLinks_CollectionChanged;
           // после возобовления показа данные устарели, перерисовать все
           _ReloadDiagram(_floor);
         }
         else
         {
-          _contextVM.Devices.CollectionChanged -= Devices_CollectionChanged;
-          _contextVM.NetworkLinks.CollectionChanged -= NetworkLinks_CollectionChanged;
+          ((INotifyCollectionChanged)_contextVM.Devices).CollectionChanged -= Devices_CollectionChanged;
+          ((INotifyCollectionChanged)_contextVM.NetworkLinks).CollectionChanged -= NetworkLinks_CollectionChanged;
           // While notifications are off, the diagram stays empty. It is rebuilt from the context
           // when they turn back on.
           _ClearDiagram();

@@ -56,14 +56,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             {
                 oldCtx.RequestExportToExcel -= EventsLogControl_RequestExportToExcel;
                 oldCtx.RequestExportToPDF -= EventsLogControl_RequestExportToPDF;
-                oldCtx.Events.CollectionChanged -= EventsLogControl_CollectionChanged;
+                ((INotifyCollectionChanged)oldCtx.Events).CollectionChanged -= EventsLogControl_CollectionChanged;
             }
 
             if (e.NewValue is StatusViewModel newCtx)
             {
                 newCtx.RequestExportToExcel += EventsLogControl_RequestExportToExcel;
                 newCtx.RequestExportToPDF += EventsLogControl_RequestExportToPDF;
-                newCtx.Events.CollectionChanged += EventsLogControl_CollectionChanged;
+                ((INotifyCollectionChanged)newCtx.Events).CollectionChanged += EventsLogControl_CollectionChanged;
             }
         }
 

@@ -33,7 +33,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             this.ApplyLocalization();
             // Selection changes reach ViewModel.SelectedLinks, which only the context constructor
             // sets.
-            this.logicalDiagram.SelectedLinks.CollectionChanged += this.LogicalDiagram_CollectionChanged;
+            ((INotifyCollectionChanged)this.logicalDiagram.SelectedLinks).CollectionChanged += this.LogicalDiagram_CollectionChanged;
         }
 
         public NetworkLinkQualityDialog(IBaseContextViewModel context) : this()
