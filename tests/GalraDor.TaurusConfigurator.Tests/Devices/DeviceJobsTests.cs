@@ -1,16 +1,23 @@
+using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Services.Communication;
+using GalraDor.TaurusConfigurator.Data.Models;
+using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Tasks;
+using GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices;
+using GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices;
 using Xunit;
 
 namespace GalraDor.TaurusConfigurator.Tests.Devices
 {
     /// <summary>
     /// Each job's task, as the program creates it, run against the device stand-in's coordinator
-    /// (Devices/coordinator.json: a redundant coordinator, expander #2 by radio, three child
-    /// devices, a dongle).
+    /// (Devices/coordinator.json: a redundant coordinator on USB, expander #2 by radio, three child
+    /// devices, one more child in link position, a USB dongle). The project is first acquired
+    /// from the coordinator, as the user does.
     /// </summary>
     public class DeviceJobsTests
     {
@@ -18,19 +25,121 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         public async Task AcquireSystem_ReadsTheSystemItsDevicesAndTheRedundantSlave()
         {
             using var setup = new DeviceStandInSetup("coordinator.json");
-            var channelInfo = CommunicationDeviceHelper.TryGetUSBDeviceInfo_Coordinator(setup.Communication.NetworkDeviceUSB);
-            var channel = setup.Communication.GetChannel(new TargetEndpointInfo(channelInfo, new TargetEndpointSettings(setup.FrequencyBand)));
 
-            await new AcquireSystemTask(channel, setup).Execute();
+            var system = await setup.AcquireSystem();
 
             Assert.Empty(setup.Dialogs.Shown);
-            var system = setup.DataContext.Systems.Single();
             Assert.Equal(0x4A, system.SystemCode);
             var coordinator = setup.DataContext.GetCoordinator(system);
             Assert.Equal(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2, coordinator.Identifier);
             Assert.Equal(9, coordinator.Properties.OtherVirtualAddress);
             Assert.Equal(2, setup.DataContext.GetNetworkDevices(system).Count());
             Assert.Equal(new[] { 0x1111111111UL, 0x2222222222UL, 0x3333333333UL }, setup.DataContext.ChildDevices.Select(c => c.UniqueID).OrderBy(u => u));
+        }
+
+        [Fact]
+        public async Task AcquireSystem_WithWrongPasswords_ReportsThem()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            setup.Dialogs.PasswordEdit = 7;
+
+            await setup.AcquireSystem(expectSystem: false);
+
+            Assert.Equal(new[] { "Invalid passwords" }, setup.Dialogs.Shown);
+        }
+
+        [Fact]
+        public async Task ChangeSystemPasswords_StoresThemAndMarksTheExpanderToProgram()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            setup.Dialogs.PasswordView = 5;
+            setup.Dialogs.PasswordEdit = 6;
+
+            await new ChangeSystemPasswordsTask(system, setup.GetChannel(setup.DataContext.GetCoordinator(system)), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.Equal(5, system.PasswordView);
+            Assert.Equal(6, system.PasswordEdit);
+            Assert.False(setup.DataContext.GetCoordinator(system).NeedProgramming);
+            Assert.True(setup.DataContext.GetNetworkDevice(2).NeedProgramming);
+        }
+
+        [Fact]
+        public async Task DownloadEvents_ListsTheLog()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var monitor = new MonitorViewModel(setup.DataContext, await setup.AcquireSystem());
+
+            await new DownloadEventsTask(monitor, setup.GetChannel(monitor.Device), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.Equal(new[] { EventType.ChildDeviceAlarm, EventType.ChildDeviceFault, EventType.ExpanderFault }.ToList(), monitor.Events.Select(e => e.EventType).ToList());
+        }
+
+        [Fact]
+        public async Task ClearEvents_EmptiesTheListAndLogsTheClearing()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var monitor = new MonitorViewModel(setup.DataContext, await setup.AcquireSystem());
+
+            await new ClearEventsTask(monitor, setup.GetChannel(monitor.Device), setup).Execute();
+            Assert.Empty(monitor.Events);
+            await new DownloadEventsTask(monitor, setup.GetChannel(monitor.Device), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.Equal(4, monitor.Events.Count);
+            Assert.Equal((byte)SystemDiagnosticsEventsSubtype.ClearEvents, monitor.Events.Last().EventSubtype);
+        }
+
+        [Fact]
+        public async Task StatusMonitor_ReadsTheStatusAndSendsACommandToOneChild()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var monitor = new MonitorViewModel(setup.DataContext, await setup.AcquireSystem());
+            var child = setup.DataContext.ChildDevices.Single(c => c.UniqueID == 0x1111111111UL);
+            var task = new StatusMonitorTask(monitor, setup.GetChannel(monitor.Device), setup);
+            var sent = new ManualResetEventSlim();
+            task.MessageToChildSent += (s, e) => sent.Set();
+
+            var running = task.Execute();
+            Assert.True(SpinWait.SpinUntil(() => child.Status.RSSI == -75, 30000));
+            task.SendMessageToOneChild(new ChildRadioMessage { DeviceAddress = child.Address, Type = ChildRadioMessage.MessageType.CMD, cmdOrAddress = (byte)ChildRadioMessage.CommandType.TEST });
+            Assert.True(sent.Wait(30000));
+            task.Cancel();
+            await running;
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.Equal(3, monitor.Events.Count);
+        }
+
+        [Fact]
+        public async Task UpdateChildDeviceProperties_SendsThemToTheChild()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            await setup.AcquireSystem();
+            var child = setup.DataContext.ChildDevices.Single(c => c.UniqueID == 0x3333333333UL);
+            child.Properties.NeedUpdate = true;
+
+            await new UpdateChildDevicePropertiesTask(child, setup.GetChannel(setup.DataContext.GetCoordinator(child.System)), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.False(child.Properties.NeedUpdate);
+        }
+
+        [Fact]
+        public async Task SynchronizeRedundantSlave_ThroughTheDongle_AlignsIt()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var coordinator = setup.DataContext.GetCoordinator(await setup.AcquireSystem());
+            coordinator.Properties.NeedRedundancyAlignment = true;
+
+            var task = new SynchronizeRedundantSlavePropertiesTask(coordinator, setup.GetChannel(coordinator, throughDongle: true), setup);
+            await task.Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.True(task.Success);
+            Assert.False(coordinator.Properties.NeedRedundancyAlignment);
         }
     }
 }

@@ -4,15 +4,18 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using CommonServiceLocator;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Services.Communication;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
+using GalraDor.TaurusConfigurator.Services.Tasks;
 
 namespace GalraDor.TaurusConfigurator.Tests.Devices
 {
@@ -68,6 +71,16 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         {
             LogSystemID = systemID;
             LogFilePath = Path.Combine(_folder, "log.db");
+        }
+
+        /// <summary>
+        /// Acquires the system from the coordinator on USB, as the systems dialog does.
+        /// </summary>
+        public async Task<SystemViewModel> AcquireSystem(bool expectSystem = true)
+        {
+            var channelInfo = CommunicationDeviceHelper.TryGetUSBDeviceInfo_Coordinator(Communication.NetworkDeviceUSB);
+            await new AcquireSystemTask(Communication.GetChannel(new TargetEndpointInfo(channelInfo, new TargetEndpointSettings(FrequencyBand))), this).Execute();
+            return expectSystem ? DataContext.Systems.Single() : null;
         }
 
         /// <summary>
@@ -151,5 +164,57 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         public string ShowSavePDFDialog(string initialDirectory, string fileName) => null;
+    }
+
+    /// <summary>
+    /// The events and status monitor of the coordinator (the program's are WPF view models): it
+    /// keeps the events, and monitors every device of the project.
+    /// </summary>
+    public class MonitorViewModel : IStatusMonitorViewModel
+    {
+        private readonly DataContextViewModel _dataContext;
+
+        public MonitorViewModel(DataContextViewModel dataContext, SystemViewModel system)
+        {
+            _dataContext = dataContext;
+            System = system;
+            Device = Coordinator = dataContext.GetCoordinator(system);
+        }
+
+        public List<Event> Events { get; } = new List<Event>();
+
+        public SiteViewModel Site => System.Site;
+
+        public SystemViewModel System { get; }
+
+        public NetworkDeviceViewModel Device { get; }
+
+        public CoordinatorViewModel Coordinator { get; }
+
+        public bool IsConnectedToRedundantSlave { get; set; }
+
+        public int PreviousEventsCount => -1;
+
+        public bool AllDevicesProgrammed => true;
+
+        public void ClearEvents() => Events.Clear();
+
+        public void AddEvent(Event newEvent) => Events.Add(newEvent);
+
+        public void AddEvents(IEnumerable<Event> newEvents) => Events.AddRange(newEvents);
+
+        public IList<DeviceStatusMonitorItem> GetItems(bool local)
+        {
+            return _dataContext.GetNetworkDevices(System).Select(d => (DeviceStatusMonitorItem)new NetworkDeviceStatusMonitorItem(d, local))
+                .Concat(_dataContext.ChildDevices.Select(c => new ChildDeviceStatusMonitorItem(c, local))).ToList();
+        }
+
+        public void TryUpdateNetworkDeviceLinkQualityValues(NetworkDeviceViewModel networkDevice)
+        {
+        }
+
+        public void RestoreUnknownNetworkDeviceLinkQualityValues()
+        {
+        }
     }
 }
