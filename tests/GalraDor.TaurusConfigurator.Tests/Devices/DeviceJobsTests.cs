@@ -141,5 +141,68 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.True(task.Success);
             Assert.False(coordinator.Properties.NeedRedundancyAlignment);
         }
+    
+        [Fact]
+        public async Task ProgramNetworkDevices_ProgramsTheCoordinatorThenTheExpander()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            var coordinator = setup.DataContext.GetCoordinator(system);
+            // The build wizard runs it after the network discovery, which leaves the expanders consistent.
+            setup.DataContext.GetNetworkDevice(2).Properties.NeedProgramming = false;
+            var context = new NetworkDevicesProgrammingContext(coordinator, setup.DataContext.GetNetworkDevices(system).ToList(), setup.Dispatcher);
+
+            await new NetworkDevicesProgrammingTask(context, setup.GetChannel(coordinator), setup).Execute();
+
+            Assert.Equal(string.Empty, context.ErrorMessage);
+            Assert.True(context.HasProgrammedDevices);
+            Assert.False(coordinator.NeedProgramming);
+        }
+
+        [Fact]
+        public async Task UpdateNetworkDeviceProperties_OfTheCoordinator_ProgramsIt()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var coordinator = setup.DataContext.GetCoordinator(await setup.AcquireSystem());
+
+            var task = new UpdateNetworkDevicePropertiesTask_Local(coordinator, setup.GetChannel(coordinator), setup, true, false, false, false);
+            await task.Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.True(task.Success);
+            Assert.False(coordinator.NeedProgramming);
+        }
+
+        [Fact]
+        public async Task UpdateNetworkDeviceProperties_OfAnExpanderThroughTheCoordinator_ProgramsIt()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            var expander = setup.DataContext.GetNetworkDevice(2);
+
+            await new UpdateNetworkDevicePropertiesTask_Remote(expander, setup.GetChannel(setup.DataContext.GetCoordinator(system)), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.False(expander.NeedProgramming);
+        }
+
+        [Fact]
+        public async Task WakeUpLink_LinksTheChildInLinkPosition()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            var coordinator = setup.DataContext.GetCoordinator(system);
+            var child = setup.DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.DAI);
+            child.Properties.NetworkDeviceID = coordinator.NetworkDeviceID;
+            child.Properties.ExpanderNumber = 1;
+            child.Properties.DeviceNumber = 3;
+            var context = new ChildDevicesProgrammingContext(coordinator, new[] { child }, new[] { coordinator }, setup.Dispatcher);
+
+            await new ChildDevicesWakeUpLinkTask(context, setup.GetChannel(coordinator), setup).Execute();
+
+            Assert.Equal(string.Empty, context.ErrorMessage);
+            Assert.True(context.HasProgrammedDevices);
+            Assert.Equal(0x4444444444UL, child.UniqueID);
+        }
     }
 }

@@ -33,7 +33,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         static DeviceStandInSetup()
         {
             GettextHelper.SetCulture(new CultureInfo("en"));
-            Services[typeof(IDispatcherService)] = new Dispatcher();
+            Services[typeof(IDispatcherService)] = new InlineDispatcher();
             ServiceLocator.SetLocatorProvider(() => new Locator());
         }
 
@@ -48,7 +48,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Services[typeof(DataContextViewModel)] = DataContext = new DataContextViewModel(new SQLiteService(FrequencyBand));
             Services[typeof(IDialogService)] = Dialogs;
             DataContext.CreateSite();
-            Communication = new CommunicationService((IDispatcherService)Services[typeof(IDispatcherService)]);
+            Communication = new CommunicationService(Dispatcher);
         }
 
         public DataContextViewModel DataContext { get; }
@@ -56,6 +56,8 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         public TestDialogs Dialogs { get; } = new TestDialogs();
 
         public CommunicationService Communication { get; }
+
+        public IDispatcherService Dispatcher => (IDispatcherService)Services[typeof(IDispatcherService)];
 
         public FrequencyBand FrequencyBand => FrequencyBand.ISM_868_MHz;
 
@@ -108,7 +110,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => Services.Values.Where(serviceType.IsInstanceOfType);
         }
 
-        private class Dispatcher : IDispatcherService
+        private class InlineDispatcher : IDispatcherService
         {
             public Thread Thread => Thread.CurrentThread;
 
