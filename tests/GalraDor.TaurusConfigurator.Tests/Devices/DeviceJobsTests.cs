@@ -5,10 +5,12 @@ using System.Threading.Tasks;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.Models;
+using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices;
 using GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices;
+using Moq;
 using Xunit;
 
 namespace GalraDor.TaurusConfigurator.Tests.Devices
@@ -203,6 +205,28 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.Equal(string.Empty, context.ErrorMessage);
             Assert.True(context.HasProgrammedDevices);
             Assert.Equal(0x4444444444UL, child.UniqueID);
+        }
+    
+        [Fact]
+        public async Task NetworkDiscovery_CollectsTheLinkQualityAndProgramsTheTopology()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            var design = new Mock<IDesignViewModel>();
+            design.Setup(d => d.GetCoordinator(null)).Returns(setup.DataContext.GetCoordinator(system));
+            design.Setup(d => d.GetNetworkDevices(null)).Returns(setup.DataContext.GetNetworkDevices(system));
+            var context = new NetworkDiscoveryContext(design.Object, setup.Dispatcher);
+
+            var running = new NetworkDiscoveryTask(context, setup.GetChannel(context.Coordinator), setup).Execute();
+            Assert.True(SpinWait.SpinUntil(() => context.HasCollectedNetworkData || context.HasErrors, 60000));
+            context.UserActionCompleted.Set();
+            await running;
+
+            Assert.Equal(string.Empty, context.ErrorMessage);
+            Assert.True(context.HasProgrammedTopologyData);
+            Assert.True(context.LinkQualityMatrix[0, 1] > 0);
+            Assert.True(context.LinkQualityMatrix[1, 0] > 0);
+            Assert.False(system.NeedDiscovery);
         }
     }
 }
