@@ -189,15 +189,25 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         [Fact]
+        public async Task LinkChildDevice_LinksTheChildInLinkPosition()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var child = setup.AddChildOfTheCoordinator(await setup.AcquireSystem());
+
+            await new LinkChildDeviceTask(child, ChildDeviceLinkMode.SwitchOnCoordinator, setup.GetChannel(setup.DataContext.GetCoordinator(child.System)), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.Equal(0x4444444444UL, child.UniqueID);
+            Assert.Equal(new Version(1, 2, 3), child.Properties.FirmwareVersion);
+        }
+
+        [Fact]
         public async Task WakeUpLink_LinksTheChildInLinkPosition()
         {
             using var setup = new DeviceStandInSetup("coordinator.json");
             var system = await setup.AcquireSystem();
             var coordinator = setup.DataContext.GetCoordinator(system);
-            var child = setup.DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.DAI);
-            child.Properties.NetworkDeviceID = coordinator.NetworkDeviceID;
-            child.Properties.ExpanderNumber = 1;
-            child.Properties.DeviceNumber = 3;
+            var child = setup.AddChildOfTheCoordinator(system);
             var context = new ChildDevicesProgrammingContext(coordinator, new[] { child }, new[] { coordinator }, setup.Dispatcher);
 
             await new ChildDevicesWakeUpLinkTask(context, setup.GetChannel(coordinator), setup).Execute();

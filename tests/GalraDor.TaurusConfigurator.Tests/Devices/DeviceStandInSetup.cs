@@ -86,6 +86,19 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         /// <summary>
+        /// A new optical detector, device #3 of the coordinator, not linked yet.
+        /// </summary>
+        public ChildDeviceViewModel AddChildOfTheCoordinator(SystemViewModel system)
+        {
+            var coordinator = DataContext.GetCoordinator(system);
+            var child = DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.DAI);
+            child.Properties.NetworkDeviceID = coordinator.NetworkDeviceID;
+            child.Properties.ExpanderNumber = 1;
+            child.Properties.DeviceNumber = 3;
+            return child;
+        }
+
+        /// <summary>
         /// The channel to the device as the program opens it: the network device on USB, or
         /// through the USB dongle.
         /// </summary>
