@@ -4,15 +4,18 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using CommonServiceLocator;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Localization;
 using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Services.Communication;
 using GalraDor.TaurusConfigurator.Services.Communication.Channels;
+using GalraDor.TaurusConfigurator.Services.Tasks;
 
 namespace GalraDor.TaurusConfigurator.Tests.Devices
 {
@@ -30,7 +33,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         static DeviceStandInSetup()
         {
             GettextHelper.SetCulture(new CultureInfo("en"));
-            Services[typeof(IDispatcherService)] = new Dispatcher();
+            Services[typeof(IDispatcherService)] = new InlineDispatcher();
             ServiceLocator.SetLocatorProvider(() => new Locator());
         }
 
@@ -45,7 +48,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Services[typeof(DataContextViewModel)] = DataContext = new DataContextViewModel(new SQLiteService(FrequencyBand));
             Services[typeof(IDialogService)] = Dialogs;
             DataContext.CreateSite();
-            Communication = new CommunicationService((IDispatcherService)Services[typeof(IDispatcherService)]);
+            Communication = new CommunicationService(Dispatcher);
         }
 
         public DataContextViewModel DataContext { get; }
@@ -53,6 +56,8 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         public TestDialogs Dialogs { get; } = new TestDialogs();
 
         public CommunicationService Communication { get; }
+
+        public IDispatcherService Dispatcher => (IDispatcherService)Services[typeof(IDispatcherService)];
 
         public FrequencyBand FrequencyBand => FrequencyBand.ISM_868_MHz;
 
@@ -68,6 +73,29 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         {
             LogSystemID = systemID;
             LogFilePath = Path.Combine(_folder, "log.db");
+        }
+
+        /// <summary>
+        /// Acquires the system from the coordinator on USB, as the systems dialog does.
+        /// </summary>
+        public async Task<SystemViewModel> AcquireSystem(bool expectSystem = true)
+        {
+            var channelInfo = CommunicationDeviceHelper.TryGetUSBDeviceInfo_Coordinator(Communication.NetworkDeviceUSB);
+            await new AcquireSystemTask(Communication.GetChannel(new TargetEndpointInfo(channelInfo, new TargetEndpointSettings(FrequencyBand))), this).Execute();
+            return expectSystem ? DataContext.Systems.Single() : null;
+        }
+
+        /// <summary>
+        /// A new optical detector, device #3 of the coordinator, not linked yet.
+        /// </summary>
+        public ChildDeviceViewModel AddChildOfTheCoordinator(SystemViewModel system)
+        {
+            var coordinator = DataContext.GetCoordinator(system);
+            var child = DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.DAI);
+            child.Properties.NetworkDeviceID = coordinator.NetworkDeviceID;
+            child.Properties.ExpanderNumber = 1;
+            child.Properties.DeviceNumber = 3;
+            return child;
         }
 
         /// <summary>
@@ -95,7 +123,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => Services.Values.Where(serviceType.IsInstanceOfType);
         }
 
-        private class Dispatcher : IDispatcherService
+        private class InlineDispatcher : IDispatcherService
         {
             public Thread Thread => Thread.CurrentThread;
 
@@ -151,5 +179,57 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         public string ShowSavePDFDialog(string initialDirectory, string fileName) => null;
+    }
+
+    /// <summary>
+    /// The events and status monitor of the coordinator (the program's are WPF view models): it
+    /// keeps the events, and monitors every device of the project.
+    /// </summary>
+    public class MonitorViewModel : IStatusMonitorViewModel
+    {
+        private readonly DataContextViewModel _dataContext;
+
+        public MonitorViewModel(DataContextViewModel dataContext, SystemViewModel system)
+        {
+            _dataContext = dataContext;
+            System = system;
+            Device = Coordinator = dataContext.GetCoordinator(system);
+        }
+
+        public List<Event> Events { get; } = new List<Event>();
+
+        public SiteViewModel Site => System.Site;
+
+        public SystemViewModel System { get; }
+
+        public NetworkDeviceViewModel Device { get; }
+
+        public CoordinatorViewModel Coordinator { get; }
+
+        public bool IsConnectedToRedundantSlave { get; set; }
+
+        public int PreviousEventsCount => -1;
+
+        public bool AllDevicesProgrammed => true;
+
+        public void ClearEvents() => Events.Clear();
+
+        public void AddEvent(Event newEvent) => Events.Add(newEvent);
+
+        public void AddEvents(IEnumerable<Event> newEvents) => Events.AddRange(newEvents);
+
+        public IList<DeviceStatusMonitorItem> GetItems(bool local)
+        {
+            return _dataContext.GetNetworkDevices(System).Select(d => (DeviceStatusMonitorItem)new NetworkDeviceStatusMonitorItem(d, local))
+                .Concat(_dataContext.ChildDevices.Select(c => new ChildDeviceStatusMonitorItem(c, local))).ToList();
+        }
+
+        public void TryUpdateNetworkDeviceLinkQualityValues(NetworkDeviceViewModel networkDevice)
+        {
+        }
+
+        public void RestoreUnknownNetworkDeviceLinkQualityValues()
+        {
+        }
     }
 }
