@@ -1,7 +1,8 @@
 // Stand-in for the Taurus hardware attached to this PC. The setting TAURUS_STANDIN_DEVICES (an
 // environment variable) names the device files, separated by the path separator (';' on
 // Windows); nothing else attaches a device. The USB and Bluetooth stand-ins ask here which
-// devices they reach.
+// devices they reach: by USB those with a "Usb" serial number, by Bluetooth those with a
+// "Bluetooth" name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +41,11 @@ public static class AttachedDevices
     /// The line to the device with this USB serial number, or null.
     /// </summary>
     public static UsbLine OpenUsb(string serialNumber) => Networks().Select(n => n.OpenUsb(serialNumber)).FirstOrDefault(l => l != null);
+
+    /// <summary>
+    /// The devices in Bluetooth range.
+    /// </summary>
+    public static BluetoothLink[] BluetoothDevices() => Networks().SelectMany(n => n.BluetoothDevices).ToArray();
 }
 
 /// <summary>
@@ -51,11 +57,16 @@ internal class Network
     {
         Devices = file.NetworkDevices.Select(s => new NetworkDevice(s, this)).ToArray();
         Dongle = file.Dongle == null ? null : new Dongle(file.Dongle, this);
+        BluetoothDevices = Devices.Where(d => d.State.Bluetooth != null).Select(d => new BluetoothLink(d.State.Bluetooth, d.Execute, this))
+            .Concat(new[] { Dongle }.Where(d => d?.State.Bluetooth != null).Select(d => new BluetoothLink(d.State.Bluetooth, d.Execute, this, d.State.Identification)))
+            .ToArray();
     }
 
     public NetworkDevice[] Devices { get; }
 
     public Dongle Dongle { get; }
+
+    public BluetoothLink[] BluetoothDevices { get; }
 
     public NetworkDevice Find(int number) => Devices.FirstOrDefault(d => d.Number == number);
 

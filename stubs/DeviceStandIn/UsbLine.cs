@@ -120,16 +120,26 @@ public class UsbLine
 
         var frame = _written.Take(_written[1] + 3).ToArray();
         _written.RemoveRange(0, frame.Length);
+        if (frame[2] == (byte)Command.FieldCommands)
+            _received.AddRange(BinaryAnswer((byte)(frame[0] & 0xC0), new Answer((Code)UART_ACK)));
+        _received.AddRange(AnswerBinary(frame, _device));
+        return true;
+    }
+
+    /// <summary>
+    /// The answer to one binary request, with the request's packet id.
+    /// </summary>
+    internal static byte[] AnswerBinary(byte[] request, Func<byte, byte[], Answer> device)
+    {
+        var frame = (byte[])request.Clone();
         byte packetID = (byte)(frame[0] & 0xC0);
         frame[0] = REQUEST;
-
-        if (frame[2] == (byte)Command.FieldCommands)
-            _received.AddRange(BinaryAnswer(packetID, new Answer((Code)UART_ACK)));
-        var answer = frame.Aggregate((byte)0, (chk, b) => (byte)(chk ^ b)) != 0
-            ? new Answer(Code.InvalidChecksum)
-            : _device(frame[2], frame.Skip(3).Take(frame[1] - 1).ToArray());
-        _received.AddRange(BinaryAnswer(packetID, answer));
-        return true;
+        var answer = frame.Length < 4 || frame[1] != frame.Length - 3
+            ? new Answer(Code.InvalidFormat)
+            : frame.Aggregate((byte)0, (chk, b) => (byte)(chk ^ b)) != 0
+                ? new Answer(Code.InvalidChecksum)
+                : device(frame[2], frame.Skip(3).Take(frame[1] - 1).ToArray());
+        return BinaryAnswer(packetID, answer);
     }
 
     internal static byte[] BinaryAnswer(byte packetID, Answer answer)

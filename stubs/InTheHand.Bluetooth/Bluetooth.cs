@@ -1,7 +1,8 @@
 // Stand-in for InTheHand.Bluetooth (package InTheHand.BluetoothLE, not served here): the scan, the
 // device and its GATT server, services and characteristics, as the network-device Bluetooth
-// adapter calls them. The devices that the scan can find are those of DevicesInRange (none), so a
-// scan answers empty and a device is not found by id; opening then fails as the adapter expects.
+// adapter calls them. The devices that the scan can find are those of DevicesInRange: the network
+// devices that the device stand-in puts in Bluetooth range (none unless its setting names some).
+// Their GATT server relays to the device stand-in; any other device is not found by id.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,13 +11,13 @@ using System.Threading.Tasks;
 namespace InTheHand.Bluetooth;
 
 /// <summary>
-/// The devices that this stand-in's radio reaches: none, as with no device switched on nearby.
+/// The devices that this stand-in's radio reaches.
 /// </summary>
 internal static class DevicesInRange
 {
     internal static BluetoothDevice[] All()
     {
-        return new BluetoothDevice[0];
+        return DeviceStandIn.AttachedDevices.BluetoothDevices().Where(d => !d.IsDongle).Select(d => new BluetoothDevice(d.Name, d.Name, d)).ToArray();
     }
 }
 
@@ -73,12 +74,15 @@ public sealed class RequestDeviceOptions
 
 public sealed class BluetoothDevice
 {
-    internal BluetoothDevice(string id, string name)
+    internal BluetoothDevice(string id, string name, DeviceStandIn.BluetoothLink link)
     {
         Id = id;
         Name = name;
+        Link = link;
         Gatt = new RemoteGattServer(this);
     }
+
+    internal DeviceStandIn.BluetoothLink Link { get; }
 
     public string Id { get; }
 
@@ -108,17 +112,15 @@ public sealed class RemoteGattServer
 
     public bool IsConnected { get; private set; }
 
-    /// <summary>
-    /// The stand-in holds no GATT server for a device, so connecting fails.
-    /// </summary>
     public Task ConnectAsync()
     {
-        return Task.FromException(new InvalidOperationException("The device " + _device.Id + " cannot be reached."));
+        IsConnected = true;
+        return Task.CompletedTask;
     }
 
     public Task<GattService> GetPrimaryServiceAsync(BluetoothUuid service)
     {
-        return Task.FromResult<GattService>(null);
+        return Task.FromResult(IsConnected ? new GattService(_device.Link) : null);
     }
 
     public void Disconnect()
@@ -129,13 +131,16 @@ public sealed class RemoteGattServer
 
 public sealed class GattService
 {
-    internal GattService()
+    private readonly DeviceStandIn.BluetoothLink _link;
+
+    internal GattService(DeviceStandIn.BluetoothLink link)
     {
+        _link = link;
     }
 
     public Task<GattCharacteristic> GetCharacteristicAsync(BluetoothUuid characteristic)
     {
-        return Task.FromResult<GattCharacteristic>(null);
+        return Task.FromResult(new GattCharacteristic(_link, Guid.Parse(characteristic.ToString())));
     }
 }
 
@@ -151,17 +156,38 @@ public sealed class GattCharacteristicValueChangedEventArgs : EventArgs
 
 public sealed class GattCharacteristic
 {
-    internal GattCharacteristic()
+    private readonly DeviceStandIn.BluetoothLink _link;
+    private readonly Guid _uuid;
+
+    internal GattCharacteristic(DeviceStandIn.BluetoothLink link, Guid uuid)
     {
+        _link = link;
+        _uuid = uuid;
     }
 
     public event EventHandler<GattCharacteristicValueChangedEventArgs> CharacteristicValueChanged;
 
-    public Task WriteValueWithResponseAsync(byte[] value) => Unreachable();
+    public Task WriteValueWithResponseAsync(byte[] value)
+    {
+        _link.Write(_uuid, value);
+        return Task.CompletedTask;
+    }
 
-    public Task StartNotificationsAsync() => Unreachable();
+    public Task StartNotificationsAsync()
+    {
+        _link.Notified += Notified;
+        return Task.CompletedTask;
+    }
 
-    public Task StopNotificationsAsync() => Task.CompletedTask;
+    public Task StopNotificationsAsync()
+    {
+        _link.Notified -= Notified;
+        return Task.CompletedTask;
+    }
 
-    private static Task Unreachable() => Task.FromException(new InvalidOperationException("No device is reached."));
+    private void Notified(Guid characteristic, byte[] value)
+    {
+        if (characteristic == _uuid)
+            CharacteristicValueChanged?.Invoke(this, new GattCharacteristicValueChangedEventArgs(value));
+    }
 }

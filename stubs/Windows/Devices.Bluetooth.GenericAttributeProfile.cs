@@ -1,6 +1,6 @@
 // Stand-in for the Windows Runtime API (Windows.winmd, not served here): the GATT services and
 // characteristics of Windows.Devices.Bluetooth.GenericAttributeProfile, as the dongle adapter calls
-// them. No device is reached here, so every exchange answers Unreachable.
+// them. They relay the reads, writes and notifications to the device stand-in.
 using System;
 using System.Collections.Generic;
 using Windows.Devices.Bluetooth;
@@ -79,16 +79,19 @@ public sealed class GattValueChangedEventArgs
 
 public sealed class GattDeviceService : IDisposable
 {
-    internal GattDeviceService(Guid uuid)
+    private readonly DeviceStandIn.BluetoothLink _link;
+
+    internal GattDeviceService(Guid uuid, DeviceStandIn.BluetoothLink link)
     {
         Uuid = uuid;
+        _link = link;
     }
 
     public Guid Uuid { get; }
 
     public IAsyncOperation<GattCharacteristicsResult> GetCharacteristicsForUuidAsync(Guid characteristicUuid, BluetoothCacheMode cacheMode)
     {
-        return AsyncOperation.FromResult(new GattCharacteristicsResult(GattCommunicationStatus.Unreachable, new GattCharacteristic[0]));
+        return AsyncOperation.FromResult(new GattCharacteristicsResult(GattCommunicationStatus.Success, new[] { new GattCharacteristic(characteristicUuid, _link) }));
     }
 
     public void Dispose()
@@ -98,9 +101,12 @@ public sealed class GattDeviceService : IDisposable
 
 public sealed class GattCharacteristic
 {
-    internal GattCharacteristic(Guid uuid)
+    private readonly DeviceStandIn.BluetoothLink _link;
+
+    internal GattCharacteristic(Guid uuid, DeviceStandIn.BluetoothLink link)
     {
         Uuid = uuid;
+        _link = link;
     }
 
     public Guid Uuid { get; }
@@ -109,16 +115,26 @@ public sealed class GattCharacteristic
 
     public IAsyncOperation<GattReadResult> ReadValueAsync(BluetoothCacheMode cacheMode)
     {
-        return AsyncOperation.FromResult(new GattReadResult(GattCommunicationStatus.Unreachable, null));
+        return AsyncOperation.FromResult(new GattReadResult(GattCommunicationStatus.Success, new ByteBuffer(_link.Read(Uuid))));
     }
 
     public IAsyncOperation<GattCommunicationStatus> WriteValueAsync(IBuffer value, GattWriteOption writeOption)
     {
-        return AsyncOperation.FromResult(GattCommunicationStatus.Unreachable);
+        _link.Write(Uuid, ((ByteBuffer)value).Bytes);
+        return AsyncOperation.FromResult(GattCommunicationStatus.Success);
     }
 
     public IAsyncOperation<GattCommunicationStatus> WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue clientCharacteristicConfigurationDescriptorValue)
     {
-        return AsyncOperation.FromResult(GattCommunicationStatus.Unreachable);
+        _link.Notified -= Notified;
+        if (clientCharacteristicConfigurationDescriptorValue == GattClientCharacteristicConfigurationDescriptorValue.Notify)
+            _link.Notified += Notified;
+        return AsyncOperation.FromResult(GattCommunicationStatus.Success);
+    }
+
+    private void Notified(Guid characteristic, byte[] value)
+    {
+        if (characteristic == Uuid)
+            ValueChanged?.Invoke(this, new GattValueChangedEventArgs(new ByteBuffer(value)));
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Windows Runtime API (Windows.winmd, not served here): the Bluetooth adapter and
 // the Bluetooth LE device of Windows.Devices.Bluetooth, as the adapters call them. The default
 // adapter is present, supports Bluetooth LE and its radio is on; the devices it reaches are those
-// of DevicesInRange (none), so a device is found by neither id nor address.
+// of DevicesInRange, whose GATT services relay to the device stand-in.
 using System;
 using System.Linq;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
@@ -44,11 +44,14 @@ public sealed class BluetoothAdapter
 
 public sealed class BluetoothLEDevice : IDisposable
 {
-    internal BluetoothLEDevice(string deviceId, string name, ulong bluetoothAddress)
+    private readonly DeviceStandIn.BluetoothLink _link;
+
+    internal BluetoothLEDevice(string deviceId, string name, ulong bluetoothAddress, DeviceStandIn.BluetoothLink link)
     {
         DeviceId = deviceId;
         Name = name;
         BluetoothAddress = bluetoothAddress;
+        _link = link;
     }
 
     public string DeviceId { get; }
@@ -77,12 +80,9 @@ public sealed class BluetoothLEDevice : IDisposable
         return AsyncOperation.FromResult(DevicesInRange.All().FirstOrDefault(d => d.BluetoothAddress == bluetoothAddress));
     }
 
-    /// <summary>
-    /// The stand-in holds no GATT server for a device, so the device cannot be reached.
-    /// </summary>
     public IAsyncOperation<GattDeviceServicesResult> GetGattServicesForUuidAsync(Guid serviceUuid, BluetoothCacheMode cacheMode)
     {
-        return AsyncOperation.FromResult(new GattDeviceServicesResult(GattCommunicationStatus.Unreachable, new GattDeviceService[0]));
+        return AsyncOperation.FromResult(new GattDeviceServicesResult(GattCommunicationStatus.Success, new[] { new GattDeviceService(serviceUuid, _link) }));
     }
 
     public void Dispose()

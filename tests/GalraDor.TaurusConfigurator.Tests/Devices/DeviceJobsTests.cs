@@ -68,12 +68,12 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         [Fact]
-        public async Task DownloadEvents_ListsTheLog()
+        public async Task DownloadEvents_ByBluetooth_ListsTheLog()
         {
             using var setup = new DeviceStandInSetup("coordinator.json");
             var monitor = new MonitorViewModel(setup.DataContext, await setup.AcquireSystem());
 
-            await new DownloadEventsTask(monitor, setup.GetChannel(monitor.Device), setup).Execute();
+            await new DownloadEventsTask(monitor, setup.GetChannel(monitor.Device, bluetooth: true), setup).Execute();
 
             Assert.Empty(setup.Dialogs.Shown);
             Assert.Equal(new[] { EventType.ChildDeviceAlarm, EventType.ChildDeviceFault, EventType.ExpanderFault }.ToList(), monitor.Events.Select(e => e.EventType).ToList());
@@ -116,14 +116,14 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         [Fact]
-        public async Task UpdateChildDeviceProperties_SendsThemToTheChild()
+        public async Task UpdateChildDeviceProperties_ThroughTheBluetoothDongle_SendsThemToTheChild()
         {
             using var setup = new DeviceStandInSetup("coordinator.json");
             await setup.AcquireSystem();
             var child = setup.DataContext.ChildDevices.Single(c => c.UniqueID == 0x3333333333UL);
             child.Properties.NeedUpdate = true;
 
-            await new UpdateChildDevicePropertiesTask(child, setup.GetChannel(setup.DataContext.GetCoordinator(child.System)), setup).Execute();
+            await new UpdateChildDevicePropertiesTask(child, setup.GetChannel(setup.DataContext.GetCoordinator(child.System), throughDongle: true, bluetooth: true), setup).Execute();
 
             Assert.Empty(setup.Dialogs.Shown);
             Assert.False(child.Properties.NeedUpdate);

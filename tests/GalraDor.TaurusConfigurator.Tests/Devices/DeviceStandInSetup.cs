@@ -99,14 +99,18 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
 
         /// <summary>
-        /// The channel to the device as the program opens it: the network device on USB, or
-        /// through the USB dongle.
+        /// The channel to the device as the program opens it: the network device itself or through
+        /// the dongle, on USB or by Bluetooth.
         /// </summary>
-        public Channel GetChannel(NetworkDeviceViewModel device, bool throughDongle = false)
+        public Channel GetChannel(NetworkDeviceViewModel device, bool throughDongle = false, bool bluetooth = false)
         {
-            var channelInfo = throughDongle
-                ? Communication.DongleUSB.GetAvailableChannels().Single()
-                : CommunicationDeviceHelper.TryGetUSBDeviceInfo_NetworkDevice(Communication.NetworkDeviceUSB, device.ExpanderNumber.Value);
+            var channelInfo = bluetooth
+                ? throughDongle
+                    ? Communication.DongleBLE.GetAvailableChannels().Single()
+                    : CommunicationDeviceHelper.TryGetBLEDeviceInfo_Coordinator(Communication.NetworkDeviceBLE, device.UniqueID)
+                : throughDongle
+                    ? Communication.DongleUSB.GetAvailableChannels().Single()
+                    : CommunicationDeviceHelper.TryGetUSBDeviceInfo_NetworkDevice(Communication.NetworkDeviceUSB, device.ExpanderNumber.Value);
             return Communication.GetChannel(CommunicationDeviceHelper.GetTargetEndpointInfo(channelInfo, FrequencyBand, device.System.Model, device.Model));
         }
 
