@@ -158,6 +158,8 @@ internal partial class NetworkDevice
                 PushEvent(data);
                 return Ok();
             case Command.SendToOneChild:
+                if (data[0] < 1 || data[0] > 16 || data[1] < 1 || data[1] > 32)
+                    return new Answer(Code.InvalidData);
                 // A child that no table holds cannot be reached: DeviceCommandFailed, DeviceUnreachable.
                 return IsEmpty(Row(ChildIndexTable(data[0]), data[1] - 1)) ? new Answer(Code.DeviceCommandFailed, new byte[] { 0 }) : Ok();
             case Command.EnterMaintenanceMode:
