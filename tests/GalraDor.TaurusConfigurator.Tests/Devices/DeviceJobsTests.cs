@@ -17,9 +17,9 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
 {
     /// <summary>
     /// Each job's task, as the program creates it, run against the device stand-in's coordinator
-    /// (Devices/coordinator.json: a redundant coordinator on USB, expander #2 by radio, three child
-    /// devices, one more child in link position, a USB dongle). The project is first acquired
-    /// from the coordinator, as the user does.
+    /// (Devices/coordinator.json: a redundant coordinator on USB and Bluetooth, expander #2 by
+    /// radio, three child devices, one more child in link position, a dongle on USB and
+    /// Bluetooth). The project is first acquired from the coordinator, as the user does.
     /// </summary>
     public class DeviceJobsTests
     {

@@ -118,6 +118,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
             Environment.SetEnvironmentVariable(DeviceStandIn.AttachedDevices.SETTING, null);
+            Directory.Delete(_folder, true);
         }
 
         private class Locator : ServiceLocatorImplBase
