@@ -363,7 +363,9 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             StartAndTimestamp(nameof(Execute), taskWatch);
             await Task.Run(() =>
             {
-                Thread.CurrentThread.Name = GettextHelper.Catalog.GetString("BackgroundTask: {0}", Title);
+                // A pool thread keeps the name an earlier task gave it, and a name can be set once.
+                if (Thread.CurrentThread.Name == null)
+                    Thread.CurrentThread.Name = GettextHelper.Catalog.GetString("BackgroundTask: {0}", Title);
                 Boolean abort = false;
                 var idc = CommunicationChannel as IndirectChannel;
                 try
