@@ -6,6 +6,7 @@ using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
+using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices;
@@ -19,7 +20,8 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
     /// Each job's task, as the program creates it, run against the device stand-in's coordinator
     /// (Devices/coordinator.json: a redundant coordinator on USB and Bluetooth, expander #2 by
     /// radio, three child devices, one more child in link position, a dongle on USB and
-    /// Bluetooth). The project is first acquired from the coordinator, as the user does.
+    /// Bluetooth; the maintenance tasks: Devices/maintenance.json, a ZenneNo coordinator with one
+    /// child). The project is first acquired from the coordinator, as the user does.
     /// </summary>
     public class DeviceJobsTests
     {
@@ -237,6 +239,21 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.True(context.LinkQualityMatrix[0, 1] > 0);
             Assert.True(context.LinkQualityMatrix[1, 0] > 0);
             Assert.False(system.NeedDiscovery);
+        }
+
+        [Fact]
+        public async Task EnterAndLeaveMaintenanceMode_OfABridgeMCUCoordinator_SwitchesTheFlag()
+        {
+            using var setup = new DeviceStandInSetup("maintenance.json");
+            var coordinator = setup.DataContext.GetCoordinator(await setup.AcquireSystem());
+            var properties = (BridgeMCUCoordinatorPropertiesViewModel)coordinator.Properties;
+
+            await new EnterMaintenanceModeTask(coordinator, setup.GetChannel(coordinator), setup).Execute();
+            Assert.True(properties.MaintenanceModeActive);
+            await new LeaveMaintenanceModeTask(coordinator, setup.GetChannel(coordinator), setup).Execute();
+
+            Assert.Empty(setup.Dialogs.Shown);
+            Assert.False(properties.MaintenanceModeActive);
         }
     }
 }
