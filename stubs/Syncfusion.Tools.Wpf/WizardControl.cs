@@ -1,8 +1,9 @@
 // Stand-in for Syncfusion.Tools.Wpf (not served here): the wizard of the build, import, export,
-// report and FCP windows. A plain WPF ContentControl that shows its selected page above a row of
-// Back, Next, Finish and Cancel buttons (Finish and Cancel raise their events, then close the
-// window). MoveNext goes to the page's NextPage, or else the following page, after the
-// page's Selecting and the wizard's SelectedPageChanging handlers have let it.
+// report and FCP windows. A plain WPF ContentControl that shows its selected page, under the
+// page's title and description, above a row of Back, Next, Finish and Cancel buttons (Finish and
+// Cancel raise their events, then close the window). MoveNext goes to the page's NextPage, or
+// else the following page, after the page's Selecting and the wizard's SelectedPageChanging
+// handlers have let it.
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -116,6 +117,14 @@ public class WizardControl : ContentControl
         var panel = new DockPanel();
         DockPanel.SetDock(_buttons, Dock.Bottom);
         panel.Children.Add(_buttons);
+        foreach (string header in new[] { "Title", "Description" })
+        {
+            var text = new TextBlock { TextWrapping = TextWrapping.Wrap, Margin = new Thickness(4) };
+            text.SetBinding(TextBlock.TextProperty, new Binding("SelectedWizardPage." + header) { Source = this });
+            DockPanel.SetDock(text, Dock.Top);
+            panel.Children.Add(text);
+        }
+
         panel.Children.Add(_page);
         Content = panel;
     }
