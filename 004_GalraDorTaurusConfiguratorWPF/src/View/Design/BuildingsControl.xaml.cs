@@ -23,13 +23,18 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         }
 
         /// <summary>
-        /// The two toolbar buttons get tooltips for adding and removing buildings. This must run
-        /// after InitializeComponent, which creates the named buttons.
+        /// The two toolbar buttons get tooltips for adding and removing buildings, the label and
+        /// the apply, OK and cancel buttons their text. This must run after InitializeComponent,
+        /// which creates the named elements.
         /// </summary>
         protected override void ApplyLocalization()
         {
             addFloorButton.ToolTip = Catalog.GetString("Add building");
             removeFloorButton.ToolTip = Catalog.GetString("Remove building");
+            descriptionTB.Text = Catalog.GetString("Description:");
+            applyButton.Content = Catalog.GetString("Apply");
+            okButton.Content = Catalog.GetString("OK");
+            cancelButton.Content = Catalog.GetString("Cancel");
         }
     }
 }
