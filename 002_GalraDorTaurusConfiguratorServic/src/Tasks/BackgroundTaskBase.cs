@@ -317,7 +317,9 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
         {
             // Only identifiers listed for this OEM variant and release type are accepted. Internal
             // builds add the found subtype to the message.
-            var l_availableTypes = DeviceIdentifierHelper.GetAvailableNetworkDeviceIdentifiers(OEMVariant.DAI, _internalRelease);
+            // The unrestricted list passes the BridgeMCU coordinators that the maintenance tasks
+            // are written for, as well as the other coordinators.
+            var l_availableTypes = DeviceIdentifierHelper.GetAvailableNetworkDeviceIdentifiers(OEMVariant.Unrestricted, _internalRelease);
             if (!l_availableTypes.Contains(identifier))
             {
                 var message = GettextHelper.Catalog.GetString("Invalid network device");

@@ -31,11 +31,7 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
         None = Unrestricted,
         Generic = Unrestricted,
         NoAuth = Unrestricted,
-        // The tasks' network-device check: it must pass the BridgeMCU coordinators that the
-        // maintenance tasks are written for, as well as the other coordinators.
-        DAI = Unrestricted,
         Taurus = TauREX,
-        GALRADOR = TauREX,
         SYG = TauREX,
         sygNEX = TauREX,
         ZALLEFEN = TauREX,

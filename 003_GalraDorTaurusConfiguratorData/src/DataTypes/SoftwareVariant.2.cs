@@ -15,7 +15,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
 
 		// Other names of the same values, as the callers write them.
 		Default = Customer,
-		Taurex = Customer,
 		Independent = Customer
 	}
 }

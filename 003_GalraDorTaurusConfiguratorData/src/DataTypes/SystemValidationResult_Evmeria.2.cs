@@ -21,7 +21,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
 
 		// Other names of the same values, as the callers write them.
 		Succeeded = Success,
-		Validated = Success,
 		NoDiscovery = NeedDiscovery,
 		NetworkNeedProgramming = NeedProgramming_NetworkDevice,
 		DeviceNeedLinking = NeedLink_ChildDevice,

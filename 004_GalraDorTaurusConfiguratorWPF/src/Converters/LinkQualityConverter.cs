@@ -76,10 +76,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
         {
             SolidColorBrush brush = linkQuality switch
             {
-                LinkQuality.VeryBad => _redBrush,
-                LinkQuality.Bad => _yellowBrush,
+                LinkQuality.Worst => _redBrush,
+                LinkQuality.Low => _yellowBrush,
                 LinkQuality.Good => UseAlternativeColors ? _lightBlueBrush : _lightGreenBrush,
-                LinkQuality.VeryGood => UseAlternativeColors ? _blueBrush : _greenBrush,
+                LinkQuality.Excellent => UseAlternativeColors ? _blueBrush : _greenBrush,
                 LinkQuality.Unknown => _greyBrush,
                 _ => _transparentBrush
             };
@@ -94,10 +94,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
             // outside the enum give an empty label.
             string text = linkQuality switch
             {
-                LinkQuality.VeryGood => "4",
+                LinkQuality.Excellent => "4",
                 LinkQuality.Good => "3",
-                LinkQuality.Bad => "2",
-                LinkQuality.VeryBad => "1",
+                LinkQuality.Low => "2",
+                LinkQuality.Worst => "1",
                 LinkQuality.Unknown => "?",
                 _ => string.Empty
             };

@@ -91,7 +91,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         public ChildDeviceViewModel AddChildOfTheCoordinator(SystemViewModel system)
         {
             var coordinator = DataContext.GetCoordinator(system);
-            var child = DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.DAI);
+            var child = DataContext.CreateChildDevice(system, DeviceIdentifier.FireDetector_Optical, ApplicationDataHelper.OEM_VARIANT);
             child.Properties.NetworkDeviceID = coordinator.NetworkDeviceID;
             child.Properties.ExpanderNumber = 1;
             child.Properties.DeviceNumber = 3;

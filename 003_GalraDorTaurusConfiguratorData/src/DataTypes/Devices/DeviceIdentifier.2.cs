@@ -201,7 +201,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         Dongle = SystemDevice_Dongle,
         DongleUSB = SystemDevice_Dongle,
         DongleBLE = SystemDevice_Dongle,
-        UsbAdapterHi_Single = SystemDevice_Dongle,
         bLE_TERMINAL = SystemDevice_Dongle,
         VegaTranslator = NetworkDevice_VegaTranslator,
         VegaEvacuationHub = NetworkDevice_EvacuationHub_Vega,

@@ -152,8 +152,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         Key = 0x05,
 
         Callpoint = Default,
-        CP_INT = Default,
-        CP_EXT = Weatherproof
     }
 
     /// <summary>
@@ -491,7 +489,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         // Other names of the same values, as the callers write them.
         Out_24V = Out24V,
         Out_220V = Out220V,
-        DOOR = DoorHolder
     }
 
     /// <summary>

@@ -39,8 +39,6 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         ConfigUniqueIDSys = ToBeUpdatedWithSN,
         NeedUpdate = ToBeUpdatedWithSN,
         NeedProgramming = ToBeUpdatedWithSN,
-        NotConsistent = ToBeUpdatedWithSN,
-        Marked_for_Programming = ToBeUpdatedWithSN,
         ChildToBeAttached = ToBeAssociatedWithoutSN,
         ToBeAlignedRedundancy = ToBeRedundancyAligned
     }

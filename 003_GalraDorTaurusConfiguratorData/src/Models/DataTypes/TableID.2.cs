@@ -72,34 +72,22 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         ChildDeviceIndexTable_16 = 20,
         ChildDeviceDetailsTable_16 = 36,
 
-        /// <summary>
-        /// One more than the highest ID (37), so it can size arrays indexed by ID, with slot 0 for
-        /// None.
-        /// </summary>
         // Other names of the same tables, as the callers write them.
         System = SystemTable,
         SystemID = SystemTable,
         SystemInformation = SystemTable,
-        TBL_BASE_SYSTEM = SystemTable,
         DevicesIndex_Table = NetworkDeviceIndexTable,
         NetworkIndexTableID = NetworkDeviceIndexTable,
-        TBL_DEVICE_INDEX = NetworkDeviceIndexTable,
-        NetworkDevice_Table1 = NetworkDeviceIndexTable,
         Devices_Operational = NetworkDeviceIndexTable,
         C_CNFG_NETW_DEV = NetworkDeviceIndexTable,
-        PanelNetworkDevices = NetworkDeviceIndexTable,
         IT_20CC = NetworkDeviceIndexTable,
         DevicesDetails_Table = NetworkDeviceDetailsTable,
         NetworkDetailsTableID = NetworkDeviceDetailsTable,
-        TBL_DEVICE_DETAILS = NetworkDeviceDetailsTable,
-        NetworkDevice_Table2 = NetworkDeviceDetailsTable,
         SystemStatus_Network = NetworkDeviceDetailsTable,
         C_CNFG_NETW_DEV_PROPS = NetworkDeviceDetailsTable,
-        ComponentNetworkDevices = NetworkDeviceDetailsTable,
         IT_21CC = NetworkDeviceDetailsTable,
         VirtualAddresses_Table = VirtualAddressTable,
         SystemVirtualAddressMapTable = VirtualAddressTable,
-        TBL_SYS_NWDATA_LIST = VirtualAddressTable,
         ChildDevicesIndex_Table = ChildDeviceIndexTable_01,
         ChildIndexTableID = ChildDeviceIndexTable_01,
         ParameterIndexChildDevice = ChildDeviceIndexTable_01,
@@ -107,6 +95,10 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
         ChildDetailsTableID = ChildDeviceDetailsTable_01,
         ParameterDetailsChildDevice = ChildDeviceDetailsTable_01,
 
+        /// <summary>
+        /// One more than the highest ID (37), so it can size arrays indexed by ID, with slot 0 for
+        /// None.
+        /// </summary>
         _Count = 38
     }
 }

@@ -9,18 +9,6 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
         Low = 1,
         Good = 2,
         Excellent = 3,
-        Unknown = 0xFF,
-
-        // Other names of the same values, as the callers write them.
-        WORST = Worst,
-        VeryBad = Worst,
-        LOW = Low,
-        Bad = Low,
-        GOOD = Good,
-        EXCELLENT = Excellent,
-        VeryGood = Excellent,
-        AllAvailable = Excellent,
-        UNKNOWN = Unknown,
-        QualityUnknown = Unknown
+        Unknown = 0xFF
     }
 }

@@ -28,7 +28,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
             LinkType = linkType;
             // Every new link starts as AllAvailable; only derived classes can change it
             // afterwards.
-            LinkQuality = LinkQuality.AllAvailable;
+            LinkQuality = LinkQuality.Excellent;
         }
     }
 }

@@ -28,7 +28,6 @@ public enum FrequencyBand : byte
     // Other names of the 868 MHz band, as the callers write them.
     MHz868 = ISM_868_MHz,
     Band868MHz = ISM_868_MHz,
-    FB_868MHz = ISM_868_MHz,
     Europe = ISM_868_MHz,
     L1 = ISM_868_MHz
 }

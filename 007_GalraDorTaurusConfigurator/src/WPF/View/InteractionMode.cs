@@ -6,12 +6,5 @@ namespace GalraDor.TaurusConfigurator.WPF.View;
 public enum InteractionMode
 {
     Laptop = 0,
-    Tablet = 1,
-
-    // Other names of the same values, as the callers write them.
-    Basic = Laptop,
-    Normal = Laptop,
-    PointerAndKeyboard = Laptop,
-    PointedAccess = Tablet,
-    Visual = Tablet
+    Tablet = 1
 }

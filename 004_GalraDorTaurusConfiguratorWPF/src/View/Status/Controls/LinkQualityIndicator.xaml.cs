@@ -15,7 +15,7 @@ public partial class LinkQualityIndicator
     /// styles set in the XAML.
     /// </summary>
     public static readonly DependencyProperty LinkQualityProperty = DependencyProperty.Register(
-        nameof(LinkQuality), typeof(LinkQuality), typeof(LinkQualityIndicator), new FrameworkPropertyMetadata(LinkQuality.UNKNOWN, OnLinkQualityPropertyChanged));
+        nameof(LinkQuality), typeof(LinkQuality), typeof(LinkQualityIndicator), new FrameworkPropertyMetadata(LinkQuality.Unknown, OnLinkQualityPropertyChanged));
 
     public LinkQuality LinkQuality
     {
@@ -31,7 +31,7 @@ public partial class LinkQualityIndicator
         // Any value outside these five cases leaves the bars as they were.
         switch (state)
         {
-            case LinkQuality.EXCELLENT:
+            case LinkQuality.Excellent:
                 // Only the GOOD and EXCELLENT styles have "_alt" keys, so LOW and WORST never take
                 // the suffix. The colour setting is read only when the quality changes.
                 string excellentStyleExtension = q.UseAlternativeColors ? "_alt" : string.Empty;
@@ -41,7 +41,7 @@ public partial class LinkQualityIndicator
                 q.goodRectangle.Style = excellentStyle;
                 q.excellentRectangle.Style = excellentStyle;
                 break;
-            case LinkQuality.GOOD:
+            case LinkQuality.Good:
                 string goodStyleExtension = q.UseAlternativeColors ? "_alt" : string.Empty;
                 var goodStyle = (Style)q.Resources["goodRectangleStyle" + goodStyleExtension];
                 var goodThirdStyle = (Style)q.Resources["unknownRectangleStyle"];
@@ -50,7 +50,7 @@ public partial class LinkQualityIndicator
                 q.goodRectangle.Style = goodStyle;
                 q.excellentRectangle.Style = goodThirdStyle;
                 break;
-            case LinkQuality.LOW:
+            case LinkQuality.Low:
                 var lowStyle = (Style)q.Resources["lowRectangleStyle"];
                 var lowThirdStyle = (Style)q.Resources["unknownRectangleStyle"];
                 q.worstRectangle.Style = lowStyle;
@@ -58,7 +58,7 @@ public partial class LinkQualityIndicator
                 q.goodRectangle.Style = lowThirdStyle;
                 q.excellentRectangle.Style = lowThirdStyle;
                 break;
-            case LinkQuality.WORST:
+            case LinkQuality.Worst:
                 var worstStyle = (Style)q.Resources["worstRectangleStyle"];
                 var worstThirdStyle = (Style)q.Resources["unknownRectangleStyle"];
                 q.worstRectangle.Style = worstStyle;
@@ -66,7 +66,7 @@ public partial class LinkQualityIndicator
                 q.goodRectangle.Style = worstThirdStyle;
                 q.excellentRectangle.Style = worstThirdStyle;
                 break;
-            case LinkQuality.UNKNOWN:
+            case LinkQuality.Unknown:
                 var unknownStyle = (Style)q.Resources["unknownRectangleStyle"];
                 q.worstRectangle.Style = unknownStyle;
                 q.lowRectangle.Style = unknownStyle;
