@@ -122,7 +122,8 @@ public static class OSVersion
             return null;
         }
 
-        using (RegistryKey key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
+        using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+        using (RegistryKey key = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
         {
             return new MajorVersion10Info((key?.GetValue("DisplayVersion") ?? key?.GetValue("ReleaseId")) as string);
         }

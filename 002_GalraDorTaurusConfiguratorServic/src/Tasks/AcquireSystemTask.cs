@@ -114,7 +114,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             CommunicationChannel.StartProcedure_ReadSlaveTranslator();
 
             // The cast holds only because the procedure just started is ReadSlaveTranslator; any
-            // result other than Completed, including a cancelled or failed read, throws before
+            // result other than Success, including a cancelled or failed read, throws before
             // local data is touched.
             var stateData = (ProcedureStateData_ReadSlaveTranslator)CommunicationChannel.WaitUntilProcedureStep(
                 ProcedureID.ReadSlaveTranslator, CancellationToken);
@@ -128,8 +128,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 // The slave's virtual address is stored on the master coordinator as its
                 // OtherVirtualAddress.
                 coordinator.Properties.OtherVirtualAddress = stateData.InternalStateData.VirtualAddress;
-                // The update is forced and overrides undo because this value comes from the panel,
-                // not from a user edit.
+                // This value comes from the panel, not from a user edit.
                 _dataContext.UpdateNetworkDevice(coordinator, notifyCollections: true);
             });
 
