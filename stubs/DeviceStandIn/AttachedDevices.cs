@@ -23,7 +23,7 @@ public static class AttachedDevices
     private static List<Network> Networks()
     {
         var setting = Environment.GetEnvironmentVariable(SETTING) ?? string.Empty;
-        var paths = setting.Split(new[] { Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries).Select(Path.GetFullPath);
+        var paths = setting.Split(new[] { Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries).Select(Path.GetFullPath).ToList();
         lock (_loaded)
         {
             foreach (var path in paths.Where(p => !_loaded.ContainsKey(p)))

@@ -3,6 +3,7 @@
 // addresses is not in the tables or the network, else the state's ProcedureResults entry (0 if
 // none). Network discovery and remote operation then wait for the PC's steps.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace DeviceStandIn;
@@ -190,7 +191,7 @@ internal partial class NetworkDevice
         if (result == 0 && procedureID == READ_SLAVE_TRANSLATOR)
             State.Procedure.Data = BitConverter.GetBytes(slave.VirtualAddress).Concat(new byte[6]).ToArray();
         if (result == 0 && procedureID == UPDATE_SLAVE_TRANSLATOR)
-            slave.Tables = ConfigurationTables.ToDictionary(t => t, t => Rows(State.Tables, t).ToDictionary(r => r.Key, r => r.Value));
+            slave.Tables = ConfigurationTables.ToDictionary(t => t, t => new Dictionary<int, byte[]>(Rows(State.Tables, t)));
         return result;
     }
 

@@ -212,13 +212,13 @@ internal partial class NetworkDevice
                 Rows(State.Tables, table)[row] = rowData;
                 return Ok();
             case Command.LoadTempTable:
-                _tempTables[table] = Rows(State.Tables, table).ToDictionary(r => r.Key, r => r.Value);
+                _tempTables[table] = new Dictionary<int, byte[]>(Rows(State.Tables, table));
                 return Ok();
             case Command.ClearTempTable:
                 _tempTables[table] = new Dictionary<int, byte[]>();
                 return Ok();
             case Command.StoreTempTable:
-                State.Tables[table] = _tempTables[table].ToDictionary(r => r.Key, r => r.Value);
+                State.Tables[table] = new Dictionary<int, byte[]>(_tempTables[table]);
                 return Ok();
             case Command.ReadTempTableRow:
                 return Ok(_tempTables[table].TryGetValue(row, out var tempRow) ? tempRow : Empty(RowLength(table), 0xFF));

@@ -87,7 +87,7 @@ public class UsbLine
             var bytes = Enumerable.Range(0, (text.Length - 1) / 2).Select(i => Convert.ToByte(text.Substring(1 + 2 * i, 2), 16)).ToArray();
             answer = text[0] != REQUEST || bytes.Length < 2 || text.Length % 2 == 0
                 ? new Answer(Code.InvalidFormat)
-                : bytes.Aggregate(REQUEST, (chk, b) => (byte)(chk ^ b)) != 0
+                : Xor(bytes, REQUEST) != 0
                     ? new Answer(Code.InvalidChecksum)
                     : _device(bytes[0], bytes.Skip(1).Take(bytes.Length - 2).ToArray());
         }
@@ -97,7 +97,7 @@ public class UsbLine
         }
 
         var frame = new[] { (byte)answer.Code }.Concat(answer.Data).ToList();
-        frame.Add(frame.Aggregate(ANSWER, (chk, b) => (byte)(chk ^ b)));
+        frame.Add(Xor(frame, ANSWER));
         _received.AddRange(Encoding.ASCII.GetBytes("<" + string.Concat(frame.Select(b => b.ToString("X2"))) + "\r\n"));
         return true;
     }
@@ -136,7 +136,7 @@ public class UsbLine
         frame[0] = REQUEST;
         var answer = frame.Length < 4 || frame[1] != frame.Length - 3
             ? new Answer(Code.InvalidFormat)
-            : frame.Aggregate((byte)0, (chk, b) => (byte)(chk ^ b)) != 0
+            : Xor(frame) != 0
                 ? new Answer(Code.InvalidChecksum)
                 : device(frame[2], frame.Skip(3).Take(frame[1] - 1).ToArray());
         return BinaryAnswer(packetID, answer);
@@ -145,8 +145,13 @@ public class UsbLine
     internal static byte[] BinaryAnswer(byte packetID, Answer answer)
     {
         var frame = new[] { ANSWER, (byte)(answer.Data.Length + 1), (byte)answer.Code }.Concat(answer.Data).ToList();
-        frame.Add(frame.Aggregate((byte)0, (chk, b) => (byte)(chk ^ b)));
+        frame.Add(Xor(frame));
         frame[0] |= packetID;
         return frame.ToArray();
     }
+
+    /// <summary>
+    /// The XOR of the bytes, starting from the seed.
+    /// </summary>
+    private static byte Xor(IEnumerable<byte> bytes, byte seed = 0) => bytes.Aggregate(seed, (chk, b) => (byte)(chk ^ b));
 }

@@ -56,7 +56,10 @@ public class WizardPage : ContentControl
     protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
     {
         base.OnPropertyChanged(e);
-        Owner?.RefreshButtons();
+        if (e.Property.OwnerType == typeof(WizardPage) && Owner?.SelectedWizardPage == this)
+        {
+            Owner.RefreshButtons();
+        }
     }
 
     public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
@@ -141,7 +144,7 @@ public class WizardControl : ContentControl
     protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
     {
         base.OnPropertyChanged(e);
-        if (_cancel != null)
+        if (e.Property.OwnerType == typeof(WizardControl))
         {
             RefreshButtons();
         }
@@ -153,13 +156,21 @@ public class WizardControl : ContentControl
     internal void RefreshButtons()
     {
         WizardPage page = SelectedWizardPage;
-        int index = page is null ? -1 : Items.IndexOf(page);
         _back.IsEnabled = _history.Count > 0 && page?.BackEnabled != false;
-        _next.IsEnabled = (page?.NextPage != null || index + 1 < Items.Count) && (page?.NextEnabled ?? NextEnabled);
+        _next.IsEnabled = page != null && NextOf(page) != null && (page.NextEnabled ?? NextEnabled);
         _finish.IsEnabled = page?.FinishEnabled ?? FinishEnabled;
         _finish.Visibility = (page?.FinishVisible ?? FinishVisible) ? Visibility.Visible : Visibility.Collapsed;
         _cancel.IsEnabled = page?.CancelEnabled ?? CancelEnabled;
         _cancel.Visibility = (page?.CancelVisible ?? CancelVisible) ? Visibility.Visible : Visibility.Collapsed;
+    }
+
+    /// <summary>
+    /// The page's NextPage, or else the page that follows it.
+    /// </summary>
+    private WizardPage NextOf(WizardPage page)
+    {
+        int index = Items.IndexOf(page);
+        return page.NextPage ?? (index + 1 < Items.Count ? Items[index + 1] : null);
     }
 
     private void MoveBack()
@@ -213,8 +224,7 @@ public class WizardControl : ContentControl
             return;
         }
 
-        int index = Items.IndexOf(current);
-        WizardPage target = current.NextPage ?? (index + 1 < Items.Count ? Items[index + 1] : null);
+        WizardPage target = NextOf(current);
         if (target is null || !target.RaiseSelecting())
         {
             return;
@@ -246,5 +256,7 @@ public class WizardControl : ContentControl
         {
             SelectedWizardPage = Items.Count > 0 ? Items[0] : null;
         }
+
+        RefreshButtons();
     }
 }

@@ -19,8 +19,6 @@ public interface IApplication
 
 public interface IWorkbooks
 {
-    int Count { get; }
-
     IWorkbook this[int index] { get; }
 
     IWorkbook Create();
@@ -66,8 +64,6 @@ public class ExcelEngine : IDisposable
     private sealed class WorkbookCollection : IWorkbooks
     {
         private readonly List<IWorkbook> _workbooks = new List<IWorkbook>();
-
-        public int Count => _workbooks.Count;
 
         public IWorkbook this[int index] => _workbooks[index];
 
