@@ -1,12 +1,12 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using GalraDor.TaurusConfigurator.WPF.Services.Report;
 
 namespace GalraDor.TaurusConfigurator.WPF.Converters;
 
 /// <summary>
-/// Shows a virtual address as its number, or "-" for 65535, the value that marks no virtual
-/// address.
+/// Shows a virtual address as the reports do.
 /// </summary>
 public class VirtualAddressToStringConverter : IValueConverter
 {
@@ -16,7 +16,7 @@ public class VirtualAddressToStringConverter : IValueConverter
         {
             throw new ArgumentException("'value' is not a valid virtual address");
         }
-        return (virtualAddress == 65535) ? "-" : virtualAddress.ToString(culture);
+        return DevicesHelper.GetVirtualAddressString(virtualAddress);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -24,7 +24,6 @@ using GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls;
 using GalraDor.TaurusConfigurator.WPF.ViewModel;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design.BuildSystemWizard;
-using Syncfusion.UI.Xaml.ScrollAxis;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design

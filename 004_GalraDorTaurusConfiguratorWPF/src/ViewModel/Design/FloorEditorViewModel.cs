@@ -13,7 +13,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
     /// copies of the current building (NewBuilding) and floor (NewFloor) that are written back only
     /// on apply.
     /// </summary>
-    public class FloorEditorViewModel : WindowAwareViewModel
+    public class FloorEditorViewModel : WindowAwareViewModel, IDisposable
     {
         #region Private fields
         private readonly DesignViewModel _designVM;
@@ -142,22 +142,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             _designVM = designVM;
             _dialogService = dialogService;
 
-            // A new current building or floor gets a fresh copy to edit.
-            _designVM.PropertyChanged += (s, e) =>
-            {
-                switch (e.PropertyName)
-                {
-                    case nameof(DesignViewModel.CurrentBuilding):
-                        OnPropertyChanged(nameof(CurrentBuilding));
-                        OnPropertyChanged(nameof(FilteredFloors));
-                        NewBuilding = (CurrentBuilding != null) ? new BuildingViewModel(CurrentBuilding) : null;
-                        break;
-                    case nameof(DesignViewModel.CurrentFloor):
-                        OnPropertyChanged(nameof(CurrentFloor));
-                        NewFloor = (CurrentFloor != null) ? new FloorViewModel(CurrentFloor) : null;
-                        break;
-                }
-            };
+            _designVM.PropertyChanged += _DesignVM_PropertyChanged;
 
             AddBuilding = new RelayCommand(_AddBuilding);
             RemoveBuilding = new RelayCommand(_RemoveBuilding, () => CurrentBuilding != null);
@@ -180,9 +165,39 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
                 CloseWindow();
             });
 
-            NewBuilding = (CurrentBuilding != null) ? new BuildingViewModel(CurrentBuilding) : null;
-            NewFloor = (CurrentFloor != null) ? new FloorViewModel(CurrentFloor) : null;
+            RefreshBuilding();
+            RefreshFloor();
         }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// A new current building or floor gets a fresh copy to edit.
+        /// </summary>
+        private void _DesignVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case nameof(DesignViewModel.CurrentBuilding):
+                    OnPropertyChanged(nameof(CurrentBuilding));
+                    OnPropertyChanged(nameof(FilteredFloors));
+                    RefreshBuilding();
+                    break;
+                case nameof(DesignViewModel.CurrentFloor):
+                    OnPropertyChanged(nameof(CurrentFloor));
+                    RefreshFloor();
+                    break;
+            }
+        }
+
+        private void RefreshBuilding() => NewBuilding = (CurrentBuilding != null) ? new BuildingViewModel(CurrentBuilding) : null;
+
+        private void RefreshFloor() => NewFloor = (CurrentFloor != null) ? new FloorViewModel(CurrentFloor) : null;
+
+        /// <summary>
+        /// The design view model outlives the dialog scope that disposes this one.
+        /// </summary>
+        public void Dispose() => _designVM.PropertyChanged -= _DesignVM_PropertyChanged;
         #endregion
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using CommunityToolkit.Mvvm.ComponentModel;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalraDor.TaurusConfigurator.Data.Algorithms;
+using GalraDor.TaurusConfigurator.Data.Definitions;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services;
 using GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices;
@@ -19,11 +20,6 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
     /// </summary>
     public class NetworkDevicesLinkQualityViewModel : ObservableObject
     {
-        /// <summary>
-        /// A path may pass through at most 8 hops.
-        /// </summary>
-        public const int MAX_HOPS = 8;
-
         #region Private fields
         private readonly DesignViewModel _designVM;
         private double[,] _distanceMatrix;
@@ -55,23 +51,11 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             private set => SetProperty(ref _paths, value);
         }
 
-        public bool HasAllPrimaryPaths
-        {
-            get => _hasAllPrimaryPaths;
-            private set => SetProperty(ref _hasAllPrimaryPaths, value);
-        }
+        public bool HasAllPrimaryPaths => _hasAllPrimaryPaths;
 
-        public bool HasAllSecondaryPaths
-        {
-            get => _hasAllSecondaryPaths;
-            private set => SetProperty(ref _hasAllSecondaryPaths, value);
-        }
+        public bool HasAllSecondaryPaths => _hasAllSecondaryPaths;
 
-        public bool ExceedsMaxHops
-        {
-            get => _exceedsMaxHops;
-            private set => SetProperty(ref _exceedsMaxHops, value);
-        }
+        public bool ExceedsMaxHops => _exceedsMaxHops;
 
         /// <summary>
         /// True after the user removed links, until the paths are searched again or restored.
@@ -200,11 +184,14 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             // The coordinator (index 0) needs no path
             var devicesPaths = Enumerable.Range(1, 15).Where(i => flags[i]).Select(i => paths[i]).ToList();
 
-            HasModificationsPending = false;
-            ExceedsMaxHops = devicesPaths.Any(p => p.Primary.Length - 1 > MAX_HOPS);
-            HasAllPrimaryPaths = !ExceedsMaxHops && devicesPaths.All(p => p.Primary.Length > 1);
-            HasAllSecondaryPaths = devicesPaths.All(p => p.Secondary.Length > 1 && p.Secondary.Length - 1 <= MAX_HOPS);
+            // The paths and their flags change together, then two notifications follow: Paths for
+            // the diagram, HasModificationsPending for the wizard, each seeing the whole new state.
+            _exceedsMaxHops = devicesPaths.Any(p => p.Primary.Length - 1 > BoundsDefinitions.MAX_HOPS);
+            _hasAllPrimaryPaths = !_exceedsMaxHops && devicesPaths.All(p => p.Primary.Length > 1);
+            _hasAllSecondaryPaths = devicesPaths.All(p => p.Secondary.Length > 1 && p.Secondary.Length - 1 <= BoundsDefinitions.MAX_HOPS);
+            _hasModificationsPending = false;
             Paths = paths;
+            OnPropertyChanged(nameof(HasModificationsPending));
         }
 
         private void _GenerateRoutingTables()

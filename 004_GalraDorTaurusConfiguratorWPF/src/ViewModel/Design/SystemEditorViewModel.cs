@@ -14,7 +14,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
     /// View model of the systems dialog: adds and removes systems, and edits a detached copy of the
     /// current system (NewSystem) that is written back only on apply.
     /// </summary>
-    public class SystemEditorViewModel : WindowAwareViewModel
+    public class SystemEditorViewModel : WindowAwareViewModel, IDisposable
     {
         #region Private fields
         private readonly DesignViewModel _designVM;
@@ -133,15 +133,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             _designVM = designVM;
             _dialogService = dialogService;
 
-            // A new current system (added, removed or picked) gets a fresh copy to edit.
-            _designVM.PropertyChanged += (s, e) =>
-            {
-                if (e.PropertyName == nameof(DesignViewModel.CurrentSystem))
-                {
-                    OnPropertyChanged(nameof(CurrentSystem));
-                    RefreshSystem();
-                }
-            };
+            _designVM.PropertyChanged += _DesignVM_PropertyChanged;
 
             AddSystem = new RelayCommand(_AddSystem);
             RemoveSystem = new RelayCommand(_RemoveSystem, _RemoveSystem_CanExecute);
@@ -159,6 +151,23 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
         #endregion
 
         #region Methods
+        /// <summary>
+        /// A new current system (added, removed or picked) gets a fresh copy to edit.
+        /// </summary>
+        private void _DesignVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(DesignViewModel.CurrentSystem))
+            {
+                OnPropertyChanged(nameof(CurrentSystem));
+                RefreshSystem();
+            }
+        }
+
+        /// <summary>
+        /// The design view model outlives the dialog scope that disposes this one.
+        /// </summary>
+        public void Dispose() => _designVM.PropertyChanged -= _DesignVM_PropertyChanged;
+
         /// <summary>
         /// Discards the edits and copies the current system again, for example after it was read
         /// from the devices.
