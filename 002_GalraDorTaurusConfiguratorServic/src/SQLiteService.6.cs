@@ -362,7 +362,7 @@ public partial class SQLiteService : IModelPersistenceService
                 command.CommandText = "INSERT INTO NetworkDeviceDeniedLinks ( SystemID, SourceNetworkDeviceID, TargetNetworkDeviceID ) VALUES ( @SystemID, @SourceNetworkDeviceID, @TargetNetworkDeviceID )";
                 command.Parameters.AddWithValue( "@SystemID", system.SystemID );
                 command.Parameters.AddWithValue( "@SourceNetworkDeviceID", deniedLink.SourceNetworkDeviceID );
-                command.Parameters.AddWithValue( "@TargetNetworKDeviceID", deniedLink.TargetNetworkDeviceID );
+                command.Parameters.AddWithValue( "@TargetNetworkDeviceID", deniedLink.TargetNetworkDeviceID );
                 command.ExecuteNonQuery();
             }
 
@@ -401,14 +401,14 @@ public partial class SQLiteService : IModelPersistenceService
                         // loop only their values change, so the statement is built once and run
                         // per link.
                         command.Parameters.AddWithValue( "@SourceNetworkDeviceID", 0 );
-                        command.Parameters.AddWithValue( "@TargetNetworKDeviceID", 0 );
+                        command.Parameters.AddWithValue( "@TargetNetworkDeviceID", 0 );
                         // deniedLinks is enumerated while the transaction is open. If the sequence
                         // throws, the exception is not a SQLiteException, so the rollback here
                         // does not run.
                         foreach( NetworkDeviceLinkModel model in deniedLinks )
                         {
                             command.Parameters["@SourceNetworkDeviceID"].Value = model.SourceNetworkDeviceID;
-                            command.Parameters["@TargetNetworKDeviceID"].Value = model.TargetNetworkDeviceID;
+                            command.Parameters["@TargetNetworkDeviceID"].Value = model.TargetNetworkDeviceID;
                             command.ExecuteNonQuery();
                         }
                     }
