@@ -670,6 +670,33 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                         quickCommand.CommandParameter = networkDevice;
                         quickCommands.Add(quickCommand);
                     }
+
+                    if (this._diagramVM.StartNetworkDeviceLinkDenial.CanExecute(networkDevice))
+                    {
+                        QuickCommandViewModel quickCommand = FloorDiagramControlHelper.CreateQuickCommand(this.diagram, false, false);
+                        // Starting and ending a link denial use the same image and description.
+                        quickCommand.Content = new ImageDescriptionTuple
+                        {
+                            Image = (BitmapImage)this.FindResource("Image_UI_QuickCommands_Design_Link"),
+                            Description = UIStrings.QuickCommands.Design.Deny,
+                        };
+                        quickCommand.Command = new QuickCommandProxy(this._diagramVM.StartNetworkDeviceLinkDenial, node);
+                        quickCommand.CommandParameter = networkDevice;
+                        quickCommands.Add(quickCommand);
+                    }
+
+                    if (this._diagramVM.EndNetworkDeviceLinkDenial.CanExecute(networkDevice))
+                    {
+                        QuickCommandViewModel quickCommand = FloorDiagramControlHelper.CreateQuickCommand(this.diagram, false, false);
+                        quickCommand.Content = new ImageDescriptionTuple
+                        {
+                            Image = (BitmapImage)this.FindResource("Image_UI_QuickCommands_Design_Link"),
+                            Description = UIStrings.QuickCommands.Design.Deny,
+                        };
+                        quickCommand.Command = new QuickCommandProxy(this._diagramVM.EndNetworkDeviceLinkDenial, node);
+                        quickCommand.CommandParameter = networkDevice;
+                        quickCommands.Add(quickCommand);
+                    }
                 }
 
                 if (this._diagramVM.RemoveDeviceFromDiagram.CanExecute(device))
