@@ -74,14 +74,13 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
         /// </summary>
         public void StartNetworkDiscovery(NetworkDiscoveryContext networkDiscoveryContext, TargetEndpointInfo endpointInfo)
         {
-            using (Channel channel = _communicationService.GetChannel(endpointInfo))
-            {
-                // Runs through Execute without the progress dialog. The starting message is passed
-                // to the context before execution, so the context can show it while the task runs.
-                NetworkDiscoveryTask task = new NetworkDiscoveryTask(networkDiscoveryContext, channel, _application);
-                networkDiscoveryContext.SetStartingMessage(task.StartingMessage);
-                task.Execute();
-            }
+            // Not disposed here: Execute returns while the task runs, and the task closes it.
+            Channel channel = _communicationService.GetChannel(endpointInfo);
+            // Runs through Execute without the progress dialog. The starting message is passed
+            // to the context before execution, so the context can show it while the task runs.
+            NetworkDiscoveryTask task = new NetworkDiscoveryTask(networkDiscoveryContext, channel, _application);
+            networkDiscoveryContext.SetStartingMessage(task.StartingMessage);
+            task.Execute();
         }
 
         /// <summary>
@@ -89,14 +88,13 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
         /// </summary>
         public void StartNetworkDevicesProgramming(NetworkDevicesProgrammingContext programmingContext, TargetEndpointInfo endpointInfo)
         {
-            using (Channel channel = _communicationService.GetChannel(endpointInfo))
-            {
-                NetworkDevicesProgrammingTask task =
-                    new NetworkDevicesProgrammingTask(programmingContext, channel, _application);
+            // Not disposed here: Execute returns while the task runs, and the task closes it.
+            Channel channel = _communicationService.GetChannel(endpointInfo);
+            NetworkDevicesProgrammingTask task =
+                new NetworkDevicesProgrammingTask(programmingContext, channel, _application);
 
-                programmingContext.SetStartingMessage(task.StartingMessage);
-                task.Execute();
-            }
+            programmingContext.SetStartingMessage(task.StartingMessage);
+            task.Execute();
         }
 
         /// <summary>
@@ -193,13 +191,12 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
         /// </summary>
         public void StartChildDevicesWakeUpLink(ChildDevicesProgrammingContext programmingContext, TargetEndpointInfo endpointInfo)
         {
-            using (Channel channel = _communicationService.GetChannel(endpointInfo))
-            {
-                // Unlike the other context-based tasks, this one sets no starting message on the
-                // context before Execute.
-                IBackgroundTask task = new ChildDevicesWakeUpLinkTask(programmingContext, channel, _application);
-                task.Execute();
-            }
+            // Not disposed here: Execute returns while the task runs, and the task closes it.
+            Channel channel = _communicationService.GetChannel(endpointInfo);
+            // Unlike the other context-based tasks, this one sets no starting message on the
+            // context before Execute.
+            IBackgroundTask task = new ChildDevicesWakeUpLinkTask(programmingContext, channel, _application);
+            task.Execute();
         }
 
         /// <summary>
@@ -207,12 +204,11 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
         /// </summary>
         public void StartChildDevicesProgramming(ChildDevicesProgrammingContext programmingContext, TargetEndpointInfo endpointInfo)
         {
-            using (Channel channel = _communicationService.GetChannel(endpointInfo))
-            {
-                IBackgroundTask task = new ChildDevicesProgrammingTask(programmingContext, channel, _application);
-                programmingContext.SetStartingMessage(task.StartingMessage);
-                task.Execute();
-            }
+            // Not disposed here: Execute returns while the task runs, and the task closes it.
+            Channel channel = _communicationService.GetChannel(endpointInfo);
+            IBackgroundTask task = new ChildDevicesProgrammingTask(programmingContext, channel, _application);
+            programmingContext.SetStartingMessage(task.StartingMessage);
+            task.Execute();
         }
 
         /// <summary>
@@ -322,19 +318,17 @@ namespace GalraDor.TaurusConfigurator.WPF.Services
                 }
                 else
                 {
-                    // The task runs inside this using block, so the channel is disposed once
-                    // Execute returns. The returned task must not use the channel after that.
-                    using (Channel channel = _communicationService.GetChannel(endpointInfo))
+                    // Execute returns while the task still runs, so the channel is not disposed
+                    // here: the task closes it at its end.
+                    Channel channel = _communicationService.GetChannel(endpointInfo);
+                    // If GetChannel yields null, no task is created and the method falls
+                    // through to return null without showing any error.
+                    if (channel != null)
                     {
-                        // If GetChannel yields null, no task is created and the method falls
-                        // through to return null without showing any error.
-                        if (channel != null)
-                        {
-                            IBackgroundTask task = createTaskAction(eventsVM, channel);
-                            task.Execute();
-                            
-                            return task;
-                        }
+                        IBackgroundTask task = createTaskAction(eventsVM, channel);
+                        task.Execute();
+                        
+                        return task;
                     }
                 }
             }
