@@ -147,13 +147,14 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
         }
     
         [Fact]
-        public async Task ProgramNetworkDevices_ProgramsTheCoordinatorThenTheExpander()
+        public async Task ProgramNetworkDevices_ProgramsTheCoordinatorThenTheExpanderToProgram()
         {
             using var setup = new DeviceStandInSetup("coordinator.json");
             var system = await setup.AcquireSystem();
             var coordinator = setup.DataContext.GetCoordinator(system);
-            // The build wizard runs it after the network discovery, which leaves the expanders consistent.
-            setup.DataContext.GetNetworkDevice(2).Properties.NeedProgramming = false;
+            var expander = setup.DataContext.GetNetworkDevice(2);
+            // As after a change of the system passwords, which flags the expanders to program.
+            expander.Properties.NeedProgramming = true;
             var context = new NetworkDevicesProgrammingContext(coordinator, setup.DataContext.GetNetworkDevices(system).ToList(), setup.Dispatcher);
 
             await new NetworkDevicesProgrammingTask(context, setup.GetChannel(coordinator), setup).Execute();
@@ -161,6 +162,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.Equal(string.Empty, context.ErrorMessage);
             Assert.True(context.HasProgrammedDevices);
             Assert.False(coordinator.NeedProgramming);
+            Assert.False(expander.NeedProgramming);
         }
 
         [Fact]

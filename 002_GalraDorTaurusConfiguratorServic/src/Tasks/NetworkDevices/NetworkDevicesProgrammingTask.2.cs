@@ -15,8 +15,8 @@ using System.Threading.Tasks;
 namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
 {
     /// <summary>
-    /// Programs the coordinator first and then every consistent expander over the remote channel,
-    /// collecting errors for each device instead of stopping at the first one.
+    /// Programs the coordinator first and then every expander that needs programming over the
+    /// remote channel, collecting errors for each device instead of stopping at the first one.
     /// </summary>
     public class NetworkDevicesProgrammingTask : RemoteTableEditorTaskBase
     {
@@ -106,8 +106,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.NetworkDevices
                     }
                 }
 
-                // Do not program devices in bypass/test state
-                IEnumerable<NetworkDeviceViewModel> remoteDevices = _programmingContext.NetworkDevices.Where(nd => !DeviceIdentifierHelper.IsCoordinator(nd.Identifier) && nd.Consistency == Data.Models.DataTypes.DeviceConsistency.Consistent);
+                // Program the expanders that need programming, as the coordinator above
+                IEnumerable<NetworkDeviceViewModel> remoteDevices = _programmingContext.NetworkDevices.Where(nd => !DeviceIdentifierHelper.IsCoordinator(nd.Identifier) && nd.NeedProgramming);
                 // Errors are collected for each device so that one failed expander does not stop
                 // the rest.
                 List<NetworkDeviceViewModel> devicesWithErrors = new List<NetworkDeviceViewModel>();
