@@ -144,7 +144,8 @@ internal partial class NetworkDevice
 
     /// <summary>
     /// The first child waiting in link position takes the address: its type, subtype, firmware and
-    /// lot (index bytes 0..9) and unique ID (details bytes 1..12) go into the rows the PC wrote.
+    /// lot (index bytes 0..9) and unique ID (details bytes 1..12) go into the rows the PC wrote,
+    /// and the child reads as linked (bit 2 of details byte 0 set).
     /// Results: 0x80 invalid expander, 0x81 invalid device, 0x83 another type is configured
     /// there, 0x84 no child answers.
     /// </summary>
@@ -173,6 +174,7 @@ internal partial class NetworkDevice
         }
         Array.Copy(child.Index, 0, index, 0, 10);
         Array.Copy(child.Details, 1, details, 1, 12);
+        details[0] |= 0x04;
         SetChildRows(expanderNumber, deviceNumber, index, details);
         State.WaitingLink.RemoveAt(0);
         return 0;

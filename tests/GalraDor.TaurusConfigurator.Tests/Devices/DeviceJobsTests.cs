@@ -203,6 +203,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.Empty(setup.Dialogs.Shown);
             Assert.Equal(0x4444444444UL, child.UniqueID);
             Assert.Equal(new Version(1, 2, 3), child.Properties.FirmwareVersion);
+            Assert.False(child.NeedLink);
         }
 
         [Fact]
@@ -219,6 +220,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Devices
             Assert.Equal(string.Empty, context.ErrorMessage);
             Assert.True(context.HasProgrammedDevices);
             Assert.Equal(0x4444444444UL, child.UniqueID);
+            Assert.False(child.NeedLink);
         }
     
         [Fact]
