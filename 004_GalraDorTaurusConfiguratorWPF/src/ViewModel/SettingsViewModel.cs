@@ -365,8 +365,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 
         /// <summary>
         /// Compares each edited value with the stored one and returns true on the first difference,
-        /// so saving is offered only when something changed. Language is not compared, so a
-        /// language-only change does not enable saving.
+        /// so saving is offered only when something changed.
         /// </summary>
         bool _SaveSettings_CanExecute()
         {
@@ -396,6 +395,13 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
             else
             {
                 if (bleDongle != null)
+                    return true;
+            }
+
+            string selectedCulture = Settings.Default.SelectedCulture;
+            if (this.SelectedLanguage != null)
+            {
+                if (!this.SelectedLanguage.ToString().Equals(selectedCulture))
                     return true;
             }
 

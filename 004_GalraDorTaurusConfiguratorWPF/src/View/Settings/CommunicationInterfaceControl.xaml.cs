@@ -209,6 +209,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Settings
             dongleUSBRadioButton.Content        = GettextHelper.Catalog.GetString($"Direct USB connection with Dongle");
 
             dongleUSBTextBlock.Text             = uniqueIDLbl;
+            reloadUSBDonglesButton.Content      = GettextHelper.Catalog.GetString($"Refresh");
             dongleUSBReminderTextBlock.Text     = GettextHelper.Catalog.GetString($"Please remember to connect USB dongle with onboard switch already in ON position.");
 
             dongleBLERadioButton.Content        = GettextHelper.Catalog.GetString($"Bluetooth LE connection with Dongle");
