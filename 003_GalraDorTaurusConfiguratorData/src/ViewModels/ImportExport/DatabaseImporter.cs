@@ -513,7 +513,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                         }
 
                         // network devices links
-                        var networkDeviceLinks = NetworkDeviceLinkViewModelHelper.GetNetworkLinksFromRoutingTables(_context.NetworkDevices);
+                        var networkDeviceLinks = NetworkDeviceLinkViewModelHelper.GetNetworkLinksFromRoutingTables(_context.GetNetworkDevices(system));
                         _context.ReplaceNetworkDeviceLinks(system, networkDeviceLinks);
 
                         // child devices
