@@ -29,12 +29,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo.ChildDevices
             this.radioEfficiencyTB.Text = Catalog.GetString("Radio efficiency:");
             this.statusTB.Text = Catalog.GetString("Status");
             this.outputActivatedTB.Text = Catalog.GetString("Output activated");
+            this.emergencyModeTB.Text = Catalog.GetString("Emergency mode");
             this.faultTB.Text = Catalog.GetString("Fault");
             this.linkTB.Text = Catalog.GetString("Link");
             this.substitutionAttemptTB.Text = Catalog.GetString("Substitution Attempt");
             this.lastTestFunctionBatteryTB.Text = Catalog.GetString("Last test function battery fault");
             this.lastTestDurationBatteryTB.Text = Catalog.GetString("Last test duration battery fault");
             this.lastTestLedTB.Text = Catalog.GetString("Last test LED fault");
+            this.controlGearTB.Text = Catalog.GetString("Control gear fault");
             this.batteryChargerTB.Text = Catalog.GetString("Battery charger fault");
             this.batteryChargingTB.Text = Catalog.GetString("Battery charging");
             this.analogValuesTB.Text = Catalog.GetString("Analog values:");
