@@ -210,11 +210,11 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
 
             _selectChildDeviceEpochCommand.Parameters["@ExpanderNumber"].Value = expanderNumber;
             _selectChildDeviceEpochCommand.Parameters["@DeviceNumber"].Value = deviceNumber;
-            // MAX over no matching rows still returns one row holding NULL, and Convert.ToInt32
-            // turns DBNull into 0, so an unknown device yields 0 rather than throwing.
+            // MAX over no matching rows still returns one row holding NULL, which leaves the
+            // result at 0, so an unknown device yields 0 rather than throwing.
             using (SQLiteDataReader reader = _selectChildDeviceEpochCommand.ExecuteReader())
             {
-                if (reader.Read())
+                if (reader.Read() && !Convert.IsDBNull(reader["Epoch"]))
                 {
                     result = Convert.ToInt32(reader["Epoch"]);
                 }
@@ -576,11 +576,11 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
             }
 
             _selectNetworkDeviceEpochCommand.Parameters["@ExpanderNumber"].Value = expanderNumber;
-            // As with child devices, no rows for the expander gives a NULL maximum, which converts
-            // to 0.
+            // As with child devices, no rows for the expander gives a NULL maximum, which leaves
+            // the result at 0.
             using (SQLiteDataReader reader = _selectNetworkDeviceEpochCommand.ExecuteReader())
             {
-                if (reader.Read())
+                if (reader.Read() && !Convert.IsDBNull(reader["Epoch"]))
                 {
                     result = Convert.ToInt32(reader["Epoch"]);
                 }

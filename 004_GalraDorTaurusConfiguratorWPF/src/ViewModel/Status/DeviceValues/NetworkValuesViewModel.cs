@@ -195,9 +195,10 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
             }
 
             IEnumerable<NetworkValuesSample> rssiSamples = _linkProcessor.GetResults();
-            // Max without a default throws on an empty result, so this relies on the link
-            // processor always returning at least one sample.
-            DateTime lastLinkTimestamp = rssiSamples.Max(s => s.Timestamp);
+            // An empty link result yields MinValue, as the noise result below does.
+            DateTime lastLinkTimestamp = rssiSamples.Select(s => s.Timestamp)
+                                                    .DefaultIfEmpty(DateTime.MinValue)
+                                                    .Max();
                         
             lastTimestamp = lastLinkTimestamp;
 
@@ -210,8 +211,8 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
             }
 
             IEnumerable<NetworkValuesSample> backgroundNoiseSamples = _deviceProcessor.GetResults();
-            // Unlike the link results, an empty noise result is allowed and yields MinValue, which
-            // never wins the comparison below.
+            // As with the link results, an empty noise result yields MinValue, which never wins the
+            // comparison below.
             DateTime lastDeviceTimestamp = backgroundNoiseSamples.Select(s => s.Timestamp)
                                                                  .DefaultIfEmpty(DateTime.MinValue)
                                                                  .Max();
@@ -246,7 +247,9 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
             }
 
             IEnumerable<NetworkValuesSample> rssiSamples = _linkProcessor.GetResults();
-            DateTime lastLinkTimestamp = rssiSamples.Max(s => s.Timestamp);
+            DateTime lastLinkTimestamp = rssiSamples.Select(s => s.Timestamp)
+                                                    .DefaultIfEmpty(DateTime.MinValue)
+                                                    .Max();
 
             lastTimestamp = lastLinkTimestamp;
 
