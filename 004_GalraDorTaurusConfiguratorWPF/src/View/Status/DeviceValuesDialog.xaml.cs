@@ -41,22 +41,24 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
         {
             if (e.NewValue is NetworkDeviceViewModel ndvm)
             {
-                _contentVM = new NetworkDeviceValuesViewModel(ndvm);
+                var networkDeviceValuesVM = new NetworkDeviceValuesViewModel(ndvm);
+                _contentVM = networkDeviceValuesVM;
 
                 var control = new View.Status.DeviceValues.NetworkDeviceLinkQualityControl
                 {
-                    DataContext = _contentVM
+                    DataContext = networkDeviceValuesVM
                 };
 
                 contentControl.Content = control;
             }
             else if (e.NewValue is ChildDeviceViewModel cdvm)
             {
-                _contentVM = new ChildDeviceValuesViewModel(cdvm);
+                var childDeviceValuesVM = new ChildDeviceValuesViewModel(cdvm);
+                _contentVM = childDeviceValuesVM;
 
                 var control = new View.Status.DeviceValues.ChildDeviceLinkQualityControl
                 {
-                    DataContext = _contentVM
+                    DataContext = childDeviceValuesVM
                 };
 
                 contentControl.Content = control;
