@@ -203,8 +203,14 @@ public class AnnotationEditorViewModel : DiagramItemViewModel
     private Thickness _margin;
     private double _displacement, _rotateAngle;
     private RotationReference _rotationReference;
+    private DataTemplate _viewTemplate;
 
     public object Content { get => _content; set => Set(ref _content, value); }
+
+    /// <summary>
+    /// The template the annotation is shown with; its data is the annotation itself.
+    /// </summary>
+    public DataTemplate ViewTemplate { get => _viewTemplate; set => Set(ref _viewTemplate, value); }
 
     public bool ReadOnly { get => _readOnly; set => Set(ref _readOnly, value); }
 

@@ -297,6 +297,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
             // read-only through SelectedLinks.
             var annotation = new SelectableConnectorAnnotationViewModel(_selectedLinks, networkLink)
             {
+                ViewTemplate = (DataTemplate)FindResource("linkAnnotationTemplate"),
                 ReadOnly = true,
                 Constraints = DEFAULT_ANNOTATION_CONSTRAINTS,
                 RotationReference = 0,
@@ -314,6 +315,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
 
                 annotation = new SelectableConnectorAnnotationViewModel(_selectedLinks, networkLink)
                 {
+                    ViewTemplate = (DataTemplate)FindResource("linkAnnotationTemplate"),
                     ReadOnly = true,
                     Constraints = DEFAULT_ANNOTATION_CONSTRAINTS,
                     RotationReference = 0,
