@@ -213,6 +213,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
                 {
                     Content = device,
                     OtherFloorDevices = otherFloorDevices,
+                    // Its button opens the status dialog on the status diagram, the design one
+                    // otherwise.
+                    ViewTemplate = (DataTemplate)Application.Current.FindResource(_context is ViewModel.StatusViewModel ? "statusMultiFloorAnnotationTemplate" : "designMultiFloorAnnotationTemplate"),
                     ReadOnly = true,
                     Offset = new Point(0.0, 0.0),
                     Constraints = DEFAULT_ANNOTATION_CONSTRAINTS
