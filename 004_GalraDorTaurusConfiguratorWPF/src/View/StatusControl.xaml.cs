@@ -244,6 +244,7 @@ public partial class StatusControl : AdaptableUserControl
             clearEventsButton.Visibility = Visibility.Collapsed;
             generateReportButton.Visibility = Visibility.Visible;
             exportToExcelButton.Visibility = Visibility.Collapsed;
+            exportToPDFButton.Visibility = Visibility.Collapsed;
             showHelpButton.Visibility = Visibility.Visible;
         }
     }
@@ -259,6 +260,7 @@ public partial class StatusControl : AdaptableUserControl
             clearEventsButton.Visibility = Visibility.Visible;
             generateReportButton.Visibility = Visibility.Collapsed;
             exportToExcelButton.Visibility = Visibility.Visible;
+            exportToPDFButton.Visibility = Visibility.Visible;
             showHelpButton.Visibility = Visibility.Collapsed;
         }
     }
@@ -287,6 +289,7 @@ public partial class StatusControl : AdaptableUserControl
         clearEventsButton.ToolTip = Catalog.GetString($"Clear events");
         generateReportButton.ToolTip = Catalog.GetString($"Generate report");
         exportToExcelButton.ToolTip = Catalog.GetString($"Export to Excel");
+        exportToPDFButton.ToolTip = Catalog.GetString($"Export to PDF");
         showHelpButton.ToolTip = Catalog.GetString($"Show Help");
     }
 }

@@ -158,7 +158,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
 
                 switch (e.ColumnName)
                 {
-                    case "Device":
+                    case "DeviceIdentifier":
                         {
                             string name = (string)_nameConverter.Convert(eventObj.DeviceIdentifier, typeof(string), null, culture);
                             string description = (string)_descriptionConverter.Convert(eventObj.DeviceIdentifier, typeof(string), null, culture);
@@ -176,7 +176,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                             break;
                         }
 
-                    case "Event":
+                    case "EventIdentifier":
                         {
                             string evt = (string)_eventConverter.Convert(eventObj, typeof(string), null, culture);
                             e.Range.Cells[0].Value = evt;
@@ -203,7 +203,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
 
                 switch (e.ColumnName)
                 {
-                    case "Device":
+                    case "DeviceIdentifier":
                         {
                             string name = (string)_nameConverter.Convert(eventObj.DeviceIdentifier, typeof(string), null, culture);
                             string description = (string)_descriptionConverter.Convert(eventObj.DeviceIdentifier, typeof(string), null, culture);
@@ -216,7 +216,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                             break;
                         }                        
  
-                    case "Event":
+                    case "EventIdentifier":
                         {
                             string evt = (string)_eventConverter.Convert(eventObj, typeof(string), null, culture);
                             e.CellValue = evt;
