@@ -47,9 +47,9 @@ namespace GalraDor.TaurusConfigurator.WPF.Converters
                 throw new ArgumentException( "'parameter' is not a valid PSUSignalMode" );
             }
 
-            // Returns the parameter regardless of whether the value is true or false, so an
-            // unchecked button also writes back its own mode.
-            return paramSignalMode;
+            // Only the button being checked writes back its mode; the one its group unchecks
+            // writes nothing.
+            return rbIsChecked ? paramSignalMode : Binding.DoNothing;
         }
     }
 }

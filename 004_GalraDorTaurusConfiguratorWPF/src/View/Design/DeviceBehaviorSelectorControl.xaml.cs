@@ -1,6 +1,7 @@
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design
@@ -21,6 +22,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
         protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
+        }
+
+        /// <summary>
+        /// Closes the dialog without a result, so its caller takes nothing.
+        /// </summary>
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            Window.GetWindow(this).Close();
         }
     }
 }

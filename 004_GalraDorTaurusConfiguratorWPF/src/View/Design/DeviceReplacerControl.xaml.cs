@@ -40,6 +40,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         }
 
         /// <summary>
+        /// Closes the dialog without a result, so its caller takes nothing.
+        /// </summary>
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            Window.GetWindow(this).Close();
+        }
+
+        /// <summary>
         /// Text that parses as barcode data is replaced by the unique ID alone. Assigning Text
         /// raises TextChanged again, so the formatted ID is itself parsed once more.
         /// </summary>

@@ -30,7 +30,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                 return;
 
             string text = codeTextBox.Text.Trim();
-            codeTextBox.Clear();
+            codeTextBox.Text = string.Empty;
             if (text.Length == 0)
                 return;
 

@@ -1,3 +1,4 @@
+using System.Windows;
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
@@ -25,6 +26,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
 
+        }
+
+        /// <summary>
+        /// Closes the dialog without a result, so its caller takes nothing.
+        /// </summary>
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            Window.GetWindow(this).Close();
         }
     }
 }
