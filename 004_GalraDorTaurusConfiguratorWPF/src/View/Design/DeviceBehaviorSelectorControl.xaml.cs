@@ -1,7 +1,6 @@
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 using GalraDor.TaurusConfigurator.WPF.ViewModel.Design;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace GalraDor.TaurusConfigurator.WPF.View.Design
@@ -22,14 +21,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
         protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
-        }
-
-        /// <summary>
-        /// Closes the dialog without a result, so its caller takes nothing.
-        /// </summary>
-        private void CancelButton_Click(object sender, RoutedEventArgs e)
-        {
-            Window.GetWindow(this).Close();
         }
     }
 }

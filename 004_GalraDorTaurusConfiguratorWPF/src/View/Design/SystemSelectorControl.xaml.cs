@@ -1,4 +1,3 @@
-using System.Windows;
 using GalraDor.TaurusConfigurator.Shared.View;
 using static GalraDor.TaurusConfigurator.WPF.GettextHelper;
 
@@ -26,14 +25,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
         protected override void AdaptUIToInteractionMode(InteractionMode interactionMode)
         {
 
-        }
-
-        /// <summary>
-        /// Closes the dialog without a result, so its caller takes nothing.
-        /// </summary>
-        private void CancelButton_Click(object sender, RoutedEventArgs e)
-        {
-            Window.GetWindow(this).Close();
         }
     }
 }
