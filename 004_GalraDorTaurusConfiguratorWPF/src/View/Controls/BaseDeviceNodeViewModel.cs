@@ -84,6 +84,12 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
         #region methods
 
         /// <summary>
+        /// Key of the App.xaml template whose button opens this diagram's other-floor devices
+        /// dialog.
+        /// </summary>
+        protected abstract string MultiFloorAnnotationTemplateKey { get; }
+
+        /// <summary>
         /// Order matters. Content must be set before RefreshSize, which reads Device.
         /// _SetAnnotations must run before RefreshSize, which sets margins on the annotations it
         /// creates.
@@ -213,9 +219,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
                 {
                     Content = device,
                     OtherFloorDevices = otherFloorDevices,
-                    // Its button opens the status dialog on the status diagram, the design one
-                    // otherwise.
-                    ViewTemplate = (DataTemplate)Application.Current.FindResource(_context is ViewModel.StatusViewModel ? "statusMultiFloorAnnotationTemplate" : "designMultiFloorAnnotationTemplate"),
+                    ViewTemplate = (DataTemplate)Application.Current.FindResource(MultiFloorAnnotationTemplateKey),
                     ReadOnly = true,
                     Offset = new Point(0.0, 0.0),
                     Constraints = DEFAULT_ANNOTATION_CONSTRAINTS

@@ -24,6 +24,8 @@ public class DeviceNodeViewModel : BaseDeviceNodeViewModel
 
     public DeviceNodeViewModel(DesignViewModel designVM) : base(designVM) { }
 
+    protected override string MultiFloorAnnotationTemplateKey => "designMultiFloorAnnotationTemplate";
+
     protected override void OnPropertyChanged(string name)
     {
         if (!_disableOffsetSynchronization && Device != null)

@@ -23,6 +23,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
 			Constraints = NODE_CONSTRAINTS;
 		}
 
+		protected override string MultiFloorAnnotationTemplateKey => "statusMultiFloorAnnotationTemplate";
+
 		private void Device_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (sender is DeviceViewModel device)
