@@ -1,7 +1,6 @@
 // Stand-in for the Taurus interface dongle: it answers for itself until the PC connects it by
 // radio to a network device of its device file, then relays the PC's commands to that device
 // (the Taurus field commands, 0x13: connect, disconnect, forward).
-using System;
 using System.Linq;
 
 namespace DeviceStandIn;

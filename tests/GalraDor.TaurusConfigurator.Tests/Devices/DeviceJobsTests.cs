@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
-using GalraDor.TaurusConfigurator.Data.Models;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Data.ViewModels.NetworkDevices;
 using GalraDor.TaurusConfigurator.Services.Communication.PCInterface;
