@@ -27,7 +27,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
 
             // The constructor argument is overwritten by FrequencyBand below, so the frequencyBand
             // parameter is the value that counts.
-            var endpointSettingsReq = new TargetEndpointSettings(FrequencyBand.ISM_868_MHz)
+            var endpointSettingsReq = new TargetEndpointSettings(FrequencyBand.Band868MHz)
             {
                 SystemCode = system.SystemCode,
                 Address = device.ExpanderNumber.Value,

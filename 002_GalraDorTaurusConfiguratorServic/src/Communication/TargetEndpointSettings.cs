@@ -27,7 +27,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
         {
             get
             {
-                var nullEndpoint = new TargetEndpointSettings(FrequencyBand.ISM_868_MHz);
+                var nullEndpoint = new TargetEndpointSettings(FrequencyBand.Band868MHz);
 
                 for (int i = 0; i < RAW_DATA_LENGTH; i++)
                 {
@@ -157,7 +157,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
         /// <summary>
         /// Defaults are system code 37 and address 1; all other bytes start at zero.
         /// </summary>
-        public TargetEndpointSettings(FrequencyBand frequencyBand = FrequencyBand.ISM_868_MHz)
+        public TargetEndpointSettings(FrequencyBand frequencyBand = FrequencyBand.Band868MHz)
         {
             _rawBytes = new byte[RAW_DATA_LENGTH];
 
@@ -170,7 +170,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
         /// <summary>
         /// The chained constructor sets defaults first, then the copy overwrites all 20 bytes.
         /// </summary>
-        public TargetEndpointSettings(byte[] rawBytes) : this(FrequencyBand.ISM_868_MHz)
+        public TargetEndpointSettings(byte[] rawBytes) : this(FrequencyBand.Band868MHz)
         {
             Debug.Assert(rawBytes != null);
             Debug.Assert(rawBytes.Length == RAW_DATA_LENGTH);
@@ -181,7 +181,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication
         /// <summary>
         /// Copies the raw buffer, so the two instances share no state.
         /// </summary>
-        public TargetEndpointSettings(TargetEndpointSettings endpointSettings) : this(FrequencyBand.ISM_868_MHz)
+        public TargetEndpointSettings(TargetEndpointSettings endpointSettings) : this(FrequencyBand.Band868MHz)
         {
             Debug.Assert(endpointSettings != null);
 
