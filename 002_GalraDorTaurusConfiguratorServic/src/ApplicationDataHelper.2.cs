@@ -109,9 +109,10 @@ namespace GalraDor.TaurusConfigurator.Services
             }
             catch (Exception ex)
             {
-                // Failures are only written to debug output and are not rethrown, so callers
-                // cannot tell whether the copy succeeded.
+                // Failures are written to debug output and rethrown, so callers can tell
+                // whether the copy succeeded.
                 Debug.WriteLine("Error while importing report: " + ex.Message);
+                throw;
             }
         }
     }
