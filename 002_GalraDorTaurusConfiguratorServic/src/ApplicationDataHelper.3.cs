@@ -173,8 +173,7 @@ namespace GalraDor.TaurusConfigurator.Services
             // folder is overwritten.
             string reportTargetFilePath = Path.Combine(reportDataPath, reportFileName);
 
-            // Copy failures are written to debug output only; the caller receives no exception and
-            // no result.
+            // Copy failures are written to debug output and then passed on to the caller.
             try
             {
                 File.Copy(reportFilePath, reportTargetFilePath, true);
@@ -182,6 +181,7 @@ namespace GalraDor.TaurusConfigurator.Services
             catch (Exception ex)
             {
                 Debug.WriteLine("Error while importing report: " + ex.Message);
+                throw;
             }
         }
     }
