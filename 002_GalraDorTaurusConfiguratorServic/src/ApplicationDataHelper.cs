@@ -171,14 +171,15 @@ namespace GalraDor.TaurusConfigurator.Services
 			try
 			{
 				// Overwrite is true, so a report with the same file name already in the site
-				// folder is replaced; copy errors only reach debug output and the caller is not
-				// told.
+				// folder is replaced; copy errors are written to debug output and then passed
+				// on to the caller.
 				File.Copy(reportFilePath, destPath, true);
 			}
 			catch (Exception ex)
 			{
-				// Silent failure
+				// Logged, then passed on
 				Debug.WriteLine("Error while importing report: "+ex.Message);
+				throw;
 			}
 		}
 
