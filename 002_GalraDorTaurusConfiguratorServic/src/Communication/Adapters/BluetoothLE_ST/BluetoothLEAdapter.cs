@@ -39,7 +39,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
             _receivedData = null;
             // Starts at zero with a maximum of one. Each notification releases one slot, so a
             // write waits for a reply that arrives after the previous reply was consumed. A second
-            // Release before a wait throws SemaphoreFullException.
+            // notification before a wait leaves the single slot as it is.
             semaphore = new SemaphoreSlim(0, 1);
             _dataAvailable = new ManualResetEventSlim();
         }
@@ -168,7 +168,14 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
         {
             // Received new packet sent by the instrument
             _receivedData = e.Value;
-            semaphore.Release();
+            try
+            {
+                semaphore.Release();
+            }
+            catch (SemaphoreFullException)
+            {
+                // The slot is already released; the newer packet replaced the unread one.
+            }
         }
 
         public override void Close()
@@ -190,7 +197,14 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
                 {
                     if (notifyChar != null)
                     {
-                        await notifyChar.StopNotificationsAsync();
+                        try
+                        {
+                            await notifyChar.StopNotificationsAsync();
+                        }
+                        catch (Exception ex)
+                        {
+                            Debug.WriteLine($"Exception: {ex}");
+                        }
                         notifyChar.CharacteristicValueChanged -= NotifyChar_CharacteristicValueChanged;
                         notifyChar = null;
                         Debug.WriteLine("Unsubscribed from notify characteristic changes");
@@ -235,6 +249,8 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
             {
                 Task.Run(async () =>
                 {
+                    // Drop a slot left by a notification that no write waited for.
+                    semaphore.Wait(0);
                     await writeChar.WriteValueWithResponseAsync(packet);
                     // False means nothing was released within 1000 ms.
                     bool incomingMessage = await semaphore.WaitAsync(TIMEOUT_MS);
@@ -306,6 +322,8 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
             {
                 Task.Run(async () =>
                 {
+                    // Drop a slot left by a notification that no write waited for.
+                    semaphore.Wait(0);
                     await writeChar.WriteValueWithResponseAsync(packet);
                     bool incomingMessage = await semaphore.WaitAsync(TIMEOUT_MS);
                     if (!incomingMessage)
