@@ -110,6 +110,8 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
                 throw new ApplicationException("BluetoothLEDiscoveryService object is busy");
             }
             IsBusy = true;
+            try
+            {
             Task.Run(async () =>
             {
                 var discoveredDevices = await Bluetooth.ScanForDevicesAsync(_requestDeviceOptions);
@@ -125,7 +127,11 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
                     })
                     .ToArray();
             }).Wait();
-            IsBusy = false;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
             return availableDevices;
         }
 
