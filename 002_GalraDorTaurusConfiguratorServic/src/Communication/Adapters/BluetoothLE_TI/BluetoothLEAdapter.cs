@@ -155,6 +155,10 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
         {
           Debug.WriteLine("Device exception: " + e.Message);
         }
+        catch(AggregateException ex) when (ex.InnerException is BluetoothLEException)
+        {
+          Debug.WriteLine("Device exception: " + ex.InnerException.Message);
+        }
       }
       finally
       {
@@ -175,15 +179,15 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
 
       // Check UniqueID
       int uniqueidIndex = deviceInfo.DeviceName.IndexOf("(");
-      int uniqueidEndIndex = deviceInfo.DeviceName.IndexOf(")");
+      int uniqueidEndIndex = deviceInfo.DeviceName.IndexOf(")", uniqueidIndex + 1);
       if(uniqueidIndex < 0 || uniqueidEndIndex < 0)
       {
         Debug.WriteLine("Device name does not contain UniqueID field");
         return null;
       }
 
-      // When ')' comes before '(', the length is negative and Substring throws
-      // ArgumentOutOfRangeException.
+      // The closing bracket is searched after the opening one, so the length is never
+      // negative.
       var uniqueidLength = uniqueidEndIndex - (uniqueidIndex + 1);
       var uniqueid = deviceInfo.DeviceName.Substring(uniqueidIndex + 1, uniqueidLength);
       if(!UniqueIDHelper.IsValidString(uniqueid))
@@ -221,6 +225,10 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
         catch(Exception e)
         {
           Debug.WriteLine("Exception in BluetoothLEAdapter.TryGetAdapterInfo(): " + e.Message);
+        }
+        finally
+        {
+          cts.Dispose();
         }
 
         // A pause also follows the final attempt, adding 500 ms before returning.
@@ -265,8 +273,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
 
           // Look for DataService instance
           GattDeviceService service = await BluetoothLEHelper.GetService(_device, GUID_DATA_SERVICE);
-          // A missing DataService leaves _device set with no characteristics. IsOpen then reports
-          // true, but Write fails on the null Command characteristic.
+          // A missing DataService fails the open, and whatever was acquired is released.
           _service = service;
           if(_service != null)
           {
@@ -298,7 +305,10 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
             Debug.WriteLine(", Notifications enabled");
           }
           else
+          {
             Debug.WriteLine("Unavailable Service: DataService");
+            throw new ChannelException(GettextHelper.Catalog.GetString("Unavailable Service: DataService"), ChannelExceptionType.Generic);
+          }
         }).Wait();
       }
       catch(AggregateException ex)
@@ -503,7 +513,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.BluetoothL
       Debug.WriteLine("ThreadR: " + Thread.CurrentThread.ManagedThreadId);
 
       // Waiting for answer
-      _dataAvailable.Wait();
+      _dataAvailable.Wait(_cancellationToken);
       Debug.WriteLine("BluetoothLEAdapter.Read() - Wait elapsed");
 
       try
