@@ -364,7 +364,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Adapters.FTDIChip
                 }
                 // The leftover count gives the wait time: for example, seqWait 22 means three
                 // polls, reported as 30 ms.
-                if (seqWait!=0)
+                if (bytesToRead>=4)
                 {
                     gotAnswer = true;
                     _dbgUtils.PrintInfo("Data available in "+((25-seqWait)*10).ToString()+" ms");
