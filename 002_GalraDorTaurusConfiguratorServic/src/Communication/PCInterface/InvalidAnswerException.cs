@@ -71,7 +71,7 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface
             // state layout.
             InvalidMemoryStateData invalidStateData = AnswerDataHelper.GetInvalidMemoryStateData(_answerData);
             StringBuilder stringBuilder = new StringBuilder();
-            stringBuilder.Append(GettextHelper.Catalog.GetString("Invalid memory state:\n - Result: {0}", invalidStateData.Result));
+            stringBuilder.AppendLine(GettextHelper.Catalog.GetString("Invalid memory state:\n - Result: {0}", invalidStateData.Result));
             string errorsText = String.Join(", ", STM32_FlashErrorHelper.GetErrorStrings(invalidStateData.Errors));
             stringBuilder.AppendLine(GettextHelper.Catalog.GetString("- Errors: {0}", errorsText));
 
