@@ -275,6 +275,8 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface
 
             // CHK
             byte chkReceived = DecodeDataByte(packetBuffer, packetBuffer.Length - 4);
+            if (chkReceived != chk)
+                throw new ArgumentException(GettextHelper.Catalog.GetString("Invalid CHK field"));
 
             // END
             if (packetBuffer[packetBuffer.Length - 2] != PacketUtils.END_CR ||
@@ -329,6 +331,8 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.PCInterface
                 chk ^= packetBuffer[i];
 
             byte chkReceived = packetBuffer[packetBuffer.Length - 1];
+            if (chkReceived != chk)
+                throw new ArgumentException(GettextHelper.Catalog.GetString("Invalid CHK field"));
         }
 
         #endregion
