@@ -77,12 +77,10 @@ namespace GalraDor.TaurusConfigurator.Services.KnowledgeBase
                     case DeviceSubtype_NetworkDevice.OmniX_Digit:
                     case DeviceSubtype_NetworkDevice.OmniX_T5Pro:
                     case DeviceSubtype_NetworkDevice.OmniX_LProx:
-                        // Because && binds tighter than ||, this reads as "(not 0.21.14 and no
-                        // low-level version) or low-level >= 5.41.1". When a low-level version is
-                        // missing but the application version is 0.21.14, it reads .Value on an
-                        // empty nullable.
+                        // This assertion expects that application firmware 0.21.14, when a low-level
+                        // version is reported, comes with a low-level firmware at or above 5.41.1.
                         Debug.Assert(     identificationData.AppMCUFirmwareVersion != new Version(0, 21, 14)
-                                      && !identificationData.LLMCUFirmwareVersion.HasValue
+                                      || !identificationData.LLMCUFirmwareVersion.HasValue
                                       ||  identificationData.LLMCUFirmwareVersion.Value >= new Version(5, 41, 1));
 
                         // Only the exact release 0.21.14 is affected; both older and newer
