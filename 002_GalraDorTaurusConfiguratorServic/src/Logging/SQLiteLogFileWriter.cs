@@ -292,7 +292,8 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
             catch (SQLiteException)
             {
                 // On failure the cached command is dropped, so the next call rebuilds it from
-                // scratch. The dropped instance is not disposed here.
+                // scratch. The dropped instance is disposed first.
+                _insertNetworkDeviceLinkQualityCommand.Dispose();
                 _insertNetworkDeviceLinkQualityCommand = null;
             }
         }
@@ -339,6 +340,7 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
             }
             catch (SQLiteException)
             {
+                _insertChildDeviceLinkQualityCommand.Dispose();
                 _insertChildDeviceLinkQualityCommand = null;
             }
         }
@@ -388,6 +390,7 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
             }
             catch (SQLiteException)
             {
+                _insertChildDeviceDataCommand.Dispose();
                 _insertChildDeviceDataCommand = null;
             }
         }
@@ -457,6 +460,7 @@ namespace GalraDor.TaurusConfigurator.Services.Logging
             }
             catch (SQLiteException)
             {
+                _insertNetworkLinkQualityCommand.Dispose();
                 _insertNetworkLinkQualityCommand = null;
             }
         }
