@@ -140,7 +140,7 @@ namespace Microsoft.Toolkit.Uwp.Connectivity
             // its cached attribute table.
             IAsyncOperation<GattCharacteristicsResult> getCharacteristics = await Task.Run(() => Service.GetCharacteristicsAsync(BluetoothCacheMode.Uncached), source.Token);
 
-            GattCharacteristicsResult read = await getCharacteristics;
+            GattCharacteristicsResult read = await getCharacteristics.AsTask(source.Token);
             // On any status other than Success the collection is left unchanged, and that status
             // is still returned.
             if (read.Status == GattCommunicationStatus.Success)
