@@ -125,7 +125,9 @@ namespace GalraDor.TaurusConfigurator.Services
             }
 
             // The key is opened read-only, because the values are only read.
-            RegistryKey windowsHardwareKey = localMachineKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", false);
+            using (localMachineKey)
+            using (RegistryKey windowsHardwareKey = localMachineKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", false))
+            {
             // ProductName starts the result, for example "Windows 10 Pro".
             string productName = (string)windowsHardwareKey.GetValue("ProductName");
             sb.Append(productName);
@@ -147,6 +149,7 @@ namespace GalraDor.TaurusConfigurator.Services
                 // reorder or reword it. Untranslated, it gives "Windows 10 Pro, Version 1909 (OS
                 // Build 18363)" for those registry values.
                 sb.Append(GettextHelper.Catalog.GetString(", Version {0} (OS Build {1})", releaseIdString, releaseIdInt));
+            }
             }
 
             // The result is either the bare product name or the product name followed by the
