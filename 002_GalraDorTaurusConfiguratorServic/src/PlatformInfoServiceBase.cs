@@ -71,25 +71,28 @@ namespace GalraDor.TaurusConfigurator.Services
 				platformKey=RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
 			else
 				platformKey=RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
-			RegistryKey ntKey=platformKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", false);
-			string productName=(string)ntKey.GetValue("ProductName");
-			sb.Append(productName);
-
-			object o=ntKey.GetValue("CurrentMajorVersionNumber");
-			// Convert.ToInt32 turns a missing value (null) into 0, and then only the product name
-			// is returned.
-			int major=Convert.ToInt32(o);
-			if (major==10)
+			using (platformKey)
+			using (RegistryKey ntKey=platformKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", false))
 			{
-				string releaseId=(string)ntKey.GetValue("ReleaseId");
-				o=ntKey.GetValue("CurrentBuildNumber");
-				int build=Convert.ToInt32(o);
-				// With ReleaseId "R" and build 12345 this appends ", Version R (OS Build 12345)";
-				// translations must keep both placeholders.
-				sb.Append(GettextHelper.Catalog.GetString(", Version {0} (OS Build {1})", releaseId, build));
-			}
+				string productName=(string)ntKey.GetValue("ProductName");
+				sb.Append(productName);
 
-			return sb.ToString();
+				object o=ntKey.GetValue("CurrentMajorVersionNumber");
+				// Convert.ToInt32 turns a missing value (null) into 0, and then only the product name
+				// is returned.
+				int major=Convert.ToInt32(o);
+				if (major==10)
+				{
+					string releaseId=(string)ntKey.GetValue("ReleaseId");
+					o=ntKey.GetValue("CurrentBuildNumber");
+					int build=Convert.ToInt32(o);
+					// With ReleaseId "R" and build 12345 this appends ", Version R (OS Build 12345)";
+					// translations must keep both placeholders.
+					sb.Append(GettextHelper.Catalog.GetString(", Version {0} (OS Build {1})", releaseId, build));
+				}
+
+				return sb.ToString();
+			}
 		}
 	}
 }
