@@ -124,7 +124,7 @@ namespace GalraDor.TaurusConfigurator.Services
                         // The transaction is committed only after every statement has succeeded.
                         transaction.Commit();
                     }
-                    catch (SqlException)
+                    catch (SQLiteException)
                     {
                         transaction.Rollback();
 
@@ -336,7 +336,7 @@ namespace GalraDor.TaurusConfigurator.Services
                         // commit.
                         transaction.Commit();
                     }
-                    catch (SqlException)
+                    catch (SQLiteException)
                     {
                         transaction.Rollback();
 
@@ -376,7 +376,7 @@ namespace GalraDor.TaurusConfigurator.Services
 
                         transaction.Commit();
                     }
-                    catch (SqlException)
+                    catch (SQLiteException)
                     {
                         transaction.Rollback();
 
