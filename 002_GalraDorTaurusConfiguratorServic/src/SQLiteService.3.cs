@@ -179,7 +179,7 @@ namespace GalraDor.TaurusConfigurator.Services
             using (SQLiteConnection connection = new SQLiteConnection(this._connectionString))
             {
                 connection.Open();
-                SQLiteCommand command = connection.CreateCommand();
+                using SQLiteCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT SiteID, Name, Description, CreationDateTime, LastModificationDateTime, CreatorName, CreatorContacts, MantainerName, MantainerContacts, GUID FROM Sites";
                 using (SQLiteDataReader reader = command.ExecuteReader())
                 {
