@@ -48,11 +48,10 @@ namespace GalraDor.TaurusConfigurator.Services
                                 // drawn. The cast never truncates.
                                 system.SystemCode = (byte)random.Next(byte.MaxValue + 1);
                                 // Draws another random code while the current one is already
-                                // taken. Each drawn value is appended to the list, so the loop
-                                // stops once the list reaches 255 entries even when every code is
-                                // in use. In that case the last drawn value is kept and may
-                                // duplicate an existing system's code.
-                                while (systemCodes.Contains(system.SystemCode) && systemCodes.Count < byte.MaxValue)
+                                // taken. The loop stops only when a free code is drawn or when all
+                                // 256 distinct codes are in use. In that last case the drawn value
+                                // is kept and duplicates an existing system's code.
+                                while (systemCodes.Contains(system.SystemCode) && systemCodes.Distinct().Count() <= byte.MaxValue)
                                 {
                                     systemCodes.Add(system.SystemCode);
                                     system.SystemCode = (byte)random.Next(byte.MaxValue + 1);
@@ -71,17 +70,19 @@ namespace GalraDor.TaurusConfigurator.Services
                                 system.NetworkChannelA = channelsA[index];
                                 system.NetworkChannelB = channelsB[index];
 
-                                // usedColors is built here but is never passed to the colour
-                                // filter below, so the random pick can repeat a colour another
-                                // system already has.
+                                // Colours already used by other systems of the site are left out
+                                // of the pick below, unless every named colour is already used.
                                 List<Color> usedColors = systems.Select(s => ColorTranslator.FromHtml(s.Color)).ToList();
-                                // Enumerates the public static Color properties, which include the
-                                // named colours such as Transparent, and excludes White. The query
+                                // Enumerates the public static Color properties, which are the
+                                // named colours, and excludes White and Transparent. The query
                                 // is lazy and is re-run by both Count() and ElementAt().
-                                IEnumerable<Color> availableColors = typeof(Color).GetProperties(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).
+                                IEnumerable<Color> namedColors = typeof(Color).GetProperties(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).
                                     Where(p => p.PropertyType == typeof(Color)).
                                     Select(p => (Color)p.GetValue(null)).
-                                    Where(c => !c.Equals(Color.White));
+                                    Where(c => !c.Equals(Color.White) && !c.Equals(Color.Transparent));
+                                IEnumerable<Color> availableColors = namedColors.Where(c => !usedColors.Any(u => (u.ToArgb() & 0xFFFFFF) == (c.ToArgb() & 0xFFFFFF)));
+                                if (!availableColors.Any())
+                                    availableColors = namedColors;
                                 // Next(n) returns 0..n-1, so the index always falls inside the
                                 // available colours.
                                 index = random.Next(availableColors.Count());
