@@ -370,6 +370,8 @@ namespace GalraDor.TaurusConfigurator.Services
                             List<byte> existingNumbers = new List<byte>();
                             while (reader.Read())
                             {
+                                if (Convert.IsDBNull(reader["DeviceNumber"]))
+                                    continue;
                                 byte deviceNumber = Convert.ToByte(reader["DeviceNumber"]);
                                 existingNumbers.Add(deviceNumber);
                             }
