@@ -56,6 +56,8 @@ namespace GalraDor.TaurusConfigurator.Services
                         cmd.Parameters[ "@BuildingID" ].Value = building.BuildingID;
                         cmd.ExecuteNonQuery();
                     }
+
+                    cmd.Dispose();
                 }
             }
         }
@@ -262,6 +264,8 @@ namespace GalraDor.TaurusConfigurator.Services
                     }
                 }
             }
+
+            cmd.Dispose();
         }
 
         private void _UpgradeToV7( SQLiteCommand command )
@@ -452,6 +456,8 @@ namespace GalraDor.TaurusConfigurator.Services
                     }
                 }
             }
+
+            cmd.Dispose();
         }
 
         /// <summary>
