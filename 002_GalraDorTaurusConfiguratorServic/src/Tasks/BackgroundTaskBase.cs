@@ -514,6 +514,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 
                     if (!complete)
                     {
+                        OnTerminated();
                         return;
                     }
                     // The passwords are stored in fields so that ReopenLastSession can open the
@@ -539,6 +540,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                         }
                         else
                         {
+                            OnTerminated();
                             return;
                         }
                     }
