@@ -217,17 +217,17 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
                 if (devicesHaveBeenProgrammed)
                 {
                     // The coordinator is rewritten only if at least one child device succeeded.
-                    // Its NeedProgramming flag is first cleared and saved on the UI thread, then
-                    // ProgramLocalNetworkDevice sends it using the idData read at the start.
+                    // ProgramLocalNetworkDevice first sends it using the idData read at the start,
+                    // then its NeedProgramming flag is cleared and saved on the UI thread.
                     _programmingContext.ProgressMessage = GettextHelper.Catalog.GetString("Programming coordinator data...");
                     _dbgUtils.PrintInfo("GUI: " + _programmingContext.ProgressMessage);
 
+                    ProgramLocalNetworkDevice(_programmingContext.Coordinator, idData, logMessages: true);
                     PlatformServices.Dispatcher.InvokeOnUI(() =>
                     {
                         _programmingContext.Coordinator.NeedProgramming = false;
                         _dataContext.UpdateNetworkDevice(_programmingContext.Coordinator, notifyUser: true, askUserConfirmation: true);
                     });
-                    ProgramLocalNetworkDevice(_programmingContext.Coordinator, idData, logMessages: true);
                 }
 
                 // show final message
