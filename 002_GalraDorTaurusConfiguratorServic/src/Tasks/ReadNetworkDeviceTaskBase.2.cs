@@ -279,8 +279,9 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             else
             {
                 // A non-coordinator device must already be stored. It is looked up by expander
-                // number alone, without the system.
-                var device = this._dataContext.GetNetworkDevice(currentDeviceModel.ExpanderNumber.Value);
+                // number among the devices of this system.
+                var device = this._dataContext.GetNetworkDevices(system).FirstOrDefault(
+                    d => d.ExpanderNumber == currentDeviceModel.ExpanderNumber.Value);
                 if (device == null)
                 {
                     throw new InvalidOperationException(
