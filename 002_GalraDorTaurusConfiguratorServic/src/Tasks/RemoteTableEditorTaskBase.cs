@@ -208,8 +208,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             var dbgTimer = new Stopwatch();
             StartAndTimestamp(nameof(ExecuteRemoteOperation), dbgTimer);
 
-            // Only command exceptions are held back. Any other exception leaves without
-            // EndProcedureStep being called.
+            // Only command exceptions are held back. Any other exception leaves after
+            // EndProcedureStep has been called.
             ProcedureException_RemoteOperation_Command commandException = null;
 
             // Abort other procedures, send network number and start procedure...
@@ -227,9 +227,11 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             {
                 commandException = ex;
             }
-
-            // ... disconnect from remote device and cleanup procedure state...
-            CommunicationChannel.EndProcedureStep();
+            finally
+            {
+                // ... disconnect from remote device and cleanup procedure state...
+                CommunicationChannel.EndProcedureStep();
+            }
 
             // ... finally, rethrow command exception if any...
             if (commandException != null)
