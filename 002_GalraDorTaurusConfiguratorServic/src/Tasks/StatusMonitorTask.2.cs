@@ -156,8 +156,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 _dataAnalysisEnabled = true;
 
                 _applicationParams.RefreshLogFilePath( _statusMonitorVM.System.SystemID);
-                // The log file stays open for the whole run and is closed in the finally block
-                // under the same flag.
+                // The log file stays open for the whole run and is closed in the finally block,
+                // or when setup fails before the loop, under the same flag.
                 _logFileWriter.Open(_applicationParams.LogFilePath);
             }
 
@@ -171,6 +171,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             else
                 _dbgUtils.PrintInfo("> StatusMonitorTask: IdentificationData { Number=" + identificationData.Number + " }");
 
+            try
+            {
             // check system's validity
             ValidateSystem();
 
@@ -208,6 +210,13 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 // Must be entered before the loop, because LinkQualityAssessment rows are read on
                 // each network device cycle.
                 CommunicationChannel.EnterAnalysisMode(AnalysisMode.LinkQualityAnalysis, READ_DELAY_MS);
+            }
+            }
+            catch
+            {
+                if (_linkQualityAnalysisEnabled)
+                    _logFileWriter.Close();
+                throw;
             }
 
             try
@@ -255,12 +264,12 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                         ushort startIndex;
                         // The last N events cross the end of the buffer, so the older part is read
                         // first at the top of the log and then the rest from index 0.
-                        if (eventPointers.LastEventIndex < _statusMonitorVM.PreviousEventsCount)
+                        if (eventPointers.LastEventIndex + 1 < _statusMonitorVM.PreviousEventsCount)
                         {
                             int eventIndexJump = _statusMonitorVM.PreviousEventsCount - eventPointers.LastEventIndex - 1;
-                            startIndex = (ushort)(eventPointers.EventLogCapacity - 1 - eventIndexJump);
+                            startIndex = (ushort)(eventPointers.EventLogCapacity - eventIndexJump);
 
-                            // from (EVENT_LOG_CAPACITY - N + LAST_EVENT_INDEX, which is the event index for the first event to retrieve) until the end of event log
+                            // from (EVENT_LOG_CAPACITY - N + LAST_EVENT_INDEX + 1, which is the event index for the first event to retrieve) until the end of event log
                             ReadEvents(startIndex, (ushort)(eventPointers.EventLogCapacity - 1), READ_DELAY_MS);
 
                             // from the beginning until last event index position
