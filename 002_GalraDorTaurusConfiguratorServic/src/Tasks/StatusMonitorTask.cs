@@ -178,13 +178,13 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
 					else
 					{
 						ushort start;
-						if (eventPointers.LastEventIndex < _statusMonitorVM.PreviousEventsCount)
+						if (eventPointers.LastEventIndex + 1 < _statusMonitorVM.PreviousEventsCount)
 						{
 							// The range wraps past index 0. For example, with capacity 100, last
-							// index 3 and count 10, diff is 6 and reading starts at 93, runs to
+							// index 3 and count 10, diff is 6 and reading starts at 94, runs to
 							// 99, then continues from 0 to 3.
 							int diff = _statusMonitorVM.PreviousEventsCount - eventPointers.LastEventIndex - 1;
-							start = (ushort)(eventPointers.EventLogCapacity - 1 - diff);
+							start = (ushort)(eventPointers.EventLogCapacity - diff);
 							ReadEvents(start, (ushort)(eventPointers.EventLogCapacity - 1), READ_DELAY_MS);
 							start = 0;
 						}
