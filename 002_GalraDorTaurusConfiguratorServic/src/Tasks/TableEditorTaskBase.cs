@@ -429,6 +429,8 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             Stopwatch stopwatchStat = new();
             StartAndTimestamp(nameof(ProgramLocalNetworkDevice), stopwatchStat);
 
+            bool tablesWritten = false;
+
             try
             {
                 _dbgUtils.PrintInfo(nameof(ProgramLocalNetworkDevice) + " " + nameof(RefreshNetworkDeviceIdentificationData) + "()");
@@ -451,20 +453,31 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
                 {
                     RewriteVirtualAddressTable(device.System);
                 }
+
+                tablesWritten = true;
             }
             finally
             {
                 // Last-modification data is refreshed even after a failure, while configuration
                 // state is still active, so that UpdateLastModifications does not enter or leave
                 // the state itself.
-                if (updateLastModifications && DeviceIdentifierHelper.IsCoordinator(device.Identifier))
+                try
                 {
-                    UpdateLastModifications(device.System, isConfigurationStateActive: true);
+                    if (updateLastModifications && DeviceIdentifierHelper.IsCoordinator(device.Identifier))
+                    {
+                        UpdateLastModifications(device.System, isConfigurationStateActive: true);
+                    }
                 }
+                catch (Exception ex) when (!tablesWritten)
+                {
+                    _dbgUtils.PrintInfo(nameof(ProgramLocalNetworkDevice) + " " + nameof(UpdateLastModifications) + "() failed: " + ex.Message);
+                }
+                finally
+                {
+                    CommunicationChannel.FlashUpdateTerminated();
 
-                CommunicationChannel.FlashUpdateTerminated();
-
-                CommunicationChannel.EnterOperatingState();
+                    CommunicationChannel.EnterOperatingState();
+                }
             }
 
             StopAndTimestamp(nameof(ProgramLocalNetworkDevice), stopwatchStat);
