@@ -557,8 +557,6 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
                         list.Add(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2);
                         break;
                     case DeviceSubtype_NetworkDevice.ExpanderMark2:
-                        list.Add(DeviceIdentifier.NetworkDevice_ConventionalExpander);
-                        list.Add(DeviceIdentifier.NetworkDevice_VegaTranslator);
                         list.Add(DeviceIdentifier.NetworkDevice_BasicCoordinator);
                         list.Add(DeviceIdentifier.NetworkDevice_VegaTranslatorMark2);
                         break;
