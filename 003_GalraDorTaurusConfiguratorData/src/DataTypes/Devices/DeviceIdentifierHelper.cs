@@ -387,8 +387,8 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
         }
         /// <summary>
         /// Reverse of the expander lookup, keyed on the expander's operational subtype. The generic
-        /// Expander yields two coordinators, ConventionalExpander then VegaTranslator, in that
-        /// order. Each dedicated expander yields its single coordinator. Anything else, including
+        /// Expander yields three coordinators, ConventionalExpander, VegaTranslator then ZenneNo, in
+        /// that order. Each dedicated expander yields its single coordinator. Anything else, including
         /// non-network identifiers, gives an empty list.
         /// </summary>
         public static IEnumerable<DeviceIdentifier> GetCompatibleCoordinatorIdentifiers(DeviceIdentifier expanderIdentifier)
@@ -411,10 +411,10 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes.Devices
                     case DeviceSubtype_NetworkDevice.Expander:
                         compatibleIdentifiers.Add(DeviceIdentifier.NetworkDevice_ConventionalExpander);
                         compatibleIdentifiers.Add(DeviceIdentifier.NetworkDevice_VegaTranslator);
+                        compatibleIdentifiers.Add(DeviceIdentifier.NetworkDevice_ZenneNo);
                         break;
                     case DeviceSubtype_NetworkDevice.Unknown:
                     case DeviceSubtype_NetworkDevice.ConventionalExpander:
-                    case DeviceSubtype_NetworkDevice.ZenneNo:
                     default:
                         break;
                 }
