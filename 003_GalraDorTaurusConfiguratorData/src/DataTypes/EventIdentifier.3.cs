@@ -72,10 +72,10 @@ public enum EventIdentifier : ushort
 
     #region SmartEvacuationLight without Sounder (0x67)
     /// <summary>
-    /// Same value as LIGHT_LEFT, so lookups by type and subtype return whichever of the two
-    /// Enum.GetValues yields first.
+    /// Uses its own event type (0x67), so lookups by type and subtype tell it apart from
+    /// LIGHT_LEFT.
     /// </summary>
-    NO_LIGHT = ((ushort)EventType.SmartEvacuationLight_Cloud << 8) + 0x00
+    NO_LIGHT = (0x67 << 8) + 0x00
     #endregion
 
 }
