@@ -11,7 +11,7 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes;
 public class UniqueIDBuilder
 {
     public const uint MIN_YEAR_NUMBER = 2017;
-    public const uint MAX_YEAR_NUMBER = 2081;
+    public const uint MAX_YEAR_NUMBER = 2080;
 
     public const uint MIN_WEEK_NUMBER = 1;
     public const uint MAX_WEEK_NUMBER = 53;
@@ -31,7 +31,7 @@ public class UniqueIDBuilder
     /// Year takes bits 28 to 33, week bits 34 to 39, factory bits 24 to 27, line bits 17 to 21 and
     /// the progressive number bits 0 to 14.
     /// </summary>
-    private ulong _yearNumber; // [2017 - 2081] (range = 64, warning: the firmware uses [2017-2080])
+    private ulong _yearNumber; // [2017 - 2080] (range = 64, as the firmware uses)
     private ulong _weekNumber; // [01 - 53]     (range = 64)
     private ulong _factoryID; // [0 - 15]      (range = 16)
     private ulong _lineID; // [1 - 32]      (range = 32)
