@@ -96,8 +96,12 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         /// <returns>True if the two building instances are logically equal.</returns>
         public bool Equals(BuildingModel? other)
         {
-            // Only debug builds catch null; in release a null argument throws on the first
-            // property read instead of returning false.
+            // A null argument is never equal to the current instance.
+            if (other is null)
+            {
+                return false;
+            }
+
             System.Diagnostics.Debug.Assert(other != null);
 
             // GUID is not compared, so two buildings differing only in GUID are equal.
