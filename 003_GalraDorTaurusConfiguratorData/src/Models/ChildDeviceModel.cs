@@ -666,7 +666,8 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         }
 
         /// <summary>
-        /// Sets only the address, without applying the defaults from the public constructor.
+        /// Sets the address and creates the LED helper, which writes the default LED byte; the
+        /// other defaults from the public constructor are not applied.
         /// </summary>
         protected ChildDeviceModel(byte expanderNumber, byte deviceNumber) :
             base(TableHelper.GetChildDeviceIndexTableID(expanderNumber), TableHelper.GetChildDeviceDetailsTableID(expanderNumber))
@@ -677,6 +678,8 @@ namespace GalraDor.TaurusConfigurator.Data.Models
 
             ExpanderNumber = expanderNumber;
             DeviceNumber = deviceNumber;
+
+            LedConfiguration = new LedConfigurationData(this);
         }
 
         /// <summary>
