@@ -79,14 +79,14 @@ namespace GalraDor.TaurusConfigurator.Data.Models.DataTypes
 
 
 		/// <summary>
-		/// Hash comes from Object, so two equal instances need not share a hash and may not match
+		/// Hash comes from the ID and name, so two equal instances share a hash and match
 		/// as dictionary keys.
 		/// </summary>
 		public override Int32 GetHashCode()
 
 		{
 
-			return base.GetHashCode();
+			return (this.DeviceFamilyID * 397) ^ (this.Family != null ? this.Family.GetHashCode() : 0);
 
 		}
 
