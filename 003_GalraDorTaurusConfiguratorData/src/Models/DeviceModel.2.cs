@@ -218,8 +218,9 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         /// <inheritdoc/>
         public virtual bool Equals(DeviceModel? other)
         {
-            // A null other fails the assert in debug builds and throws NullReferenceException in
-            // release. It never returns false.
+            // A null other is never equal, so the method returns false for it.
+            if (other is null)
+                return false;
             Debug.Assert(other != null);
 
             // GUID and OffsetX/OffsetY are compared as follows: GUID is left out, so two models
