@@ -119,9 +119,10 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         /// <inheritdoc/>
         public bool Equals(FloorModel? other)
         {
-            // A null other fails the assert in debug builds and throws in release. It never
-            // returns false.
+            // A null other fails the assert in debug builds and returns false in release.
             Debug.Assert(other != null);
+            if (other is null)
+                return false;
 
             // GUID is not compared. An empty image differs from a null image, while two empty
             // arrays are equal.
