@@ -759,7 +759,7 @@ namespace GalraDor.TaurusConfigurator.Data.Resources
                             int pathA_curr = (eventData.OptionalData & 0x000030) >> 4;
                             int pathB_curr = (eventData.OptionalData & 0x0000C0) >> 6;
                             string t = LINK_QUALITY_CHANGED_NETWORK_DEVICE;
-                            txt = string.Format(t, s[pathA_prev], s[pathB_prev], s[pathA_curr], s[pathB_curr]);
+                            txt = string.Format(t, s[pathA_prev], s[pathA_curr], s[pathB_prev], s[pathB_curr]);
                         }
                         else if (eventData.DeviceIdentifier.IsChildDevice())
                         {
