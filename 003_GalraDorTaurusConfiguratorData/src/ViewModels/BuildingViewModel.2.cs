@@ -81,9 +81,10 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
         public BuildingViewModel Clone()
         {
-            // MemberwiseClone alone would share the model, so CopyTo then copies the model data
-            // into the clone's model.
+            // MemberwiseClone alone would share the model, so the clone gets its own model and
+            // CopyTo then copies the model data into the clone's model.
             var clone = (BuildingViewModel)MemberwiseClone();
+            clone.Model = new BuildingModel(Model);
             CopyTo(clone);
             return clone;
         }
