@@ -644,6 +644,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 			{
 				_AnalogValues[k] = 0;
 			}
+			RaiseAnalogValuesChanged();
 		}
 
 		/// <summary>
