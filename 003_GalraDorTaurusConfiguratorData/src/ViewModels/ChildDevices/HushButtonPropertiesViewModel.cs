@@ -117,7 +117,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ChildDevices
             {
                 targetDerived.OnPropertyChanged(nameof(HoldPeriod_s));
                 targetDerived.OnPropertyChanged(nameof(BuzzerOption));
-                // IsBuzzerOnTimeEditable is not raised here, although it depends on BuzzerOption.
+                // IsBuzzerOnTimeEditable depends on BuzzerOption, so it is raised together with it.
+                targetDerived.OnPropertyChanged(nameof(IsBuzzerOnTimeEditable));
                 targetDerived.OnPropertyChanged(nameof(BuzzerOnTime_s));
             }
         }
