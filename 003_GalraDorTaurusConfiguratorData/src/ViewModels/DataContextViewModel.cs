@@ -248,6 +248,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             _networkDevices.Clear();
             _childDevices.Clear();
             _devices.Clear();
+            CurrentDevice = null;
             // Network devices and child devices are gathered per system into temporary lists and
             // then added in one go. _devices holds each system's network devices followed by its
             // child devices.
@@ -282,7 +283,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
                     _devices.AddRange(devices);
 
                     // The first loaded device becomes the selection. When a site has no devices,
-                    // CurrentDevice keeps its previous value.
+                    // CurrentDevice stays null.
                     CurrentDevice = devices.First();
                 }
             }
@@ -481,6 +482,15 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             if (deletedDevices.Count > 0)
             {
                 _devices.RemoveRange(deletedDevices);
+                foreach (var device in deletedDevices)
+                {
+                    if (device is NetworkDeviceViewModel networkDevice)
+                        _networkDevices.Remove(networkDevice);
+                    else if (device is ChildDeviceViewModel childDevice)
+                        _childDevices.Remove(childDevice);
+                }
+                if (deletedDevices.Contains(CurrentDevice))
+                    CurrentDevice = _devices.LastOrDefault();
             }
         }
 
