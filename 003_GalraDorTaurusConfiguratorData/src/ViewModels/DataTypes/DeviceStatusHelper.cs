@@ -128,12 +128,12 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
             : (bool?)null;
 
         /// <summary>
-        /// Because &amp;&amp; binds tighter than ||, the Unknown check guards only the fault flag,
-        /// and a set BatteryALow flag gives true even when Status is Unknown.
+        /// The Unknown check guards both the fault flag and the BatteryALow flag, so either flag
+        /// gives true only while Status is known.
         /// </summary>
         public static bool? TryGetBatteryAFault(this DeviceViewModel device) =>
             device is ChildDeviceViewModel alarm ? (alarm.Status != ChildDeviceStatus.Unknown &&
-                alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryAFault) || alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryALow))
+                (alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryAFault) || alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryALow)))
             : (bool?)null;
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
         /// </summary>
         public static bool? TryGetBatteryBFault(this DeviceViewModel device) =>
             device is ChildDeviceViewModel alarm ? (alarm.Status != ChildDeviceStatus.Unknown &&
-                alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBFault) || alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBLow))
+                (alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBFault) || alarm.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBLow)))
             : (bool?)null;
 
         /// <summary>
