@@ -141,7 +141,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
             {
                 var e = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, itemsList);
                 // An empty itemsList raises no event.
-                OnCollectionChanged(e);
+                OnCollectionChangedMultiItems(e);
             }
         }
 
@@ -166,7 +166,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
             if (itemsList.Any())
             {
                 var e = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, itemsList);
-                OnCollectionChanged(e);
+                OnCollectionChangedMultiItems(e);
             }
         }
 
@@ -178,6 +178,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
 
             // IndexOf gives -1 when the item is not in the collection.
             int index = this.IndexOf(item);
+            if (index < 0) return;
             var e = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, item, item, index);
             OnCollectionChanged(e);
         }
