@@ -302,11 +302,12 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 		{
 			Debug.Assert(target != null);
 
-			// The backing field is copied directly to skip the setter's validation and write-back,
-			// because the model copy already carries the matching UniqueID; listeners are then
-			// told about every property explicitly.
+			// The backing field is copied directly to skip the setter's write-back, because the
+			// model copy already carries the matching UniqueID; the text is then re-validated and
+			// listeners are told about every property explicitly.
 			this._model.CopyTo(target._model);
 			target._UniqueIDString = this._UniqueIDString;
+			target.ValidateUniqueIDString();
 
 			target.OnPropertyChanged(nameof(SystemID));
 			target.OnPropertyChanged(nameof(FloorID));
