@@ -366,10 +366,13 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
 		public DeviceViewModel Clone()
 		{
-			// MemberwiseClone shares the Properties and Status objects with this instance, so the
-			// CopyTo below copies the shared model onto itself and the clone's edits still reach
-			// the original's model.
+			// The clone gets its own model copy and its own Properties and Status objects, so the
+			// clone's edits never reach the original's model.
 			DeviceViewModel newInstance = (DeviceViewModel)this.MemberwiseClone();
+			newInstance._model = this._model.Clone();
+			newInstance._properties = null;
+			newInstance._status = null;
+			newInstance._Initialize(newInstance._model);
 
 			this.CopyTo(newInstance);
 
