@@ -118,9 +118,9 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
 		public FloorViewModel Clone()
 		{
-			// The clone shares Model with this instance until CopyTo runs, and CopyTo then copies
-			// that model onto itself, so clone and original still share one model.
+			// The clone gets its own copy of the model, so edits on it leave the original untouched.
 			FloorViewModel newInstance = (FloorViewModel)MemberwiseClone();
+			newInstance.Model = new FloorModel(this.Model);
 
 			CopyTo(newInstance);
 
@@ -144,9 +144,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 			Model.FloorID = floorID;
 			Model.BuildingID = buildingID;
 
-			// Called with no argument, this raises the caller's name, OverwriteModelProperties,
-			// not the names of the properties that changed.
-			OnPropertyChanged();
+			// Tell them if any property has changed any
+			OnPropertyChanged(string.Empty);
 		}
 
 	}
