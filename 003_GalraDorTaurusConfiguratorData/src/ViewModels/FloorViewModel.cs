@@ -89,7 +89,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             Model.OverwriteSiteID(siteID);
             Model.OverwriteFloorID(floorID);
             Model.OverwriteBuildingID(buildingID);
-            RaisePropertyChanged("OverwriteModelProperties");
+            RaisePropertyChanged(string.Empty);
         }
         #endregion Methods
     }
