@@ -85,7 +85,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                         // Cryptographic, schema and XML errors from any layer of this chain all
                         // surface as the same incompatible-version error, with the original
                         // exception kept as the inner exception.
-                        using (var sourceStream = File.Open(filePath, FileMode.Open))
+                        using (var sourceStream = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                         using (var inputStream = _CreateInputStream(sourceStream))
                         using (var decompressionStream = new GZipStream(inputStream, CompressionMode.Decompress))
                         using (var fileReader = XmlReader.Create(decompressionStream, readerSettings))
