@@ -185,7 +185,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                             // number used by an exported coordinator. The FireSystems section is
                             // built from these afterwards, so it lists only panels and loops that
                             // an exported system refers to.
-                            if (coordinator.FCPNumber != null && coordinator.FCPLoopNumber != null)
+                            if (coordinator != null && coordinator.FCPNumber != null && coordinator.FCPLoopNumber != null)
                             {
                                 List<int> temp;
                                 if (fcpData.TryGetValue(coordinator.FCPNumber.Value, out temp) == false)
@@ -237,7 +237,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
 
                                 writer.WriteStartObject();
                                 _WriteNetworkDeviceDataToJSON(networkDevice, floorGUID,
-                                    siteObjectGUID, coordinator.GUID.ToString(), primaryHop, secondaryHop, writer);
+                                    siteObjectGUID, (coordinator == null) ? "" : coordinator.GUID.ToString(), primaryHop, secondaryHop, writer);
                                 // Zones are gathered from both network and child devices, in
                                 // first-seen order and without duplicates.
                                 if (networkDevice.FCPZoneNumber != null)
@@ -400,8 +400,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
             // This GUID must match the loop GUID built in the FCPs section ("_FCP_<n>_L_<m>") so
             // that importers can link a system to its loop. For example, FCP 2, loop 1 gives
             // "<siteGUID>_FCP_2_L_1".
-            val = siteGUID + "_FCP_" + coordinator.FCPNumber.ToString() + "_L_" + coordinator.FCPLoopNumber.ToString();
-            writer.WriteString("LoopNumberGUID", val);
+            if (coordinator != null && coordinator.FCPNumber != null && coordinator.FCPLoopNumber != null)
+            {
+                val = siteGUID + "_FCP_" + coordinator.FCPNumber.ToString() + "_L_" + coordinator.FCPLoopNumber.ToString();
+                writer.WriteString("LoopNumberGUID", val);
+            }
 
             writer.WriteString("Color", model.Color);
             writer.WriteString("Description", model.Description);
