@@ -205,7 +205,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
                 if (sourceNetworkDevice != null && targetNetworkDevice != null)
                 {
                     //--- 'OK'
-                    NetworkDeviceLinkViewModel netLink = new NetworkDeviceLinkViewModel(system, sourceNetworkDevice.NetworkDeviceID, targetNetworkDevice.NetworkDeviceID, false);
+                    NetworkDeviceLinkViewModel netLink = new NetworkDeviceLinkViewModel(system, sourceNetworkDevice.NetworkDeviceID, targetNetworkDevice.NetworkDeviceID, false) { IsPrimary = tempLink.IsPrimary, IsSecondary = tempLink.IsSecondary };
                     mappedLinks.Add(netLink);
                 }
             }
