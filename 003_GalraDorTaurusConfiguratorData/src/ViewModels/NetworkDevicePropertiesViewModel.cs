@@ -142,9 +142,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
       public new byte? ExpanderNumber
       {
-         // Calls Value on the nullable model field, so reading this with no expander number throws
-         // instead of returning null.
-         get { return _model.ExpanderNumber.Value; }
+         // Returns the nullable model field, so reading this with no expander number gives null.
+         get { return _model.ExpanderNumber; }
          set
          {
             if (_model.ExpanderNumber != value)
