@@ -55,6 +55,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
         public void SetStatusData(NetworkDeviceStatus status, DateTime lastEventTimestamp, LinkQuality primaryPath, LinkQuality backupPath, NetworkDeviceExtendedStatus extendedStatus)
         {
+            // Set before StatusFlags, so SimplifiedStatus is computed with the new extended status.
+            ExtendedStatus     = extendedStatus;
             StatusFlags        = status;
             LastEventTimestamp = lastEventTimestamp;
 
@@ -79,10 +81,6 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
                         LinkQuality_BackupPath = backupPath;
                 }
             }
-
-            // This is set after StatusFlags, so SimplifiedStatus, computed above, used the
-            // previous extended status.
-            ExtendedStatus = extendedStatus;
         }
         /// <summary>
         /// ExtendedStatus and LastEventTimestamp are left untouched by this reset.
