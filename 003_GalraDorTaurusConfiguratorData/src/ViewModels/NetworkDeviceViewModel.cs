@@ -488,7 +488,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
       Status = status;
       LastEventTimestamp = lastEventTimestamp;
 
-      if (ExpanderNumber.Value > 1)
+      if (ExpanderNumber > 1)
       {
         // An expander doesn't have a link quality if it is in link fault status
         if (status.HasFlag(NetworkDeviceStatus.LinkFault))
@@ -539,6 +539,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
       // with the other model's values.
       int networkDeviceID = Model.NetworkDeviceID;
       int? floorID = Model.FloorID;
+      bool needProgramming = Model.NeedProgramming;
 
       // Copy the other model onto me
       otherModel.CopyTo(Model);
@@ -552,6 +553,12 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
       // every other property comes from otherModel.
       Model.OverwriteNetworkDeviceID(networkDeviceID);
       Model.FloorID = floorID;
+
+      if (Model.NeedProgramming != needProgramming)
+      {
+        RaisePropertyChanged("NeedProgramming");
+        RaisePropertyChanged("Consistency");
+      }
     }
 
     /// <summary>
