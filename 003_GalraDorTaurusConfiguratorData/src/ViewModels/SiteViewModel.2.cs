@@ -242,9 +242,11 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
         /// (i.e. they're logically equal), false otherwise.</returns>
         public bool Equals(SiteViewModel other)
         {
-            // Debug builds assert on null; in release a null other throws on other.Model instead
-            // of returning false.
-            Debug.Assert(other != null);
+            // A null other is never equal to this instance.
+            if (other == null)
+            {
+                return false;
+            }
 
             // Equality is by model values only, not by reference.
             return Model.Equals(other.Model);
@@ -262,8 +264,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             // However, we need a deep copy of our members, so we'll just use it to have a new instance and
             // then we'll populate it based on our current state.
             var clone = (SiteViewModel)MemberwiseClone();
-            // The memberwise clone still shares Model with this instance, so CopyTo writes into
-            // that shared model rather than into a separate one.
+            // The memberwise clone gets its own model, so CopyTo writes into a separate one.
+            clone.Model = new SiteModel(Model);
             CopyTo(clone);
 
             return clone;
@@ -284,9 +286,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
             Model.SiteID = cachedID;
 
-            // The raised name is the method's name, not a property name, so bindings to individual
-            // properties are not refreshed by it.
-            OnPropertyChanged(nameof(OverwriteModelProperties));
+            // An empty property name tells bindings that every property may have changed.
+            OnPropertyChanged(string.Empty);
         }
         #endregion
     }
