@@ -201,7 +201,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             var currentSiteId = Model.SiteID;
             otherModel.CopyTo(Model);
             Model.OverwriteSiteID(currentSiteId);
-            RaisePropertyChanged(nameof(OverwriteModelProperties));
+            RaisePropertyChanged(String.Empty);
         }
     }
 }
