@@ -172,14 +172,13 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
         /// <summary>gets or sets the backup channels</summary>
         public RadioChannel? BackupNetworkChannelC
         {
-            // This property reads and writes the model's BackupFieldsChannelC, the same field
-            // exposed by BackupFieldsChannelC, so a change here notifies only under this name.
-            get => Model.BackupFieldsChannelC;
+            // This property reads and writes the model's BackupNetworkChannelC.
+            get => Model.BackupNetworkChannelC;
             set
             {
-                if (Model.BackupFieldsChannelC != value)
+                if (Model.BackupNetworkChannelC != value)
                 {
-                    Model.BackupFieldsChannelC = value;
+                    Model.BackupNetworkChannelC = value;
                     OnPropertyChanged(nameof(BackupNetworkChannelC));
                 }
             }
@@ -417,7 +416,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
         /// (i.e. they're logically equal), false otherwise.</returns>
         public bool Equals(SystemViewModel other)
         {
-            Debug.Assert(other != null);
+            if (other is null) return false;
 
             return Model.Equals(other.Model);
         }
@@ -433,8 +432,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             // However, we need a deep copy of our members, so we'll just use it to have a new instance and
             // then we'll populate it based on our current state.
             var clone = (SystemViewModel)MemberwiseClone();
-            // The memberwise clone shares Model with this instance, so CopyTo writes into that
-            // shared model.
+            // The memberwise clone gets its own Model, so CopyTo writes into that separate model.
+            clone.Model = new SystemModel(Model);
             CopyTo(clone);
 
             return clone;
