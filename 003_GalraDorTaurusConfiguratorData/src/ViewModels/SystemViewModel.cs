@@ -148,14 +148,14 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
         public RadioChannel? BackupNetworkChannelC
         {
-            get { return Model.BackupFieldsChannelC; }
+            get { return Model.BackupNetworkChannelC; }
             set
             {
                 // Nullable channels compare with lifted !=, so a change from a channel to null, or
                 // from null to a channel, raises the notification; null to null does not.
-                if (Model.BackupFieldsChannelC != value)
+                if (Model.BackupNetworkChannelC != value)
                 {
-                    Model.BackupFieldsChannelC = value;
+                    Model.BackupNetworkChannelC = value;
                     RaisePropertyChanged(nameof(BackupNetworkChannelC));
                 }
             }
@@ -364,9 +364,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             Model.OverwriteSiteID(currentSiteID);
             Model.OverwriteSystemID(currentSystemID);
 
-            // Listeners receive a change named OverwriteModelProperties, not the empty name that
-            // CopyTo uses to mean all properties.
-            RaisePropertyChanged(nameof(OverwriteModelProperties));
+            // Listeners receive the empty name that CopyTo also uses to mean all properties.
+            RaisePropertyChanged(string.Empty);
         }
 
     }
