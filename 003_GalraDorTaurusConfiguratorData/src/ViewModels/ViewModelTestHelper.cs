@@ -52,10 +52,9 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             if (siteVM == null)
                 siteVM = CreateDummySite();
 
-            // A building created here gets its own new dummy site, not siteVM, so the floor's site
-            // and the building's site can differ.
+            // A building created here uses siteVM, so the floor and the building share the same site.
             if (buildingVM == null)
-                buildingVM = CreateDummyBuilding();
+                buildingVM = CreateDummyBuilding(siteVM);
 
             var floorModel = ModelTestHelper.CreateDummyFloor(siteVM.SiteID, buildingVM.BuildingID);
             return new FloorViewModel(siteVM, floorModel);
