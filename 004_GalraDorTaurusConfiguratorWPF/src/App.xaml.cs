@@ -156,6 +156,7 @@ namespace GalraDor.TaurusConfigurator.WPF
             if (_firstInstance)
             {
                 string variant = string.Empty;
+                this.InternalRelease = Array.IndexOf(Environment.GetCommandLineArgs(), "--InternalRelease") > 0;
                 if (this.InternalRelease) variant = " (INTERNAL)";
 
                 System.Reflection.AssemblyName name = Assembly.GetExecutingAssembly().GetName();
@@ -189,7 +190,7 @@ namespace GalraDor.TaurusConfigurator.WPF
             // Initialize Gettext support
             TaurusConfigurator.Localization.GettextHelper.Init();
 
-            var culture = new System.Globalization.CultureInfo(variantTag);
+            var culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
             // Init must run before SetCulture; "--TestLanguages" below can replace this culture.
             TaurusConfigurator.Localization.GettextHelper.SetCulture(culture);
 
