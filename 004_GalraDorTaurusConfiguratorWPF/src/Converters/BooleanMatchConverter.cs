@@ -34,8 +34,8 @@ public class BooleanMatchConverter : IValueConverter
     }
 
     /// <summary>
-    /// ConvertBack returns the parameter, so a checked button writes its own value; value only
-    /// needs to be a bool.
+    /// ConvertBack returns the parameter only for a checked button, so it writes its own value; the
+    /// button its group unchecks writes nothing.
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
@@ -43,6 +43,8 @@ public class BooleanMatchConverter : IValueConverter
             throw new ArgumentException(Catalog.GetString($"'{nameof(value)}' is not a valid bool"));
 
         if (parameter == null) throw new ArgumentNullException("parameter");
+
+        if (!(bool)value) return Binding.DoNothing;
 
         return System.Convert.ToBoolean(parameter);
     }
