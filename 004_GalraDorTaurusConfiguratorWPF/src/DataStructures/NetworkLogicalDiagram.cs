@@ -70,10 +70,10 @@ namespace GalraDor.TaurusConfigurator.WPF.DataStructures
             var nextHop = NetworkDevices[currentIndex].Properties.RoutingTable[targetIndex].HopA;
 
             // if no route is available, do not append further
-            if (nextHop != null)
+            if (nextHop != null && !path.Contains(nextHop.Value))
             {
-                // A routing table that loops never reaches the target, so this recursion keeps
-                // going without end.
+                // A routing table that loops never reaches the target, so a hop already on the
+                // path ends the recursion.
                 currentDeviceNumber = (byte)nextHop;
                 path.Add(currentDeviceNumber);
                 _TryAppendHop_FromCoordinator(currentDeviceNumber, targetDeviceNumber, path);
@@ -351,7 +351,7 @@ namespace GalraDor.TaurusConfigurator.WPF.DataStructures
                 {
                     byte sourceNodeNumber = primaryPath[primaryPath.Length - 1];
                     byte targetNodeNumber = primaryPath[primaryPath.Length - 2];
-                    _GetLinks(sourceNodeNumber, targetNodeNumber, out _, out DeviceLink backwardLink);
+                    _GetLinks(sourceNodeNumber, targetNodeNumber, out DeviceLink backwardLink, out _);
                     if (backwardLink != null)
                     {
                         backwardLink.IsBidirectional = true;
@@ -363,7 +363,7 @@ namespace GalraDor.TaurusConfigurator.WPF.DataStructures
                 {
                     byte sourceNodeNumber = secondaryPath[secondaryPath.Length - 1];
                     byte targetNodeNumber = secondaryPath[secondaryPath.Length - 2];
-                    _GetLinks(sourceNodeNumber, targetNodeNumber, out _, out DeviceLink backwardLink);
+                    _GetLinks(sourceNodeNumber, targetNodeNumber, out DeviceLink backwardLink, out _);
                     if (backwardLink != null)
                     {
                         backwardLink.IsBidirectional = true;
@@ -404,8 +404,7 @@ namespace GalraDor.TaurusConfigurator.WPF.DataStructures
             }
             else
             {
-                // Primary goes first, so a link shared by both routes ends up flagged as secondary
-                // only.
+                // Primary goes first; a link shared by both routes keeps both flags.
                 highlightPath(_networkDevicesPaths[selectedNodeIndex].Primary, true);
                 highlightPath(_networkDevicesPaths[selectedNodeIndex].Secondary, false);
             }
@@ -432,8 +431,8 @@ namespace GalraDor.TaurusConfigurator.WPF.DataStructures
 
                     if (deviceLink != null)
                     {
-                        deviceLink.IsOnPrimaryPath = isPrimary;
-                        deviceLink.IsOnSecondaryPath = !isPrimary;
+                        deviceLink.IsOnPrimaryPath |= isPrimary;
+                        deviceLink.IsOnSecondaryPath |= !isPrimary;
                         deviceLink.ZIndex = 3;
                     }
                 }
