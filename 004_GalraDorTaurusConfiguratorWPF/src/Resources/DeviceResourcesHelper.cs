@@ -71,9 +71,6 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                     throw new ArgumentException("Invalid device identifier");
 
                 DeviceType type = DeviceIdentifierHelper.GetDeviceType(identifier);
-                // FireDetectors_AudioVisual and InputOutputModules have classes below but no case
-                // here. Those types fall through to the unknown icon on this path, and they may
-                // also fail the child check above.
                 switch (type)
                 {
                     case DeviceType.FireDetectors:
@@ -98,6 +95,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Resources
                         return AncillaryOutputDevices.GetDeviceIcon(identifier);
                     case DeviceType.AncillaryInputOutputDevices:
                         return AncillaryInputOutputDevices.GetDeviceIcon(identifier);
+                    case DeviceType.FireDetectors_AudioVisual:
+                        return FireDetectors_AudioVisual.GetDeviceIcon(identifier);
+                    case DeviceType.InputOutputModules:
+                        return InputOutputModules.GetDeviceIcon(identifier);
                 }
 
                 // Reached for a child type with no case in the switch.
