@@ -82,9 +82,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
             {
                 p.Start();
 
-                // Standard output is read asynchronously before WaitForExit so the utility cannot
-                // stall on a full output pipe while this process waits for it to exit.
+                // Standard output and standard error are read asynchronously before WaitForExit so
+                // the utility cannot stall on a full pipe while this process waits for it to exit.
                 var outputTask = p.StandardOutput.ReadToEndAsync();
+                var errorTask = p.StandardError.ReadToEndAsync();
                 p.WaitForExit();
                 int exitCode = p.ExitCode;
                 // Exit code 0 means JSON on standard output and -1 means an unrecognised format.
@@ -106,7 +107,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                 }
                 else
                 {
-                    var stdError = p.StandardError;
+                    var stdError = new System.IO.StringReader(errorTask.Result);
                     Console.WriteLine(stdError.ReadLine());
                     return null;
                 }
@@ -117,6 +118,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                 // The dialog is shown before rethrowing, so the caller receives a plain Exception
                 // that carries only the message.
                 throw new Exception(e.Message);
+            }
+            finally
+            {
+                p.Dispose();
             }
         }
         /// <summary>
