@@ -65,8 +65,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                 }
                 
                 // Any error sends the user to the list page. Otherwise zones are written
-                // immediately and the result page shows the completion text set in
-                // ApplyLocalization.
+                // immediately and the result page shows the completion text, replacing any
+                // earlier error text.
                 if(validationItems.Any(vi => !string.IsNullOrEmpty(vi.Result)))
                 {
                     selectFCPFilePage.NextPage = validationItemPage;
@@ -76,6 +76,7 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.FCP
                 else
                 {
                     _settingsImporter.Execute(true);
+                    operationMessage.Text = GettextHelper.Catalog.GetString("FCP settings file import completed.");
                     selectFCPFilePage.NextPage = operationPage;
                 }
                 
