@@ -39,7 +39,9 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
       foreach (PhotoItem item in photos)
       {
         // The bitmap loads from disk and throws when the file is missing or is not an image.
-        Bitmap bitmap = new Bitmap(item.Path);
+        // It is read from memory, so the file is not locked; it is not disposed, because the
+        // document may still read it when saved.
+        Bitmap bitmap = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(item.Path)));
         offset = PdfReportHelper.AppendImage(graphics, bitmap, offset, maxHeight);
         if (!string.IsNullOrWhiteSpace(item.Description))
         {
