@@ -391,7 +391,7 @@ public class DevicesConfigurationTableBuilder : TableBuilderBase
 		}
 
 		// "Led | Enabled - Fault"
-		if ((childDevice != null) && !DeviceIdentifierHelper.IsCoordinator_Evmeria (coordinator.Identifier))
+		if ((childDevice != null) && ((coordinator == null) || !DeviceIdentifierHelper.IsCoordinator_Evmeria (coordinator.Identifier)))
 		{
 			row.Cells[17].Value = (childDevice.Properties.IsFaultLedEnabled) ? "E" : "D";
 			row.Cells[18].Value = (childDevice.Properties.IsCommunicationLedEnabled) ? "E" : "D";
