@@ -85,8 +85,8 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
             }
 
             // Runs after the using block so the file is saved and closed before it is imported;
-            // First() throws if no system is selected.
-            SiteViewModel site = _reportVM.GetSelectedSystems().First().Site;
+            // the site comes from the context, so no system needs to be selected.
+            SiteViewModel site = _reportVM.Context.CurrentSite;
             ApplicationDataHelper.ImportReport(site, _reportVM.ReportFilePath);
         }
     }
