@@ -102,10 +102,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
             // a re-set device from being subscribed twice.
             if (Content is DeviceViewModel oldDevice)
             {
-                oldDevice.PropertyChanged -= Device_PropertyChanged;
+                PropertyChangedEventManager.RemoveHandler(oldDevice, Device_PropertyChanged, string.Empty);
             }
 
-            device.PropertyChanged += Device_PropertyChanged;
+            PropertyChangedEventManager.AddHandler(device, Device_PropertyChanged, string.Empty);
 
             ID = FloorDiagramControlHelper.GetNodeID(device);
             Content = device;
