@@ -128,6 +128,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Controls
             if (addedDevices.Count() > 0)
             {
               _AddNodes(addedDevices);
+              _RefreshMultiFloorLinks();
+              _RefreshZIndex(_contextVM.CurrentSystem);
             }
           }
           Debug.WriteLine($"{nameof(BaseDiagramViewModel)}: Devices_CollectionChanged - Add");
