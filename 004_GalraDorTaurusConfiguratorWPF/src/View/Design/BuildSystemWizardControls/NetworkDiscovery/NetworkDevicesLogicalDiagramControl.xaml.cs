@@ -69,6 +69,22 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
             IGraphInfo info = diagram.Info as IGraphInfo;
             info.ItemSelectedEvent += new SelectedEventHandler(GraphInfo_ItemSelectedEvent);
             info.ItemUnSelectedEvent += new UnSelectedEventHandler(GraphInfo_ItemUnSelectedEvent);
+
+            Loaded += (s, e) =>
+            {
+                if (_vm != null)
+                {
+                    _vm.PropertyChanged -= _vm_PropertyChanged;
+                    _vm.PropertyChanged += _vm_PropertyChanged;
+                }
+            };
+            Unloaded += (s, e) =>
+            {
+                if (_vm != null)
+                {
+                    _vm.PropertyChanged -= _vm_PropertyChanged;
+                }
+            };
         }
 
         #endregion Constructor
@@ -77,6 +93,11 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
 
         private void AdaptableUserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (_vm != null)
+            {
+                _vm.PropertyChanged -= _vm_PropertyChanged;
+            }
+
             _vm = DataContext as NetworkDevicesLinkQualityViewModel;
 
             if (_vm != null)
