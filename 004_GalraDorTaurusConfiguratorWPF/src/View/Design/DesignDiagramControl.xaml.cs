@@ -301,14 +301,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                     }
                 }
 
-                // A drop clears the highlight itself. This only happens for DeviceViewModel data;
-                // any other data leaves the border and the event as they are.
-                this.diagram.BorderBrush = this._defaultBrush;
-                App app = Application.Current as App;
-                // The touch drag source is cleared only after a device has been dropped.
-                app.TouchDragDropSource = null;
                 e.Handled = true;
             }
+
+            // A drop clears the highlight itself, whatever data it carries.
+            this.diagram.BorderBrush = this._defaultBrush;
+            App app = Application.Current as App;
+            // The touch drag source is cleared after any drop.
+            app.TouchDragDropSource = null;
         }
 
         private void SliderButton_Click(object sender, RoutedEventArgs e)
@@ -391,7 +391,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
 
         private void _RefreshBackgroundImage()
         {
-            if (this._currentFloor.BackgroundImage != null)
+            if (this._currentFloor?.BackgroundImage != null)
             {
                 BitmapImage backgroundImage = BitmapImageHelper.CreateFromRawBytes(this._currentFloor.BackgroundImage);
                 ImageBrush backgroundBrush = new ImageBrush(backgroundImage);
