@@ -63,6 +63,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
             // Reset to the full height on each change so reductions don't stack; any other
             // DataContext, or no current device, keeps 270.
             int newHeight = DEFAULT_HEIGHT;
+            fcpZoneNumberRow.Height = new GridLength(DEFAULT_ROW_HEIGHT);
+            ledRow.Height = new GridLength(DEFAULT_LED_ROW_HEIGHT);
             if (e.NewValue is ChildDevicePropertiesEditorViewModel viewModel && viewModel.CurrentDevice != null)
             {
                 fcpZoneNumberRow.Height = new GridLength(0);
