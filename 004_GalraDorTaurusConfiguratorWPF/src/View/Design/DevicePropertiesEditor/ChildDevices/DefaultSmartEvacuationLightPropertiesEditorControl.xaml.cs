@@ -62,11 +62,15 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
                 if (viewModel.Coordinator is not null && DeviceIdentifierHelper.IsCoordinator_Evmeria(viewModel.Coordinator.Identifier)) {
                     ledRow.Height = new GridLength(0);
                     height -= DEFAULT_LED_ROW_HEIGHT;
+                } else {
+                    ledRow.Height = GridLength.Auto;
                 }
 
                 if (!DeviceSubtypeHelper.IsSmartEvacuationLight_Dimmable(viewModel.CurrentDevice.Identifier)) {
                     dimmingRow.Height = new GridLength(0);
                     height -= DEFAULT_ROW_HEIGHT;
+                } else {
+                    dimmingRow.Height = GridLength.Auto;
                 }
             }
             // Applied on every change, including when the new data context is not an editor view
