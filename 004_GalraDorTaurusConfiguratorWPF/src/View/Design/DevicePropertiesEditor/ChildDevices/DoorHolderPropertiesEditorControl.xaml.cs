@@ -65,6 +65,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
                     ledRow.Height = new GridLength(0);
                     newHeight -= DEFAULT_LED_ROW_HEIGHT;
                 }
+                else
+                {
+                    ledRow.Height = new GridLength(DEFAULT_LED_ROW_HEIGHT);
+                }
             }
 
             Height = newHeight;
