@@ -43,6 +43,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
                     ledRow.Height = new System.Windows.GridLength(0);
                     height -= DEFAULT_LED_ROW_HEIGHT;
                 }
+                else
+                {
+                    ledRow.Height = new System.Windows.GridLength(DEFAULT_LED_ROW_HEIGHT);
+                }
             }
 
             Height = height;
