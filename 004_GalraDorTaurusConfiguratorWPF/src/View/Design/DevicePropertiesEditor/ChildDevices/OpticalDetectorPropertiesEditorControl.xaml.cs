@@ -61,6 +61,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
                 if (viewModel.Coordinator is not null && DeviceIdentifierHelper.IsCoordinator_Evmeria(viewModel.Coordinator.Identifier)) {
                     ledRow.Height = new GridLength(0);
                     height -= DEFAULT_LED_ROW_HEIGHT;
+                } else {
+                    ledRow.Height = GridLength.Auto;
                 }
 
                 // The combo box and the note share row 14, column 1, so exactly one is made
