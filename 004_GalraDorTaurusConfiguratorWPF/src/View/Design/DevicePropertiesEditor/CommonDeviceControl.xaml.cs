@@ -52,6 +52,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor
                 var vmDevice = vm.CurrentDevice;
                 // Every data-context change starts again from the full height.
                 int height = DEFAULT_HEIGHT;
+                VirtualAddressRow.Height = new GridLength(DEFAULT_VIRTUAL_ADDRESS_ROW_HEIGHT);
 
                 var coordinator = _designVM.GetCoordinator(vmDevice.System);
                 if (coordinator != null && DeviceIdentifierHelper.HasLoopAddress(coordinator.Identifier))
