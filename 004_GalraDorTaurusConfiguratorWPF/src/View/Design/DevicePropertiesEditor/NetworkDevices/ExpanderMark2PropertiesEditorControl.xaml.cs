@@ -57,6 +57,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Net
 
                     height -= DEFAULT_ROW_HEIGHT;
                 }
+                else
+                {
+                    this.virtualAddressRow.Height = new GridLength(DEFAULT_ROW_HEIGHT);
+                }
 
                 this.FCPNumberRow.Height = new GridLength(0);
                 this.FCPLoopNumberRow.Height = new GridLength(0);
