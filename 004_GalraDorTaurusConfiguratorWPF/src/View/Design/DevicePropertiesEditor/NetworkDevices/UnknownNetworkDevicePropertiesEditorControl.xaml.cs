@@ -51,6 +51,10 @@ public partial class UnknownNetworkDevicePropertiesEditorControl : AdaptableUser
                 this.virtualAddressRow.Height = new GridLength(0);
                 height -= DEFAULT_ROW_HEIGHT;
             }
+            else
+            {
+                this.virtualAddressRow.Height = new GridLength(DEFAULT_ROW_HEIGHT);
+            }
 
             this.FCPNumberRow.Height = new GridLength(0);
             this.FCPLoopNumberRow.Height = new GridLength(0);
