@@ -71,6 +71,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                 _isBusy = true;
                 generationBusyIndicator.IsBusy = true;
                 generationMessage.Visibility = Visibility.Collapsed;
+                generationMessage.Text = GettextHelper.Catalog.GetString("Report generation completed.");
                 generationPage.FinishVisible = false;
 
                 try
@@ -78,14 +79,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                     var reportBuilder = new EditReportBuilder(_reportVM);
                     await reportBuilder.GenerateReportAsync();
                 }
-                catch (IOException exc)
+                catch (Exception exc)
                 {
-                    // Only IOException is caught here; its message replaces the completion text
-                    // set in ApplyLocalization.
+                    // Any exception is caught here; its message replaces the completion text
+                    // set before the run.
                     generationMessage.Text = GettextHelper.Catalog.GetString("Error: ") + exc.Message;
                 }
 
-                // Reached after success or an IOException, and restores Finish and the result
+                // Reached after success or an exception, and restores Finish and the result
                 // message.
                 _isBusy = false;
                 generationBusyIndicator.IsBusy = false;
