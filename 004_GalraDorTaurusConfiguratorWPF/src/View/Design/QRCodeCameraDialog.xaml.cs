@@ -126,7 +126,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
             if (_availableCaptureDevices.Count > 0)
             {
                 // -1 means no dialog has chosen a camera yet.
-                if (_currentCaptureDeviceIndex == -1)
+                if (_currentCaptureDeviceIndex == -1 || _currentCaptureDeviceIndex >= _availableCaptureDevices.Count)
                 {
                     _currentCaptureDeviceIndex = 0;
                 }
@@ -180,6 +180,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
             {
                 // Only the newest frame is kept. Frames arriving between two ticks are never
                 // decoded.
+                _lastFrame?.Dispose();
                 _lastFrame = bitmap;
             }
         }
@@ -197,6 +198,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                     return;
 
                 image = _lastFrame;
+                _lastFrame = null;
             }
 
             // The first tick after the 2000 ms pause restores fast scanning.
@@ -221,6 +223,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                     if (result.Text.Equals(_lastQRCode))
                     {
                         _lastQRCode = string.Empty;
+                        image.Dispose();
                         return;
                     }
 
