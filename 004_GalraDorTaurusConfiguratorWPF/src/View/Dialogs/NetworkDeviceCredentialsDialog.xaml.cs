@@ -34,11 +34,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Dialogs
         {
             if (sender == okButton || sender == cancelButton)
             {
-                // Both values are read on OK and on Cancel. Value.Value throws when an UpDown is
+                // Both values are read on OK only. Value.Value throws when an UpDown is
                 // empty. Convert.ToUInt16 rounds to the nearest value (1.6 becomes 2) and throws
                 // outside 0 to 65535.
-                PasswordView = Convert.ToUInt16(passwordViewUpDown.Value.Value);
-                PasswordEdit = Convert.ToUInt16(passwordEditUpDown.Value.Value);
+                if (sender == okButton)
+                {
+                    PasswordView = Convert.ToUInt16(passwordViewUpDown.Value.Value);
+                    PasswordEdit = Convert.ToUInt16(passwordEditUpDown.Value.Value);
+                }
 
                 if (sender == okButton)
                 {
