@@ -80,7 +80,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Sites
 				// until the export ends.
 				_isBusy = true;
 				operationBusyIndicator.IsBusy = true;
-				// Reset the color, since an earlier failed run left the message in firebrick.
+				// Reset the text and color, since an earlier failed run left its error message in firebrick.
+				operationMessage.Text = Catalog.GetString("Site file export completed.");
 				operationMessage.Foreground = new SolidColorBrush(Colors.Black);
 				operationMessage.Visibility = Visibility.Collapsed;
 				operationPage.FinishVisible = false;
