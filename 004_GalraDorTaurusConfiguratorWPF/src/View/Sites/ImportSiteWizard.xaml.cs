@@ -118,13 +118,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Sites
                 
                 operationBusyIndicator.IsBusy           = true;
                 operationMessage.Foreground             = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
+                operationMessage.Text                   = GettextHelper.Catalog.GetString($"Site file import completed.");
                 operationMessage.Visibility             = Visibility.Hidden;
 
                 operationPage.FinishVisible             = false;
 
                 try
                 {   // import
-                    // On success the message keeps the "completed" text set in ApplyLocalization.
+                    // On success the message keeps the "completed" text set above.
                     // Only a failure replaces it, with the exception text in red.
                     await _databaseImporter.Execute(ViewModel.FilePath);
                 }
