@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -144,25 +145,48 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
             InitializeComponent();
 
             var widthPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
-            widthPropertyNotifier?.AddValueChanged(this, (s, e) =>
+            EventHandler widthChangedHandler = (s, e) =>
             {
                 // Example: at 440 actual width the ratio is 2, so the border becomes 416 and the
                 // header 16.
                 widthRatio = ActualWidth / DEFAULT_CONTROL_WIDTH;
                 batteryIconBorder.Width = widthRatio * DEFAULT_BATTERY_ICON_BORDER_WIDTH;
-                // This full-width value is replaced by the style-derived width on the next
-                // estimate change.
-                batteryIconFill.Width = widthRatio * DEFAULT_BATTERY_ICON_FILL_WIDTH;
+                // The fill keeps its level: its width comes from the current style's Width
+                // setter, or the full width while no style is set.
+                var fillStyle = batteryIconFill.Style;
+                var fillBaseWidth = fillStyle == null
+                    ? DEFAULT_BATTERY_ICON_FILL_WIDTH
+                    : fillStyle.Setters
+                        .Where(st => st is Setter setter && setter.Property.Name == nameof(FrameworkElement.Width))
+                        .Cast<Setter>()
+                        .Select(st => (double)st.Value)
+                        .FirstOrDefault();
+                batteryIconFill.Width = widthRatio * fillBaseWidth;
                 batteryIconHeader.Width = widthRatio * DEFAULT_BATTERY_ICON_HEADER_WIDTH;
-            });
+            };
+            widthPropertyNotifier?.AddValueChanged(this, widthChangedHandler);
             var heightPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
-            heightPropertyNotifier?.AddValueChanged(this, (s, e) =>
+            EventHandler heightChangedHandler = (s, e) =>
             {
                 // The fill has no height set here, so its height comes from its style or layout.
                 heightRatio = ActualHeight / DEFAULT_CONTROL_HEIGHT;
                 batteryIconBorder.Height = heightRatio * DEFAULT_BATTERY_ICON_BORDER_HEIGHT;
                 batteryIconHeader.Height = heightRatio * DEFAULT_BATTERY_ICON_HEADER_HEIGHT;
-            });
+            };
+            heightPropertyNotifier?.AddValueChanged(this, heightChangedHandler);
+
+            Loaded += (s, e) =>
+            {
+                widthPropertyNotifier?.RemoveValueChanged(this, widthChangedHandler);
+                widthPropertyNotifier?.AddValueChanged(this, widthChangedHandler);
+                heightPropertyNotifier?.RemoveValueChanged(this, heightChangedHandler);
+                heightPropertyNotifier?.AddValueChanged(this, heightChangedHandler);
+            };
+            Unloaded += (s, e) =>
+            {
+                widthPropertyNotifier?.RemoveValueChanged(this, widthChangedHandler);
+                heightPropertyNotifier?.RemoveValueChanged(this, heightChangedHandler);
+            };
         }
     }
 }
