@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -87,7 +88,7 @@ public partial class LinkQualityIndicator
 
         // This resizes the bars whenever the control's actual size changes.
         var dpd = DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
-        dpd?.AddValueChanged(this, (s, e) =>
+        EventHandler widthChanged = (s, e) =>
         {
             // The 10 is the horizontal margins of the four bars (1.25 on each side, so 2.5 per
             // bar). Example: ActualWidth 50 gives bars 10 wide.
@@ -96,10 +97,11 @@ public partial class LinkQualityIndicator
             goodRectangle.Width = width;
             lowRectangle.Width = width;
             worstRectangle.Width = width;
-        });
+        };
+        dpd?.AddValueChanged(this, widthChanged);
 
         var dpd2 = DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
-        dpd2?.AddValueChanged(this, (s, e) =>
+        EventHandler heightChanged = (s, e) =>
         {
             // The 4 is the vertical margin of 2 above and below each bar. Heights step down by
             // fifths. Example: ActualHeight 24 gives 20, 16, 12 and 8.
@@ -108,6 +110,39 @@ public partial class LinkQualityIndicator
             goodRectangle.Height = height * 4 / 5;
             lowRectangle.Height = height * 3 / 5;
             worstRectangle.Height = height * 2 / 5;
-        });
+        };
+        dpd2?.AddValueChanged(this, heightChanged);
+
+        // The descriptors hold the handlers strongly, so they are detached while the control is
+        // out of the visual tree and attached again when it is loaded.
+        bool detached = false;
+        double unloadedWidth = 0;
+        double unloadedHeight = 0;
+        Unloaded += (s, e) =>
+        {
+            detached = true;
+            unloadedWidth = ActualWidth;
+            unloadedHeight = ActualHeight;
+            dpd?.RemoveValueChanged(this, widthChanged);
+            dpd2?.RemoveValueChanged(this, heightChanged);
+        };
+        Loaded += (s, e) =>
+        {
+            if (!detached)
+            {
+                return;
+            }
+            detached = false;
+            dpd?.AddValueChanged(this, widthChanged);
+            dpd2?.AddValueChanged(this, heightChanged);
+            if (ActualWidth != unloadedWidth)
+            {
+                widthChanged(this, EventArgs.Empty);
+            }
+            if (ActualHeight != unloadedHeight)
+            {
+                heightChanged(this, EventArgs.Empty);
+            }
+        };
     }
 }
