@@ -97,6 +97,9 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
         private string arcSegmentNormalStyleKey = "notAvailablePathStyle";
         private string arcSegmentBadStyleKey = "notAvailablePathStyle";
 
+        private readonly EventHandler sizeChangedHandler;
+        private bool sizeNotifiersAttached;
+
         public RadioEfficiencyIndicator()
         {
             InitializeComponent();
@@ -105,10 +108,35 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
             // geometry appears on the first size change.
             RedrawUI();
 
+            sizeChangedHandler = (s, e) => RedrawUI();
             var widthPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
-            widthPropertyNotifier?.AddValueChanged(this, (s, e) => RedrawUI());
+            widthPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
             var heightPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
-            heightPropertyNotifier?.AddValueChanged(this, (s, e) => RedrawUI());
+            heightPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
+            sizeNotifiersAttached = true;
+
+            Loaded += (s, e) => SetSizeNotifiers(true);
+            Unloaded += (s, e) => SetSizeNotifiers(false);
+        }
+
+        private void SetSizeNotifiers(bool attach)
+        {
+            if (attach == sizeNotifiersAttached)
+                return;
+            var widthPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
+            var heightPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
+            if (attach)
+            {
+                widthPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
+                heightPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
+                RedrawUI();
+            }
+            else
+            {
+                widthPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
+                heightPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
+            }
+            sizeNotifiersAttached = attach;
         }
 
         /// <summary>
