@@ -66,6 +66,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             _statusVM = _iocScope.Resolve<StatusViewModel>();
             _statusVM.StatusMonitorStarted += _StatusMonitorStarted;
             _statusVM.StatusMonitorStopped += _StatusMonitorStopped;
+            Closed += _DialogClosed;
 
             _SetDeviceCommandViewStatus();
 
@@ -121,6 +122,15 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             {
                 deviceCommandVM.CommLayerStatus = DeviceCommandViewModel.ChildCommLayerStatus.UNAVAILABLE;
             }
+        }
+
+        private void _DialogClosed(object sender, EventArgs e)
+        {
+            Closed -= _DialogClosed;
+            ViewModel.RequestSendMessageToChild -= _SendMessageToChild;
+            ViewModel.RequestSendMessageToManyChildren -= _SendMessageToManyChildren;
+            _statusVM.StatusMonitorStarted -= _StatusMonitorStarted;
+            _statusVM.StatusMonitorStopped -= _StatusMonitorStopped;
         }
 
         private void _StatusMonitorStarted(object sender, StatusMonitorViewModel e)
