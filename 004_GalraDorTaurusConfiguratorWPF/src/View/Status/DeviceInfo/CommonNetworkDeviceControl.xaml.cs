@@ -70,6 +70,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.DeviceInfo
         {
           if (DeviceIdentifierHelper.IsExpander(device.Identifier))
           {
+            linkFaultRow.Height = new GridLength(DEFAULT_ROW_HEIGHT);
+            linkQualityRow.Height = new GridLength(2 * DEFAULT_ROW_HEIGHT);
             ConnectionRow.Height = new GridLength(0.0);
             ConfigFaultRow.Height = new GridLength(0.0);
             substAttemptRow.Height = new GridLength(DEFAULT_ROW_HEIGHT);
