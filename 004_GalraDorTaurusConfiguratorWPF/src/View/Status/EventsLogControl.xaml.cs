@@ -88,7 +88,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                     CellsExportingEventHandler = new GridCellExcelExportingEventHandler(_Excel_CellExportingHandler),
                 };
 
-                ExcelEngine excelEngine = eventsGrid.ExportToExcel(eventsGrid.View, excelExportingOptions);
+                using ExcelEngine excelEngine = eventsGrid.ExportToExcel(eventsGrid.View, excelExportingOptions);
 
                 // The export engine's first workbook holds the exported grid, and only that
                 // workbook is saved.
