@@ -42,6 +42,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             _statusVM = _iocScope.Resolve<StatusViewModel>();
             _statusVM.StatusMonitorStarted += _StatusMonitorStarted;
             _statusVM.StatusMonitorStopped += _StatusMonitorStopped;
+            Closed += _DialogClosed;
 
             // Ensure proper display of view in connection with the type of comm layer and the
             // availability of the comm layer
@@ -88,6 +89,12 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
         {
             Debug.WriteLine("Monitoring stopped");
             _SetDeviceCommandViewStatus();
+        }
+
+        private void _DialogClosed(object? sender, System.EventArgs e)
+        {
+            _statusVM.StatusMonitorStarted -= _StatusMonitorStarted;
+            _statusVM.StatusMonitorStopped -= _StatusMonitorStopped;
         }
 
         /// <summary>
