@@ -82,14 +82,14 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                     var reportBuilder = new MaintenanceReportBuilder(this._reportVM);
                     await reportBuilder.GenerateReportAsync();
                 }
-                catch (IOException ex)
+                catch (System.Exception ex)
                 {
                     // Replaces the completion text set in ApplyLocalization, so the same TextBlock
                     // reports either outcome.
                     this.generationMessage.Text = Catalog.GetString("Error: ") + ex.Message;
                 }
 
-                // Reached after success or after an IOException. It re-enables closing, Finish and
+                // Reached after success or after an exception. It re-enables closing, Finish and
                 // the message.
                 this._isBusy = false;
                 this.generationBusyIndicator.IsBusy = false;
@@ -129,7 +129,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
             this.generationPage.Title = Catalog.GetString("Report generation");
             this.generationBusyIndicator.Header = Catalog.GetString("Generating report...");
             // Default text for generationMessage. It is shown after generation unless an
-            // IOException replaces it.
+            // exception replaces it.
             this.generationMessage.Text = Catalog.GetString("Report generation completed.");
 
             this.wizard.BackText = Catalog.GetString("Back");
