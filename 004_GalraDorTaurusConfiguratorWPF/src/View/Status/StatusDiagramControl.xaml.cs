@@ -78,6 +78,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                 oldFloor.PropertyChanged -= this.Floor_PropertyChanged;
             }
 
+            this._currentFloor = null;
+
             // Attach new event.
             if (e.NewValue is FloorViewModel currentFloor)
             {
