@@ -82,9 +82,10 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
         /// </summary>
         private void _TrySaveDeviceAndClose()
         {
-            // The window is closed even when the save was refused because of errors or failed
+            // The window stays open when the save was refused because of errors or failed
             // validation.
-            _TrySaveDevice();
+            if (!_TrySaveDevice())
+                return;
 
             // Close window
             CloseWindow();
@@ -93,7 +94,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
         /// <summary>
         /// Validate changes and update the device.
         /// </summary>
-        private void _TrySaveDevice()
+        private bool _TrySaveDevice()
         {
             if (_IsDeviceModified())
             {
@@ -103,17 +104,20 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
                 {
                     string message = GettextHelper.Catalog.GetString("Please fix errors before proceed");
                     _dialogService.ShowError(message);
+                    return false;
                 }
                 else
                 {
                     if (!ValidateFields(out string message))
                     {
                         _dialogService.ShowError(message);
+                        return false;
                     }
                     else
                         _SaveDevice();
                 }
             }
+            return true;
         }
 
         /// <summary>
@@ -182,7 +186,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
             Properties = device.Properties.Clone();
             Coordinator = _designVM.GetCoordinator(device.System);
 
-            SaveDevice = new RelayCommand(_TrySaveDevice, _TrySaveDevice_CanExecute);
+            SaveDevice = new RelayCommand(() => _TrySaveDevice(), _TrySaveDevice_CanExecute);
             SaveDeviceAndClose = new RelayCommand(_TrySaveDeviceAndClose);
             ReloadDevice = new RelayCommand(_ReloadDevice, _IsDeviceModified);
         }
