@@ -243,9 +243,10 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Sites
                 var reportsInfo = Directory.GetFiles(_fsWatcher.Path, _fsWatcher.Filter, SearchOption.TopDirectoryOnly)
                     .Select(f => new FileInfo(f))
                     .OrderByDescending(i => i.CreationTime)
-                    .Select(i => new ReportSummaryItem(i.Name));
-                // The query is lazy: Any, AddRange and First each enumerate the folder again, and
-                // every pass makes new ReportSummaryItem objects.
+                    .Select(i => new ReportSummaryItem(i.Name))
+                    .ToList();
+                // The folder is read once into a list, so the selected item is the same object
+                // that was added to ReportsSummary.
                 if (reportsInfo.Any())
                 {
                     ReportsSummary.AddRange(reportsInfo);
