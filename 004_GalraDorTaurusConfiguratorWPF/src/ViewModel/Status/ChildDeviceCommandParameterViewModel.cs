@@ -78,9 +78,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
             }
             set
             {
-                // Sets the user message for each state; SendCommand's enabled state is not
-                // refreshed here, so the view only picks up a new status on its next CanExecute
-                // query.
+                // Sets the user message for each state and refreshes SendCommand's enabled state.
                 switch (value)
                 {
                     case ChildCommLayerStatus.UNAVAILABLE:
@@ -94,6 +92,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
                         break;
                 }
                 _commLayerStatus = value;
+                SendCommand?.NotifyCanExecuteChanged();
             }
         }
         public event EventHandler<ChildRadioMessage> RequestSendMessageToChild;
