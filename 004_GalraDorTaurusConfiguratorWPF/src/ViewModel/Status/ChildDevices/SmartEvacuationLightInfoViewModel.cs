@@ -154,7 +154,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.ChildDevices
                     this.OnPropertyChanged(nameof(this.BatteryVoltageValue));
                     this.OnPropertyChanged(nameof(this.AnalogStandardValue));
                     break;
-                // Faults refreshes the last-test and control gear flags, plus the base flags.
+                // Faults refreshes the last-test, control gear and battery charger flags, plus the base flags.
                 case nameof(this._status.Faults):
                     this.RaiseStatusFlagsChanged();
                     break;
@@ -166,8 +166,6 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.ChildDevices
                 case nameof(this._status.InternalStatus_TestStatus):
                     this.OnPropertyChanged(nameof(this.TestStatus));
                     break;
-                // Battery charger fault has no case and is not listed in RaiseStatusFlagsChanged,
-                // so nothing in this class raises it.
                 case nameof(this._status.InternalStatus_BatteryCharging):
                     this.OnPropertyChanged(nameof(this.HasBatteryChargingActive));
                     break;
@@ -185,13 +183,14 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.ChildDevices
         // -------------------------------------------------------------------------------------------------------------------
         protected override void RaiseStatusFlagsChanged()
         {
-            // The base flags are raised first, then the four fault-derived flags.
+            // The base flags are raised first, then the five fault-derived flags.
             base.RaiseStatusFlagsChanged();
 
             this.OnPropertyChanged(nameof(this.HasLastTestFunctionBatteryFault));
             this.OnPropertyChanged(nameof(this.HasLastTestDurationBatteryFault));
             this.OnPropertyChanged(nameof(this.HasLastTestLedFault));
             this.OnPropertyChanged(nameof(this.HasControlGearFault));
+            this.OnPropertyChanged(nameof(this.HasBatteryChargerFault));
         }
 
         // ===================================================================================================================
