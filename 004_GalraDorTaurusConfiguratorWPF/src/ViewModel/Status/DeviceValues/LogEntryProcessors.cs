@@ -343,7 +343,15 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
     /// <summary>
     /// Clears the map.
     /// </summary>
-    public void Clear() => _dictionary.Clear();
+    public void Clear()
+    {
+      foreach (var item in _dictionary.Values)
+      {
+        ReleaseIndex(item.IndexA);
+        ReleaseIndex(item.IndexB);
+      }
+      _dictionary.Clear();
+    }
 
     /// <summary>
     /// Get a string representation of the current instance of the class.
