@@ -142,11 +142,16 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
                     RemoveAt(0);
                 }
 
+                if (toBeRemoved > 0)
+                {
+                    index = Math.Max(0, index - toBeRemoved);
+                }
+
                 foreach (T item in items)
                 {
-                    // Every item goes to the same index, so the inserted range ends up in reverse
+                    // Each item goes just after the previous one, so the inserted range keeps its
                     // order.
-                    Insert(index, item);
+                    Insert(index++, item);
                 }
 
                 suppressNotifications = false;
