@@ -215,9 +215,8 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status
         byte? numberA = targetDevice.Properties.RoutingTable[0].HopA;
         byte? numberB = targetDevice.Properties.RoutingTable[0].HopB;
 
-        // HopA is read without a null check, so an expander target must always have a primary hop;
-        // HopB is checked because it may be absent.
-        if (numberA.Value == sourceDevice.ExpanderNumber.Value)
+        // HopA and HopB are both checked because either may be absent.
+        if (numberA is not null && numberA.Value == sourceDevice.ExpanderNumber.Value)
         {
           return targetDevice.Status.LinkQuality_PrimaryPath;
         }
