@@ -466,7 +466,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
         }
         private void _HandleDownloadEventsTaskConnection(object sender, EventArgs e)
         {
-            DownloadEventsTask.Terminated -= _HandleDownloadEventsTaskConnection;
+            DownloadEventsTask.Connected -= _HandleDownloadEventsTaskConnection;
             TaskState = TaskState.Active;
         }
         /// <summary>
@@ -482,7 +482,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
         }
         private void _HandleClearEventsTaskConnection(object sender, EventArgs e)
         {
-            ClearEventsTask.Terminated -= _HandleClearEventsTaskConnection;
+            ClearEventsTask.Connected -= _HandleClearEventsTaskConnection;
             TaskState = TaskState.Active;
         }
         /// <summary>
