@@ -61,8 +61,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             LastEventTimestamp = lastEventTimestamp;
 
             // Link quality is only taken for devices whose expander number is above 1. Otherwise
-            // both paths keep their previous values. A null ExpanderNumber makes .Value throw.
-            if (_model.ExpanderNumber.Value > 1)
+            // both paths keep their previous values, as they do for a null ExpanderNumber.
+            if (_model.ExpanderNumber > 1)
             {
                 // On a link fault the reported qualities are not kept, and both paths fall back to
                 // Unknown.
