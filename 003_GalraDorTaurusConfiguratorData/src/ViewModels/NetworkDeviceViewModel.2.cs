@@ -108,6 +108,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             int  savedSysId = Model.SystemID;
             int  savedDevId = Model.NetworkDeviceID;
             int? savedFlrId = Model.FloorID;
+            bool savedNeedProgramming = Model.NeedProgramming;
 
             otherModel.CopyTo(Model);
             // UniqueID is pushed to the properties view model explicitly, because CopyTo changes
@@ -119,6 +120,12 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             Model.SystemID        = savedSysId;
             Model.NetworkDeviceID = savedDevId;
             Model.FloorID         = savedFlrId;
+
+            if (Model.NeedProgramming != savedNeedProgramming)
+            {
+                OnPropertyChanged(nameof(NeedProgramming));
+                OnPropertyChanged(nameof(Consistency));
+            }
         }
         internal void ReplaceModel(NetworkDeviceModel newModel, NetworkDevicePropertiesViewModel newProperties)
         {
