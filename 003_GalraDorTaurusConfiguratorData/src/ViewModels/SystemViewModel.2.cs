@@ -456,8 +456,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             Model.SiteID = cachedSiteID;
             Model.SystemID = cachedSystemID;
 
-            // As in SiteViewModel, the notification uses the method name, not a property name.
-            OnPropertyChanged(nameof(OverwriteModelProperties));
+            // An empty property name tells bindings that every property may have changed.
+            OnPropertyChanged(string.Empty);
         }
         #endregion
     }
