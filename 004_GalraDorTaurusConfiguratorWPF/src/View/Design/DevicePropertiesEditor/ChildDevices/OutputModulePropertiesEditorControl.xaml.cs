@@ -58,6 +58,10 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.DevicePropertiesEditor.Chi
                     ledRow.Height = new GridLength(0);
                     height -= DEFAULT_LED_ROW_HEIGHT;
                 }
+                else
+                {
+                    ledRow.Height = GridLength.Auto;
+                }
             }
 
             // Adjust height
