@@ -71,6 +71,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                 // The message and the busy indicator share one grid cell, so the message is hidden
                 // while the indicator shows.
                 this.generationMessage.Visibility = System.Windows.Visibility.Collapsed;
+                this.generationMessage.Text = Catalog.GetString("Report generation completed.");
 
                 // N'autorise l'utilisateur qu'à terminer et non à aller en page précédente
                 this.generationPage.FinishVisible = false;
