@@ -121,7 +121,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status
                     CellsExportingEventHandler = new GridCellPdfExportingEventhandler(_PDF_CellExportingHandler)
                 };
 
-                Syncfusion.Pdf.PdfDocument document = eventsGrid.ExportToPdf(pdfExportingOptions);
+                using Syncfusion.Pdf.PdfDocument document = eventsGrid.ExportToPdf(pdfExportingOptions);
                 document.Save(saveFileDialog.FileName);
 
                 string message = GettextHelper.Catalog.GetString("PDF export completed succesfully");
