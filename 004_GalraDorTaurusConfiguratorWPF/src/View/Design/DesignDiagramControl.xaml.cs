@@ -96,13 +96,11 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
             }
 
             FloorViewModel newFloor = e.NewValue as FloorViewModel;
+            // _currentFloor is null unless the new DataContext is a FloorViewModel.
+            _currentFloor = newFloor;
             if (newFloor != null)
             {
                 newFloor.PropertyChanged += Floor_PropertyChanged;
-
-                // _currentFloor is only replaced when the new DataContext is a FloorViewModel.
-                // Otherwise it keeps the previous floor.
-                _currentFloor = newFloor;
                 _diagramVM.SetFloor(newFloor);
             }
 
