@@ -166,10 +166,17 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Status.DeviceValues
         }
 
         /// <summary>
-        /// Only the dictionary is emptied; indexes allocated by the base class are not released
-        /// here.
+        /// Empties the dictionary and releases every index it held, so later TryAdd calls can reuse
+        /// them.
         /// </summary>
-        public void Clear() => this._dictionary.Clear();
+        public void Clear()
+        {
+            foreach (var item in this._dictionary.Values)
+            {
+                this.ReleaseIndex(item.Index);
+            }
+            this._dictionary.Clear();
+        }
 
         public override string ToString()
         {
