@@ -89,6 +89,22 @@ namespace GalraDor.TaurusConfigurator.Tests.Program
             Assert.Empty(emptyValues.BackgroundNoiseSamples);
         }
 
+        [Fact]
+        public void ClearLinkRSSISeries_FreesTheTraces_SoTheLinksCanBeAddedAgain()
+        {
+            var context = new Mock<IBaseContextViewModel>();
+            context.Setup(c => c.GetNetworkDevices(null)).Returns(Enumerable.Empty<NetworkDeviceViewModel>());
+            var networkValues = new NetworkValuesViewModel(context.Object);
+            for (byte expander = 2; expander < 12; expander++)
+            {
+                Assert.NotNull(networkValues.TryAddLinkRSSISerie(1, expander));
+            }
+
+            networkValues.ClearLinkRSSISeries();
+
+            Assert.NotNull(networkValues.TryAddLinkRSSISerie(1, 2));
+        }
+
         /// <summary>
         /// A sample's value under the property name a chart series binds to.
         /// </summary>

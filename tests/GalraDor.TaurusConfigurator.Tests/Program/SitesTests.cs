@@ -99,6 +99,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Program
             _sites.ReloadSummaries.Execute(null);
             Assert.Equal(new[] { "new.pdf", "old.pdf" }, _sites.ReportsSummary.Select(r => r.ReportName));
             Assert.Equal("new.pdf", _sites.SelectedReport.ReportName);
+            Assert.Same(_sites.ReportsSummary.First(), _sites.SelectedReport);
             _sites.ExportReport.Execute(null);
             _sites.RemoveReport.Execute(null);
 
