@@ -464,8 +464,7 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
             }
             else
             {
-                // Primary is marked before secondary, and Mark sets both connector flags, so a hop
-                // shared by both routes ends up shown as secondary.
+                // Primary is marked before secondary; a hop shared by both routes keeps both flags.
                 Mark(_vm.Paths[deviceIndex].Primary, true);
                 Mark(_vm.Paths[deviceIndex].Secondary, false);
             }
@@ -522,8 +521,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design.BuildSystemWizardControls.
                 {
                     SelectableConnectorViewModel connector = connectorToSelect.First();
 
-                    connector.IsOnPrimaryPath = isPrimary;
-                    connector.IsOnSecondaryPath = !isPrimary;
+                    connector.IsOnPrimaryPath |= isPrimary;
+                    connector.IsOnSecondaryPath |= !isPrimary;
 
                     connector.ZIndex = 3;
                 }
