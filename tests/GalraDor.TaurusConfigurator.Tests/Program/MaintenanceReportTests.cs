@@ -8,6 +8,7 @@ using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
 using GalraDor.TaurusConfigurator.Services.Tasks;
 using GalraDor.TaurusConfigurator.Tests.Devices;
+using GalraDor.TaurusConfigurator.WPF.DataStructures;
 using GalraDor.TaurusConfigurator.WPF.Services.Report;
 using Moq;
 using PdfSharp.Pdf.Content;
@@ -25,6 +26,22 @@ namespace GalraDor.TaurusConfigurator.Tests.Program
     /// </summary>
     public class MaintenanceReportTests
     {
+        [Fact]
+        public async Task NetworkPaths_ALinkOnBothRoutes_IsHighlightedAsPrimaryAndSecondary()
+        {
+            using var setup = new DeviceStandInSetup("coordinator.json");
+            var system = await setup.AcquireSystem();
+            var devices = setup.DataContext.GetNetworkDevices(system).ToList();
+            devices.First(d => d.ExpanderNumber == 1).Properties.RoutingTable[1] = new RoutingTableRow { HopA = 2, HopB = 2 };
+            var diagram = new NetworkLogicalDiagram(devices);
+            diagram.CreateLogicalMap();
+
+            diagram.SetPathsHighlight(1);
+
+            var link = diagram.DeviceLinks.Single(l => l.SourceNodeIndex == 0 && l.TargetNodeIndex == 1);
+            Assert.Equal(new[] { true, true, true }, new[] { link.IsOnPrimaryPath, link.IsOnSecondaryPath, link.IsBidirectional });
+        }
+
         [Fact]
         public async Task Sections_EventsNetworkPathsDiscoveryPhotosAndNotes_NameTheSystemsDevices()
         {
