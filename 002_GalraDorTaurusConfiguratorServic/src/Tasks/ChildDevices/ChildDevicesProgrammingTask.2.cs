@@ -178,14 +178,14 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
 				{
 					_programmingContext.ProgressMessage = GettextHelper.Catalog.GetString("Programming coordinator data...");
 					_dbgUtils.PrintInfo("GUI: " + _programmingContext.ProgressMessage);
+					ProgramLocalNetworkDevice(_programmingContext.Coordinator, idData,
+						updateLastModifications: true);
 					PlatformServices.Dispatcher.InvokeOnUI(() =>
 					{
 						_programmingContext.Coordinator.Properties.NeedProgramming = false;
 						_dataContext.UpdateNetworkDevice(_programmingContext.Coordinator,
 							notifyCollections: true, updateSiteTimestamp: true);
 					});
-					ProgramLocalNetworkDevice(_programmingContext.Coordinator, idData,
-						updateLastModifications: true);
 				}
 
 				#endregion programming coordinator
