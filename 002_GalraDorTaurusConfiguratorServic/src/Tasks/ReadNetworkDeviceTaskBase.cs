@@ -194,7 +194,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks
             else // Single expander
             {
                 // Can't test a child expander if the coordinator is not connected
-                var device = _dataContext.GetNetworkDevice(currentDeviceModel.ExpanderNumber.Value);
+                var device = _dataContext.GetNetworkDevices(system).FirstOrDefault(d => d.ExpanderNumber == currentDeviceModel.ExpanderNumber.Value);
                 if (device == null) throw new InvalidOperationException(GettextHelper.Catalog.GetString("Network device doesn't exists in current system"));
 
                 newNetworkDevices.Add(device);
