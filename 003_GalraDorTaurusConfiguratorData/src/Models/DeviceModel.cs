@@ -224,6 +224,11 @@ namespace GalraDor.TaurusConfigurator.Data.Models
         /// </summary>
         public virtual bool Equals(DeviceModel other)
         {
+            if (other is null)
+            {
+                return false;
+            }
+
             System.Diagnostics.Debug.Assert(other != null);
 
             bool equal =
