@@ -125,6 +125,11 @@ namespace GalraDor.TaurusConfigurator.Data.Models
 
         public bool Equals(FloorModel other)
         {
+            if (other is null)
+            {
+                return false;
+            }
+
             System.Diagnostics.Debug.Assert(other != null);
 
             // Images are equal only when both are null or both hold the same bytes. A null image
