@@ -58,8 +58,12 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
 
         public bool Equals(BuildingViewModel? other)
         {
-            // Passing null trips the assertion in debug builds and throws a null reference in
-            // release builds.
+            // A null argument is never equal to the current instance.
+            if (other is null)
+            {
+                return false;
+            }
+
             Debug.Assert(other != null);
 
             return Model.Equals(other.Model);
