@@ -837,7 +837,7 @@ public static class EventStrings
                     {
                         // Worked example with OptionalData 0xB4 (binary 1011 0100): 0xB4 & 3 is 0,
                         // (0xB4>>2)&3 is 1, (0xB4>>4)&3 is 3, and (0xB4>>6)&3 is 2. The result is
-                        // "Link quality changed (1st path: Worst → Low, 2nd path: Excellent →
+                        // "Link quality changed (1st path: Worst → Excellent, 2nd path: Low →
                         // Good)".
                         int FR1Q  =  (eventData.OptionalData       & 0x03);
                         int FR2Q  =  (eventData.OptionalData >> 2) & 0x03;
@@ -846,8 +846,8 @@ public static class EventStrings
 
 						string eventFormatString = LINK_QUALITY_CHANGED_NETWORK_DEVICE;
 						eventString = string.Format(eventFormatString, qualityImages[FR1Q],
-						                                               qualityImages[FR2Q],
 						                                               qualityImages[SR1Q],
+						                                               qualityImages[FR2Q],
 						                                               qualityImages[SR2Q]);
 					}
                     else if(DeviceIdentifierHelper.IsChildDevice(eventData.DeviceIdentifier))
