@@ -159,8 +159,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
         }
 
         /// <summary>
-        /// No change notification is raised, so bindings keep showing the old values until the next
-        /// one arrives.
+        /// Zeroes the values and raises a change notification, so bindings show the cleared values.
         /// </summary>
         public void ClearAnalogValues()
         {
@@ -168,6 +167,7 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels
             {
                 _AnalogValues[i] = 0;
             }
+            RaiseAnalogValuesChanged();
         }
 
 
