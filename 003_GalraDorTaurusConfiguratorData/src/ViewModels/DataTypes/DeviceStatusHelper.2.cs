@@ -189,9 +189,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
         {
             if (device?.Status is ChildDeviceStatusViewModel cds)
             {
-                // The Unknown check covers only the fault flag. A set BatteryALow flag returns
-                // true even when StatusFlags is Unknown.
-                return (cds.StatusFlags != ChildDeviceStatus.Unknown && cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryAFault)) || cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryALow);
+                // The Unknown check covers both the fault flag and the BatteryALow flag.
+                return cds.StatusFlags != ChildDeviceStatus.Unknown && (cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryAFault) || cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryALow));
             }
 
             return null;
@@ -201,9 +200,8 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.DataTypes
         {
             if (device?.Status is ChildDeviceStatusViewModel cds)
             {
-                // The Unknown check covers only the fault flag. A set BatteryBLow flag returns
-                // true even when StatusFlags is Unknown.
-                return (cds.StatusFlags != ChildDeviceStatus.Unknown && cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBFault)) || cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBLow);
+                // The Unknown check covers both the fault flag and the BatteryBLow flag.
+                return cds.StatusFlags != ChildDeviceStatus.Unknown && (cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBFault) || cds.BatteryStatus.HasFlag(ChildDeviceBatteryStatusFlags.BatteryBLow));
             }
 
             return null;
