@@ -1,13 +1,25 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.Models;
 using Xunit;
 
 namespace GalraDor.TaurusConfigurator.Tests.Data
 {
     public class DeviceCatalogueTests
     {
+        [Fact]
+        public void ChildDevice_ReadBackFromItsTableRows_KeepsItsLedSettings()
+        {
+            var device = ChildDeviceModelHelper.CreateDevice(new SystemModel(1, 2, FrequencyBand.ISM_868_MHz), DeviceIdentifier.FireDetector_Optical, OEMVariant.TauREX);
+
+            var read = ChildDeviceModelHelper.CreateInstance(1, 0, device.GetIndexData(), device.GetDetailsData());
+
+            Assert.Equal(device.IsFaultLedEnabled, read.IsFaultLedEnabled);
+        }
+
         [Fact]
         public void Identifier_SplitsIntoTypeAndSubtype_AndIsFoundAgainFromThem()
         {

@@ -28,6 +28,22 @@ namespace GalraDor.TaurusConfigurator.Tests.Data
         }
 
         [Fact]
+        public void LinkQualityChange_NamesEachPathsOldAndNewLevel()
+        {
+            Localization.GettextHelper.SetCulture(new CultureInfo("en"));
+            var e = new Event
+            {
+                EventType = EventType.Lifecycle,
+                EventSubtype = (byte)EventSubtype_Lifecycle.LinkQualityChanged,
+                DeviceType = DeviceType.NetworkDevice,
+                DeviceSubtype = 0x02,
+                OptionalData = 0x1B
+            };
+
+            Assert.Equal("Link quality changed (1st path: Excellent \u2192 Low, 2nd path: Good \u2192 Worst)", EventStrings.GetString(e));
+        }
+
+        [Fact]
         public void UnknownSubtypes_AndReservedTypes_GiveTheUnknownText()
         {
             Localization.GettextHelper.SetCulture(new CultureInfo("en"));
