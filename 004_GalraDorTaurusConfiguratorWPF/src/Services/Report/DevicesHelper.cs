@@ -7,6 +7,7 @@ using System.Windows.Media.Imaging;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Events;
+using GalraDor.TaurusConfigurator.Data.Definitions;
 using GalraDor.TaurusConfigurator.Data.Models.DataTypes;
 using GalraDor.TaurusConfigurator.Data.Resources;
 using GalraDor.TaurusConfigurator.Data.ViewModels;
@@ -46,10 +47,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
         }
 
         /// <summary>
-        /// 65535 marks no virtual address.
+        /// DEFAULT_VIRTUAL_ADDRESS marks no virtual address.
         /// </summary>
         public static string GetVirtualAddressString(ushort virtualAddress) =>
-            (virtualAddress == 65535) ? "-" : virtualAddress.ToString();
+            (virtualAddress == DefaultValues.Devices.DEFAULT_VIRTUAL_ADDRESS) ? "-" : virtualAddress.ToString();
 
         /// <summary>
         /// The colour of a consistency state, as an HTML colour name: grey to be associated, red to

@@ -162,7 +162,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
 
         private bool[] _GetExistingNetworkDeviceFlags()
         {
-            var flags = new bool[16];
+            var flags = new bool[BoundsDefinitions.MAX_EXPANDER_NUMBER];
             foreach (NetworkDeviceViewModel device in NetworkDiscoveryContext.NetworkDevices)
             {
                 flags[device.ExpanderNumber.Value - 1] = true;
