@@ -11,12 +11,12 @@ namespace GalraDor.TaurusConfigurator.WPF.Xaml
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value == null ? null : (object)System.Convert.ToDouble(value, culture);
+            return value == null ? null : System.Convert.ToDouble(value, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value == null ? null : (object)System.Convert.ToUInt16(value, culture);
+            return value == null ? null : System.Convert.ToUInt16(value, culture);
         }
     }
 }
