@@ -4,9 +4,8 @@ using System.Collections.Generic;
 namespace GalraDor.TaurusConfigurator.WPF.ViewModel.Design
 {
     /// <summary>
-    /// The customer codes offered per device family by DeviceChangeCustomerCodeViewModel. The
-    /// first commit ships no table of codes, so the list starts empty and the families list with
-    /// it.
+    /// The customer codes offered per device family by DeviceChangeCustomerCodeViewModel. No table
+    /// of codes ships, so the list starts empty and the families list with it.
     /// </summary>
     public static class CustomerCodeDataHelper
     {
