@@ -256,7 +256,7 @@ namespace GalraDor.TaurusConfigurator.Services
             {
                 connection.Open();
 
-                var command = connection.CreateCommand();
+                using var command = connection.CreateCommand();
                 command.CommandText =
                     "SELECT SystemID, DateTime, IsMark2Included, LinkQualityMatrix, PacketReceivedRatioMatrix, DistanceMatrix, WorkingDistanceMatrix " +
                     "FROM DiscoveryData WHERE SystemID = @SystemID";
@@ -305,7 +305,7 @@ namespace GalraDor.TaurusConfigurator.Services
             {
                 connection.Open();
 
-                var command = connection.CreateCommand();
+                using var command = connection.CreateCommand();
                 command.CommandText = "SELECT SystemID FROM DiscoveryData WHERE SystemID = @SystemID";
                 command.Parameters.AddWithValue( "@SystemID", system.SystemID );
 
