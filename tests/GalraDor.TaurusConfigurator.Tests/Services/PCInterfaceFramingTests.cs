@@ -61,13 +61,15 @@ namespace GalraDor.TaurusConfigurator.Tests.Services
         }
 
         [Fact]
-        public void Answers_WithWrongStart_End_OrLength_AreRefused()
+        public void Answers_WithWrongStart_End_Length_OrChecksum_AreRefused()
         {
             GettextHelper.SetCulture(new CultureInfo("en"));
 
             Assert.Throws<ArgumentException>(() => PacketUtils.UnserializeAnswer_ASCII(Encoding.ASCII.GetBytes(">003C\r\n"), out _, out _));
             Assert.Throws<ArgumentException>(() => PacketUtils.UnserializeAnswer_ASCII(Encoding.ASCII.GetBytes("<003C\r\r"), out _, out _));
             Assert.Throws<ArgumentException>(() => PacketUtils.UnserializeAnswer_RTU(new byte[] { 0x3C, 0x02, 0x00, 0x3E }, out _, out _));
+            Assert.Throws<ArgumentException>(() => PacketUtils.UnserializeAnswer_ASCII(Encoding.ASCII.GetBytes("<000538\r\n"), out _, out _));
+            Assert.Throws<ArgumentException>(() => PacketUtils.UnserializeAnswer_RTU(new byte[] { 0x3C, 0x02, 0x00, 0x05, 0x3A }, out _, out _));
 
             // An answer with no data gives null data.
             PacketUtils.UnserializeAnswer_RTU(new byte[] { 0x3C, 0x01, 0x0D, 0x30 }, out AnswerCode code, out byte[] data);
