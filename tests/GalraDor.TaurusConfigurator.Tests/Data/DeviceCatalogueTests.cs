@@ -11,13 +11,16 @@ namespace GalraDor.TaurusConfigurator.Tests.Data
     public class DeviceCatalogueTests
     {
         [Fact]
-        public void ChildDevice_ReadBackFromItsTableRows_KeepsItsLedSettings()
+        public void ChildDevice_ReadBackFromItsTableRows_KeepsItsModelAndLedSettings()
         {
-            var device = ChildDeviceModelHelper.CreateDevice(new SystemModel(1, 2, FrequencyBand.ISM_868_MHz), DeviceIdentifier.FireDetector_Optical, OEMVariant.TauREX);
+            var system = new SystemModel(1, 2, FrequencyBand.ISM_868_MHz);
+            var device = ChildDeviceModelHelper.CreateDevice(system, DeviceIdentifier.FireDetector_Optical, OEMVariant.TauREX);
 
             var read = ChildDeviceModelHelper.CreateInstance(1, 0, device.GetIndexData(), device.GetDetailsData());
 
             Assert.Equal(device.IsFaultLedEnabled, read.IsFaultLedEnabled);
+            var detector = ChildDeviceModelHelper.CreateDevice(system, DeviceIdentifier.AncillaryInputDevice_WaterLeakageDetector, OEMVariant.Unrestricted);
+            Assert.IsType(detector.GetType(), ChildDeviceModelHelper.CreateInstance(1, 1, detector.GetIndexData(), detector.GetDetailsData()));
         }
 
         [Fact]

@@ -94,10 +94,13 @@ namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AncillaryInputDev
 			// The cast is valid only after the device type check above.
 			DeviceSubtype_AncillaryInputDevice deviceSubtype = (DeviceSubtype_AncillaryInputDevice)identifier.GetDeviceSubtype_Operational();
 
-			// Every identifier here becomes an UnknownChildDeviceModel, including the water
-			// leakage detector identifier.
+			// The water leakage detector gets its own model; any other identifier becomes an
+			// UnknownChildDeviceModel.
 			switch (deviceSubtype)
 			{
+				case DeviceSubtype_AncillaryInputDevice.WaterLeakageDetector:
+					return new WaterLeakageDetectorModel(expanderNumber, deviceNumber);
+
 				default:
 					return new UnknownChildDeviceModel(identifier, expanderNumber, deviceNumber);
 			}

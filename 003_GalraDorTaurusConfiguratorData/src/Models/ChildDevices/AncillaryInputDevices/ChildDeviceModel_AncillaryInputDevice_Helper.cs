@@ -16,11 +16,13 @@ namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AncillaryInputDev
         {
             if (identifier.GetDeviceType() != DeviceType.AncillaryInputDevice)
                 throw new ArgumentException("Invalid child device identifier".Translate());
-            // The operational subtype is cast without a range check; with only a default branch in
-            // the switch, every subtype ends in an ArgumentException.
+            // The operational subtype is cast without a range check; every subtype other than the
+            // water leakage detector ends in an ArgumentException.
             var deviceSubtype = (DeviceSubtype_AncillaryInputDevice)identifier.GetDeviceSubtype_Operational();
             switch (deviceSubtype)
             {
+                case DeviceSubtype_AncillaryInputDevice.WaterLeakageDetector:
+                    return new WaterLeakageDetectorModel(expanderNumber, deviceNumber);
                 default:
                     throw new ArgumentException("Invalid child device identifier".Translate());
             }
