@@ -17,12 +17,12 @@ namespace GalraDor.TaurusConfigurator.Data.Models.ChildDevices.AncillaryInputOut
             if (identifier.GetDeviceType() != DeviceType.AncillaryInputOutputDevice)
                 throw new ArgumentException("Invalid child device identifier".Translate());
             // The cast reinterprets the operational subtype without a range check; the switch has
-            // only a default branch, so every subtype reaches the same ArgumentException.
+            // only a default branch, so every subtype becomes an UnknownChildDeviceModel.
             var deviceSubtype = (DeviceSubtype_AncillaryInputOutputDevice)identifier.GetDeviceSubtype_Operational();
             switch (deviceSubtype)
             {
                 default:
-                    throw new ArgumentException("Invalid child device identifier".Translate());
+                    return new UnknownChildDeviceModel(identifier, expanderNumber, deviceNumber);
             }
         }
         /// <summary>
