@@ -18,6 +18,8 @@ namespace GalraDor.TaurusConfigurator.Data.DataTypes
                 case OEMVariant.TauREX_Obvitia:
                 case OEMVariant.TauREX_EldaTix:
                 case OEMVariant.TauREX_Fusion:
+                case OEMVariant.TauREX_PriroDor:
+                case OEMVariant.TauREX_Lites:
                     // Every TauREX variant except manufacturing accepts only the Taurus family.
                     return family == DeviceFamily.Taurus;
                 case OEMVariant.TauREX_Manufacturing:

@@ -21,6 +21,7 @@ namespace GalraDor.TaurusConfigurator.Tests.Data
             Assert.Equal(0x0102030405UL, label.UniqueID);
             Assert.Equal("0101 020301 03" + uid, label.ToString());
             Assert.Equal(label.UniqueID, BarcodeData.FromString(OEMVariant.TauREX, label.ToString()).UniqueID);
+            Assert.NotNull(BarcodeData.FromString(OEMVariant.TauREX_Lites, label.ToString()));
         }
 
         [Fact]
