@@ -51,13 +51,13 @@ namespace GalraDor.TaurusConfigurator.WPF
                         case 5:
                             // Code 5 is a transpose, code 7 a transverse; both combine a quarter
                             // turn with a mirror.
-                            img.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipX);
+                            img.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipX);
                             break;
                         case 6:
                             img.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                             break;
                         case 7:
-                            img.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipX);
+                            img.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipX);
                             break;
                         case 8:
                             img.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
