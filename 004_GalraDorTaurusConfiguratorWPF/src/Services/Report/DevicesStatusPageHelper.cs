@@ -417,11 +417,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
                 _UpdateFaultCell(slaveRow.Cells[14], device.TryGetOtherGeneralFault());
                 _UpdateFaultCell(slaveRow.Cells[16], device.TryGetOtherFatalFault());
 
-                // The PSU cells are written with the same getters used for the master row.
-                _UpdateFaultCell(slaveRow.Cells[23], device.TryGetPSUMainsFault());
-                _UpdateFaultCell(slaveRow.Cells[24], device.TryGetPSUBatteryFault());
-                _UpdateFaultCell(slaveRow.Cells[25], device.TryGetPSUBatteryHighImpedance());
-                _UpdateFaultCell(slaveRow.Cells[26], device.TryGetPSUBatteryChargerFault());
+                _UpdateFaultCell(slaveRow.Cells[23], device.TryGetOtherPSUMainsFault());
+                _UpdateFaultCell(slaveRow.Cells[24], device.TryGetOtherPSUBatteryFault());
+                _UpdateFaultCell(slaveRow.Cells[25], device.TryGetOtherPSUBatteryHighImpedance());
+                _UpdateFaultCell(slaveRow.Cells[26], device.TryGetOtherPSUBatteryChargerFault());
             }
         }
 
