@@ -65,6 +65,10 @@ namespace GalraDor.TaurusConfigurator.WPF.Services.Report
 						// Convert.ToInt32, so 1001 × 0.5 gives 500, using banker's rounding of
 						// 500.5.
 						backgroundImage = new Bitmap( backgroundImage, scaledSize );
+					} else {
+						// A bitmap read from a stream needs that stream while it lives, so an
+						// unscaled image is copied before the stream is disposed.
+						backgroundImage = new Bitmap( backgroundImage );
 					}
 				}
 				// ********
