@@ -51,12 +51,13 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels.DongleBLE
         {
             Debug.Assert(discoveryService != null);
             _discoveryService = discoveryService;
-            // Progress is forwarded even when no Bluetooth adapter is found, because it is wired
-            // up before that check.
+            // Progress and completion are forwarded even when no Bluetooth adapter is found,
+            // because they are wired up before that check.
             _discoveryService.ProgressChanged +=
                 (s, e) => {
                     ProgressChanged?.Invoke(this, e);
                 };
+            _discoveryService.EnumerationCompleted += DiscoveryService_EnumerationCompleted;
 
             IsBusy = false;
 
@@ -66,15 +67,11 @@ namespace GalraDor.TaurusConfigurator.Services.Communication.Channels.DongleBLE
             {
                 IsAvailable = false;
                 IsEnabled = false;
-                // Returning early leaves EnumerationCompleted unhooked, so
-                // StartGetAvailableDevices would leave IsBusy stuck at true.
                 return;
             }
 
             IsAvailable = true;
             IsEnabled = true;
-
-            _discoveryService.EnumerationCompleted += DiscoveryService_EnumerationCompleted;
         }
 
         /// <summary>
