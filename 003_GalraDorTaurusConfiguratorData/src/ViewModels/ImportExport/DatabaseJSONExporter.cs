@@ -223,15 +223,18 @@ namespace GalraDor.TaurusConfigurator.Data.ViewModels.ImportExport
                                         int hopAddress = networkDevice.RoutingTable[0].HopA.Value;
                                         // Hops in the routing table are expander numbers. They are
                                         // resolved to the device that has the same ExpanderNumber
-                                        // in this system, and that device's UniqueID is exported.
+                                        // in this system, and that device's UniqueID is exported. A hop
+                                        // to a device no longer in the system stays empty.
                                         NetworkDeviceModel networkDeviceHop = (from d in networkDevices where d.ExpanderNumber == hopAddress select d).FirstOrDefault();
-                                        primaryHop = UniqueIDHelper.ToString(networkDeviceHop.UniqueID);
+                                        if (networkDeviceHop != null)
+                                            primaryHop = UniqueIDHelper.ToString(networkDeviceHop.UniqueID);
                                     }
                                     if (networkDevice.RoutingTable[0].HopB != null)
                                     {
                                         int hopAddress = networkDevice.RoutingTable[0].HopB.Value;
                                         NetworkDeviceModel networkDeviceHop = (from d in networkDevices where d.ExpanderNumber == hopAddress select d).FirstOrDefault();
-                                        secondaryHop = UniqueIDHelper.ToString(networkDeviceHop.UniqueID);
+                                        if (networkDeviceHop != null)
+                                            secondaryHop = UniqueIDHelper.ToString(networkDeviceHop.UniqueID);
                                     }
                                 }
 
