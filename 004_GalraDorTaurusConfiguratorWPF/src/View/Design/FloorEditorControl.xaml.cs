@@ -79,8 +79,8 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
             openFileDialog.Filter = GettextHelper.Catalog.GetString("All image files") + "|" + allImgExtensions;
 
             var dialogResult = openFileDialog.ShowDialog();
-            // ShowDialog returns a nullable bool; with no value the current background stays as it
-            // is.
+            // ShowDialog returns a nullable bool; with no value or on cancel the current background
+            // stays as it is (the Clear button removes it).
             if (dialogResult.HasValue)
             {
                 if (dialogResult.Value)
@@ -90,11 +90,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Design
                     BitmapImage theBitmap = BitmapImageHelper.CreateFromFile(openFileDialog.FileName);
 
                     _floorEditorVM.NewFloor.BackgroundImage = BitmapImageHelper.GetPngEncodedRawBytes(theBitmap);
-                }
-                else
-                {
-                    // Cancelling the dialog also clears any background image that was already set.
-                    _floorEditorVM.NewFloor.BackgroundImage = null;
                 }
             }
 
