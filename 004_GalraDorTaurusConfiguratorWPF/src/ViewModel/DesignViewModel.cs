@@ -1104,7 +1104,7 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 
 			// Devices are told apart by expander number here, so a device cannot deny a link to
 			// itself.
-			if (device.ExpanderNumber.Value == NetworkDeviceToDenyLink.ExpanderNumber.Value)
+			if (device.ExpanderNumber == NetworkDeviceToDenyLink.ExpanderNumber)
 				return false; // Interaction not allowed for the same device
 			if (device.System.SystemID != NetworkDeviceToDenyLink.System.SystemID)
 				return false;
@@ -2377,8 +2377,8 @@ namespace GalraDor.TaurusConfigurator.WPF.ViewModel
 						.Count(d => ((d.System.SystemID == system.SystemID) && (d.UniqueID == device.UniqueID)));
 					childDevicesCount = ChildDevices
 						.Count(d => ((d.System.SystemID == system.SystemID) && (d.UniqueID == device.UniqueID) &&
-						             (d.NetworkDeviceID != childDevice.NetworkDeviceID) &&
-						             (d.ChildDeviceID != childDevice.ChildDeviceID)));
+						             ((d.NetworkDeviceID != childDevice.NetworkDeviceID) ||
+						              (d.ChildDeviceID != childDevice.ChildDeviceID))));
 				}
 			}
 
