@@ -122,7 +122,7 @@ namespace GalraDor.TaurusConfigurator.Services.Tasks.ChildDevices
             // get corresponding table IDs
             TableID indexTableID = TableHelper.GetChildDeviceIndexTableID(network.ExpanderNumber);
             TableID detailsTableID = TableHelper.GetChildDeviceDetailsTableID(network.ExpanderNumber);
-            // Row indices are derived from the device model, not from the device number.
+            // Row indices come from the device model's device number (device 1 is row 0).
             ushort indexRowIndex = DeviceModelHelper.GetLocalRowIndex_IndexTable(_device.Model);
             ushort detailsRowIndex = DeviceModelHelper.GetLocalRowIndex_DetailsTable(_device.Model);
 
