@@ -146,8 +146,8 @@ public class BarcodeData
 
                     case BarcodeTokenIdentifier.UniqueID:
                         {
-                            // [0xXXYYYYYYYYYY] 7 bytes
-                            if (t.Length != 2 + 8 + 2)
+                            // [0xXXYYYYYYYY] 5 bytes
+                            if (t.Length != 2 + 8)
                                 return null;
 
                             var uniqueIDString = t.Substring(2);
