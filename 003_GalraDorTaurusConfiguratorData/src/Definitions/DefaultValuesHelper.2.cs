@@ -51,9 +51,10 @@ public static class DefaultValuesHelper
 
         switch (identifier)
         {
+            case DeviceIdentifier.NetworkDevice_EvacuationHub_Vega:
             case DeviceIdentifier.NetworkDevice_VegaTranslator:
-                // Only the TauREX and Torlanex variants get a legacy mode, and which mode depends
-                // on the translator generation.
+                // Only the TauREX and Torlanex variants get a legacy mode, as OverwriteDefaultParameters
+                // sets it, and which mode depends on the coordinator generation.
                 if (oemVariant is OEMVariant.TauREX or OEMVariant.TauREX_Torlanex)
                     return VegaCoordinatorCompatibilityMode.LegacyBehavior_Mark1;
 

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GalraDor.TaurusConfigurator.Data.DataTypes;
 using GalraDor.TaurusConfigurator.Data.DataTypes.Devices;
+using GalraDor.TaurusConfigurator.Data.Definitions;
 using GalraDor.TaurusConfigurator.Data.Models;
+using GalraDor.TaurusConfigurator.Data.Models.NetworkDevices;
 using Xunit;
 
 namespace GalraDor.TaurusConfigurator.Tests.Data
@@ -21,6 +23,16 @@ namespace GalraDor.TaurusConfigurator.Tests.Data
             Assert.Equal(device.IsFaultLedEnabled, read.IsFaultLedEnabled);
             var detector = ChildDeviceModelHelper.CreateDevice(system, DeviceIdentifier.AncillaryInputDevice_WaterLeakageDetector, OEMVariant.Unrestricted);
             Assert.IsType(detector.GetType(), ChildDeviceModelHelper.CreateInstance(1, 1, detector.GetIndexData(), detector.GetDetailsData()));
+        }
+
+        [Fact]
+        public void VegaEvacuationHub_DefaultCompatibilityMode_IsTheOneItsOEMDefaultsGiveIt()
+        {
+            var system = new SystemModel(1, 2, FrequencyBand.ISM_868_MHz);
+            var hub = (VegaCoordinatorModel)NetworkDeviceModelHelper.CreateDevice(system, DeviceIdentifier.NetworkDevice_EvacuationHub_Vega, FrequencyBand.ISM_868_MHz, OEMVariant.TauREX);
+            hub.OverwriteDefaultParameters(OEMVariant.TauREX);
+
+            Assert.Equal(hub.CompatibilityMode, DefaultValuesHelper.GetDefaultVegaCoordinatorCompatibilityMode(DeviceIdentifier.NetworkDevice_EvacuationHub_Vega, OEMVariant.TauREX));
         }
 
         [Fact]
