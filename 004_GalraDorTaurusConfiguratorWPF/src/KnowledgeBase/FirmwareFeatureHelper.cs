@@ -16,7 +16,7 @@ namespace GalraDor.TaurusConfigurator.WPF.KnowledgeBase
             switch (feature)
             {
 #pragma warning disable CS0618 // Type or member is obsolete
-                case FirmwareFeature._20241001_ChildDevice_EnterWakeUpLinkCommand: return HasFeature_20241001_ChildDevice_EnterWakeUpLinkCommand(device);
+                case FirmwareFeature.Feature_20241001_ChildDevice_EnterWakeUpLinkCommand: return HasFeature_20241001_ChildDevice_EnterWakeUpLinkCommand(device);
 #pragma warning restore CS0618 // Type or member is obsolete
             }
 
