@@ -97,9 +97,6 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
         private string arcSegmentNormalStyleKey = "notAvailablePathStyle";
         private string arcSegmentBadStyleKey = "notAvailablePathStyle";
 
-        private readonly EventHandler sizeChangedHandler;
-        private bool sizeNotifiersAttached;
-
         public RadioEfficiencyIndicator()
         {
             InitializeComponent();
@@ -108,35 +105,27 @@ namespace GalraDor.TaurusConfigurator.WPF.View.Status.Controls
             // geometry appears on the first size change.
             RedrawUI();
 
-            sizeChangedHandler = (s, e) => RedrawUI();
+            EventHandler sizeChangedHandler = (s, e) => RedrawUI();
             var widthPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
             widthPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
             var heightPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
             heightPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
-            sizeNotifiersAttached = true;
 
-            Loaded += (s, e) => SetSizeNotifiers(true);
-            Unloaded += (s, e) => SetSizeNotifiers(false);
-        }
-
-        private void SetSizeNotifiers(bool attach)
-        {
-            if (attach == sizeNotifiersAttached)
-                return;
-            var widthPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualWidthProperty, typeof(FrameworkElement));
-            var heightPropertyNotifier = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(ActualHeightProperty, typeof(FrameworkElement));
-            if (attach)
+            // The notifiers hold the handler strongly, so it is detached while the control is out
+            // of the visual tree; when it is loaded again it is attached once and the arcs redrawn.
+            Loaded += (s, e) =>
             {
+                widthPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
                 widthPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
+                heightPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
                 heightPropertyNotifier?.AddValueChanged(this, sizeChangedHandler);
                 RedrawUI();
-            }
-            else
+            };
+            Unloaded += (s, e) =>
             {
                 widthPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
                 heightPropertyNotifier?.RemoveValueChanged(this, sizeChangedHandler);
-            }
-            sizeNotifiersAttached = attach;
+            };
         }
 
         /// <summary>
